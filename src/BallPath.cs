@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BallPath : MonoBehaviour
+{
+
+    public int[] availablePoints;
+
+}

@@ -1,0 +1,14 @@
+using Cyvirio.Util;
+using UnityEngine;
+
+/// <summary>
+/// Holds only an empty static refresh hook.
+/// </summary>
+public class GroupBtn : MonoBehaviour
+{
+
+    public static void RefreshInfoUI()
+    {
+
+    }
+}

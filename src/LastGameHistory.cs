@@ -1,0 +1,33 @@
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Sfs2X.Entities.Data;
+using System;
+
+public class LastGameHistory : MonoBehaviour
+{
+    public Text timeTxt;
+    public Text betAmtTxt;
+    public Text winAmtTxt;
+    public Text spinTxt;
+
+    public void SetData(string time, int betAmt, int winAmt, string spin)
+    {
+        // The timestamp must match this exact pattern, including the literal CEST zone text;
+        // ParseExact throws for anything else.
+        string pattern = "ddd MMM dd HH:mm:ss CEST yyyy";
+        DateTime dt = DateTime.ParseExact(time, pattern, CultureInfo.InvariantCulture);
+
+        // Re-formatted as month-first for display; no time-zone conversion takes place.
+        timeTxt.text = dt.ToString("MM/dd/yyyy HH:mm:ss");
+
+        betAmtTxt.text = betAmt.ToString();
+        winAmtTxt.text = winAmt.ToString();
+        spinTxt.text = spin;
+    }
+    
+    public void OnClose()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class MaxLimitReachedException : Exception
+{
+	public MaxLimitReachedException():base(){}
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class NotEnoughCoinsException : Exception
+{
+    public NotEnoughCoinsException() : base()
+    {
+
+    }
+}
