@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Aptitude;
-using Cyvirio.Util;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -220,7 +220,7 @@ public class Game : MonoBehaviour
         // visible at a time.
         SwitchDoubleBtn(true);
 
-        windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+        windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
 
     }
 
@@ -605,7 +605,7 @@ public class Game : MonoBehaviour
         if (Aptitude.GameController.Instance.powerSpinValue > 1)
         {
             LeanTween.scale(windialog2X, new Vector3(0.1f, 0.1f, 1.0f), 0.4f).setOnComplete(()=> {
-                windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+                windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
             });
         }
         else

@@ -1,5 +1,4 @@
 using Aptitude;
-using newSocketTest;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -283,7 +282,7 @@ public class Game16C : MonoBehaviour
         winDialog.GetComponent<WinDialog>().EnableDialog(false);
         winDialog.transform.SetParent(betSlotInfoLayer.transform);
 
-        windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+        windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
       
         scoreCadAnim.SetActive(false);
     }
@@ -526,7 +525,7 @@ public class Game16C : MonoBehaviour
         // gets closed.
         if (GameController.Instance.powerSpinValue > 1)
         {
-            Windialog2X component = windialog2X.GetComponent<Windialog2X>();
+            WindialogSTW component = windialog2X.GetComponent<WindialogSTW>();
             component.SetWinData(totalBetWinChips + "", GameController.Instance.powerSpinValue);
             component.EnableDialog(true);
         }
@@ -555,7 +554,7 @@ public class Game16C : MonoBehaviour
         {
             LeanTween.scale(windialog2X, new Vector3(0.1f, 0.1f, 1f), 0.4f).setOnComplete(() =>
             {
-                windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+                windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
             });
         }
         else
@@ -631,7 +630,7 @@ public class Game16C : MonoBehaviour
                 if (bonus != 1 && bonus != 0)
                 {
                     gamePlayHis[index].transform.GetChild(2).gameObject.SetActive(true);
-                    gamePlayHis[index].transform.GetChild(2).GetComponent<Image>().sprite = wheel.GetComponent<WheelSC>().powerValSprite[bonus == 0 ? 0 : bonus - 1];
+                    gamePlayHis[index].transform.GetChild(2).GetComponent<Image>().sprite = wheel.GetComponent<WheelJJ>().powerValSprite[bonus == 0 ? 0 : bonus - 1];
                 }
                 else
                     gamePlayHis[index].transform.GetChild(2).gameObject.SetActive(false);

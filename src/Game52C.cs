@@ -190,7 +190,7 @@ public class Game52C : MonoBehaviour
         winDialog = winDialogPrefab;
         winDialog.GetComponent<WinDialog>().EnableDialog(false);
         winDialog.transform.SetParent(betSlotInfoLayer.transform);
-        windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+        windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
 
         scoreCadAnim.SetActive(false);
     }
@@ -591,7 +591,7 @@ public class Game52C : MonoBehaviour
     {
         if (GameController.Instance.powerSpinValue > 1)
         {
-            Windialog2X _windialog = windialog2X.GetComponent<Windialog2X>();
+            WindialogSTW _windialog = windialog2X.GetComponent<WindialogSTW>();
             _windialog.SetWinData(totalBetWinChips.ToString(), GameController.Instance.powerSpinValue);
             _windialog.EnableDialog(true);
         }
@@ -616,7 +616,7 @@ public class Game52C : MonoBehaviour
         if (GameController.Instance.powerSpinValue > 1)
         {
             LeanTween.scale(windialog2X, new Vector3(0.1f, 0.1f, 1f), 0.4f).setOnComplete(() => {
-                windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+                windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
             });
         }
         else
@@ -722,7 +722,7 @@ public class Game52C : MonoBehaviour
 
 
                     gamePlayHis[index].transform.GetChild(1).gameObject.SetActive(true);
-                    gamePlayHis[index].transform.GetChild(1).GetComponent<Image>().sprite = wheel.GetComponent<Wheel52C>().powerValSprite[bonus == 0?0:bonus -1];
+                    gamePlayHis[index].transform.GetChild(1).GetComponent<Image>().sprite = wheel.GetComponent<WheelJJ>().powerValSprite[bonus == 0?0:bonus -1];
                 }
                 else
                 {

@@ -219,7 +219,7 @@ public class GameDCPrint : MonoBehaviour
         winDialog.GetComponent<WinDialog>().EnableDialog(false);
         winDialog.transform.SetParent(betSlotInfoLayer.transform);
         SwitchDoubleBtn(true);
-        windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+        windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
     }
 
     /// <summary>
@@ -535,7 +535,7 @@ public class GameDCPrint : MonoBehaviour
             LeanTween.scale(windialog2X, new Vector3(0.1f, 0.1f, 1), 0.4f)
                .setOnComplete(() =>
                {
-                   windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
+                   windialog2X.GetComponent<WindialogSTW>().EnableDialog(false);
                });
         }
         else

@@ -1,5 +1,4 @@
 using System;
-using Cyvirio.Model;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

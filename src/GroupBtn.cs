@@ -1,4 +1,3 @@
-using Cyvirio.Util;
 using UnityEngine;
 
 /// <summary>

@@ -28,9 +28,9 @@ public class InnerWheel : MonoBehaviour {
             // cases above.
             case UIManager.GameType.GameJJ:transform.parent.GetComponent<WheelJJ>().ShowPowerModeOnSpin(gameController.powerSpinMode,gameController.powerSpinValue);
                 break;
-            case UIManager.GameType.GameJJ16C:transform.parent.GetComponent<WheelSC>().ShowPowerModeOnSpin(gameController.powerSpinMode,gameController.powerSpinValue);
+            case UIManager.GameType.GameJJ16C:transform.parent.GetComponent<WheelJJ>().ShowPowerModeOnSpin(gameController.powerSpinMode,gameController.powerSpinValue);
                 break;
-            case UIManager.GameType.GameJJ52C:transform.parent.GetComponent<Wheel52C>().ShowPowerModeOnSpin(gameController.powerSpinMode,gameController.powerSpinValue);
+            case UIManager.GameType.GameJJ52C:transform.parent.GetComponent<WheelJJ>().ShowPowerModeOnSpin(gameController.powerSpinMode,gameController.powerSpinValue);
                 break;
             default:
                 break;

@@ -376,10 +376,10 @@ public class UIManager : MonoBehaviour
 						wheel.GetComponent<WheelJJ> ().CancelTweens ();
 						break;
 				case GameType.GameJJ16C:
-						wheel.GetComponent<WheelSC> ().CancelTweens ();
+						wheel.GetComponent<WheelJJ> ().CancelTweens ();
 						break;
 				case GameType.GameJJ52C:
-						wheel.GetComponent<Wheel52C> ().CancelTweens ();
+						wheel.GetComponent<WheelJJ> ().CancelTweens ();
 						break;
 				case GameType.DOUBLE_CHANCE:
 						wheel.GetComponent<WheelDC> ().CancelTweens ();
@@ -1669,10 +1669,10 @@ public class UIManager : MonoBehaviour
 						wheel.GetComponent<WheelJJ> ().ShowPowerModeBeforeSpin (powerSpinValue, powerSpinMode);
 						break;
 				case GameType.GameJJ16C:
-						wheel.GetComponent<WheelSC> ().ShowPowerModeBeforeSpin (powerSpinValue, powerSpinMode);
+						wheel.GetComponent<WheelJJ> ().ShowPowerModeBeforeSpin (powerSpinValue, powerSpinMode);
 						break;
 				case GameType.GameJJ52C:
-						wheel.GetComponent<Wheel52C> ().ShowPowerModeBeforeSpin (powerSpinValue, powerSpinMode);
+						wheel.GetComponent<WheelJJ> ().ShowPowerModeBeforeSpin (powerSpinValue, powerSpinMode);
 						break;
 				}
 		}
@@ -1694,10 +1694,10 @@ public class UIManager : MonoBehaviour
 								wheel.GetComponent<WheelJJ> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ16C:
-								wheel.GetComponent<WheelSC> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ52C:
-								wheel.GetComponent<Wheel52C> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
 								break;
 						}
 				}
@@ -1720,10 +1720,10 @@ public class UIManager : MonoBehaviour
 								wheel.GetComponent<WheelJJ> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ16C:
-								wheel.GetComponent<WheelSC> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ52C:
-								wheel.GetComponent<Wheel52C> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
 								break;
 						}
 				}
@@ -1746,10 +1746,10 @@ public class UIManager : MonoBehaviour
 								wheel.GetComponent<WheelJJ> ().ScalePowerModeOnSpin (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ16C:
-								wheel.GetComponent<WheelSC> ().ScalePowerModeOnSpin (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ScalePowerModeOnSpin (powerSpinValue, powerSpinMode);
 								break;
 						case GameType.GameJJ52C:
-								wheel.GetComponent<Wheel52C> ().ScalePowerModeOnSpin (powerSpinValue, powerSpinMode);
+								wheel.GetComponent<WheelJJ> ().ScalePowerModeOnSpin (powerSpinValue, powerSpinMode);
 								break;
 						}
 				}
