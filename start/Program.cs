@@ -104,7 +104,8 @@ public static class Program
     {
         string[] parts = rest.Split(' ', 2);
         string[] target = parts[0].Split('.');
-        Component component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == target[0]);
+        Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(target[0]) ?? a.GetType("Aptitude." + target[0])).FirstOrDefault(t => t != null);
+        Component component = type == null ? null : go.GetComponent(type);
         if (component == null)
         {
             throw new ArgumentException(go.name + " has no " + target[0]);
@@ -134,9 +135,12 @@ public static class Program
         }
         else
         {
-            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+            foreach (string scene in new[] { "Loader", "wheel" })
             {
-                Show(root.transform, root.name, text);
+                foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).GetRootGameObjects())
+                {
+                    Show(root.transform, root.name, text);
+                }
             }
         }
         return text.ToString();

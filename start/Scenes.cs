@@ -68,6 +68,11 @@ public static class Scenes
         return alert;
     }
 
+    static GameObject Prefab<T>(string name) where T : Component
+    {
+        return Engine.MakePrefab(Obj<T>(name, null).gameObject);
+    }
+
     static void BuildLoader()
     {
         Transform canvas = Obj("Canvas", null).transform;
@@ -187,14 +192,13 @@ public static class Scenes
         ui.frontPanel = Obj("FrontPanel", canvas);
         ui.updateDialog = Obj("UpdateDialog", canvas, false);
 
-        // Prefabs stay out of the scene's life: their holder is inactive.
-        Transform prefabs = Obj("Prefabs", null, false).transform;
-        ui.game90 = Obj<Game>("Game90", prefabs).gameObject;
-        ui.gameDC1 = Obj<GameDCPrint>("GameDC", prefabs).gameObject;
-        ui.gameS2W = Obj<GameSpin>("GameS2W", prefabs).gameObject;
-        ui.gameJJ = Obj<GameJoker>("GameJJ", prefabs).gameObject;
-        ui.game16C = Obj<Game16C>("Game16C", prefabs).gameObject;
-        ui.game52C = Obj<Game52C>("Game52C", prefabs).gameObject;
-        ui.gameR = Obj<GameR>("GameR", prefabs).gameObject;
+        // The game prefabs: kept out of the scene until UIManager instantiates one.
+        ui.game90 = Prefab<Game>("Game90");
+        ui.gameDC1 = Prefab<GameDCPrint>("GameDC");
+        ui.gameS2W = Prefab<GameSpin>("GameS2W");
+        ui.gameJJ = Prefab<GameJoker>("GameJJ");
+        ui.game16C = Prefab<Game16C>("Game16C");
+        ui.game52C = Prefab<Game52C>("Game52C");
+        ui.gameR = Prefab<GameR>("GameR");
     }
 }

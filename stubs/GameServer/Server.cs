@@ -50,6 +50,8 @@ namespace GameServer
         public Random Random { get; }
         public AccountStore Accounts { get; }
         public HttpEndpoints Http { get; }
+        /// <summary>The game rooms' draws and tickets, in memory (see Tickets.cs).</summary>
+        public Tickets Tickets { get; } = new Tickets();
         public IReadOnlyList<Room> Rooms => rooms;
         public Room Lobby => rooms[0];
         /// <summary>The real ports after Start() (useful with port 0).</summary>
@@ -59,7 +61,11 @@ namespace GameServer
         public void Log(string line) => Settings.Log?.Invoke("GameServer: " + line);
 
         /// <summary>Where a game room with its round loop comes in: return a subclass of Room for the game's name.</summary>
-        protected virtual Room CreateRoom(int id, string name, bool isGame) => new Room(this, id, name, isGame);
+        protected virtual Room CreateRoom(int id, string name, bool isGame)
+        {
+            var rules = isGame ? GameRules.For(name) : null;
+            return rules != null ? new GameRoom(this, id, name, rules) : new Room(this, id, name, isGame);
+        }
 
         public Room FindRoom(string name) => rooms.FirstOrDefault(r => string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
         public Room FindRoom(int id) => rooms.FirstOrDefault(r => r.Id == id);

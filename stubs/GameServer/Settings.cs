@@ -21,7 +21,14 @@ namespace GameServer
         public bool BulletinActive { get; set; } = true;
         /// <summary>GAMES_BET_SECONDS: betting time of a game round.</summary>
         public int BetSeconds { get; set; } = 30;
-        /// <summary>GAMES_SEED: seed of the server's System.Random; null = time-based.</summary>
+        /// <summary>GAMES_SPIN_SECONDS: time from "no_more_bets" to "result".</summary>
+        public int SpinSeconds { get; set; } = 8;
+        /// <summary>GAMES_RESULT_SECONDS: time from "result" to the next round's "new_round".</summary>
+        public int ResultSeconds { get; set; } = 6;
+        /// <summary>GAMES_MAX_BET: the largest total one user may have on one seat in a round.</summary>
+        public int MaxBet { get; set; } = 5000;
+        /// <summary>GAMES_SEED: seed of the server's System.Random (each game room draws with its own Random seeded
+        /// from it and the room id); null = time-based.</summary>
         public int? Seed { get; set; }
         /// <summary>GAMES_SIGNUP_BALANCE: the balance of an account made by sign-up.</summary>
         public int SignupBalance { get; set; } = 1000;
@@ -38,6 +45,9 @@ namespace GameServer
             s.BulletinMessage = Env("GAMES_BULLETIN_MESSAGE") ?? s.BulletinMessage;
             s.BulletinActive = Bool("GAMES_BULLETIN_ACTIVE", s.BulletinActive);
             s.BetSeconds = Int("GAMES_BET_SECONDS", s.BetSeconds);
+            s.SpinSeconds = Int("GAMES_SPIN_SECONDS", s.SpinSeconds);
+            s.ResultSeconds = Int("GAMES_RESULT_SECONDS", s.ResultSeconds);
+            s.MaxBet = Int("GAMES_MAX_BET", s.MaxBet);
             if (Env("GAMES_SEED") != null) s.Seed = Int("GAMES_SEED", 0);
             s.SignupBalance = Int("GAMES_SIGNUP_BALANCE", s.SignupBalance);
             return s;
