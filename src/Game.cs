@@ -495,9 +495,9 @@ public class Game : MonoBehaviour
                 }
                 instObj.transform.GetChild(0).GetComponent<Text>().text = i.ToString();
                 instObj.transform.GetChild(0).GetComponent<Outline>().enabled = false;
-                // Triple slots are named "000" to "099" in every tab. Only the tab tells the
-                // hundreds apart, which is why GetSeatBySeatNo chooses the tab first.
-                instObj.name = i.ToString("D3");
+                // Triple slots are named by their seat, "000" to "999": tab 4 holds "400" to "499",
+                // which GetSeatBySeatNo finds in the tab of the first digit.
+                instObj.name = (tabNo * 100 + i).ToString("D3");
             }
         }
     }

@@ -48,6 +48,7 @@ public class LobbyCS : MonoBehaviour
                 }
             #region
                 for (int j = 0; j < tab.transform.childCount; j++) {
+                    tab.transform.GetChild (j).GetComponent<ImageHover> ().onClick -= OnClickGame;
                     tab.transform.GetChild (j).GetComponent<ImageHover> ().onClick += OnClickGame;
                     LeanTween.scale (tab.transform.GetChild (j).GetComponent<RectTransform> (), new Vector3 (1, 1, 1),0.3f)
                         .setDelay ((float)(j)/(tab.transform.childCount*2))

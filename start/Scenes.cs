@@ -8,7 +8,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>The lobby tiles: the game rooms, named as the server names them.</summary>
     public static readonly string[] Games = { "TripleChance", "DoubleChance", "SpinToWin", "Joker", "Cards16", "Cards52", "Roulette" };
@@ -56,7 +56,11 @@ public static class Scenes
     static Button Btn(string name, Transform parent, UnityAction click)
     {
         Button button = Obj<Button>(name, parent);
-        button.onClick.AddListener(click);
+        button.gameObject.AddComponent<Image>();
+        if (click != null)
+        {
+            button.onClick.AddListener(click);
+        }
         return button;
     }
 
@@ -193,7 +197,7 @@ public static class Scenes
         ui.updateDialog = Obj("UpdateDialog", canvas, false);
 
         // The game prefabs: kept out of the scene until UIManager instantiates one.
-        ui.game90 = Prefab<Game>("Game90");
+        ui.game90 = TripleChance();
         ui.gameDC1 = Prefab<GameDCPrint>("GameDC");
         ui.gameS2W = Prefab<GameSpin>("GameS2W");
         ui.gameJJ = Prefab<GameJoker>("GameJJ");

@@ -625,8 +625,21 @@ namespace UnityEngine
             return clone;
         }
 
-        internal static Delegate Remap(Delegate d, Dictionary<Object, Object> map) =>
-            d.Target is Object t && map.TryGetValue(t, out var nt) ? Delegate.CreateDelegate(d.GetType(), nt, d.Method) : d;
+        internal static Delegate Remap(Delegate d, Dictionary<Object, Object> map)
+        {
+            if (d.Target is Object t)
+                return map.TryGetValue(t, out var nt) ? Delegate.CreateDelegate(d.GetType(), nt, d.Method) : d;
+            if (d.Target == null || !d.Target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+                return d;
+            // A call wired with a fixed argument: its captured objects point into the clone too.
+            var closure = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(d.Target.GetType());
+            foreach (var f in d.Target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var v = f.GetValue(d.Target);
+                f.SetValue(closure, v is Object o && map.TryGetValue(o, out var no) ? no : v);
+            }
+            return Delegate.CreateDelegate(d.GetType(), closure, d.Method);
+        }
 
         // ---- scenes ----
 

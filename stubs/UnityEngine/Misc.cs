@@ -325,11 +325,12 @@ namespace UnityEngine
     {
         /// <summary>Clips passed to PlayOneShot, in order.</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
-        /// <summary>How many times Stop was called.</summary>
-        public int stopCount;
+        /// <summary>How many times Play and Stop were called.</summary>
+        public int playCount, stopCount;
 
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
+        public void Play() => playCount++;
         public void Stop() => stopCount++;
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
     }
