@@ -198,11 +198,11 @@ public static partial class Scenes
 
         // The game prefabs: kept out of the scene until UIManager instantiates one.
         ui.game90 = TripleChance();
-        ui.gameDC1 = Prefab<GameDCPrint>("GameDC");
-        ui.gameS2W = Prefab<GameSpin>("GameS2W");
-        ui.gameJJ = Prefab<GameJoker>("GameJJ");
-        ui.game16C = Prefab<Game16C>("Game16C");
-        ui.game52C = Prefab<Game52C>("Game52C");
-        ui.gameR = Prefab<GameR>("GameR");
+        ui.gameDC1 = DoubleChance();
+        ui.gameS2W = SpinToWin();
+        ui.gameJJ = Joker();
+        ui.game16C = Cards16();
+        ui.game52C = Cards52();
+        ui.gameR = Roulette();
     }
 }
