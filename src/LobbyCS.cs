@@ -73,6 +73,8 @@ public class LobbyCS : MonoBehaviour
     }
 
     public void OnLobbyJoined(){
+        // Another account may have logged in since the lobby first started.
+        Start();
 		UIManager ui=UIManager.Instance;
 		ui.login.SetActive(false);
         ui.EnableHeader(true);

@@ -180,15 +180,17 @@ public class LobbyTests
     }
 
     [Fact]
-    public void LogOut_BackToLoginWithoutHeader()
+    public void LogOut_BackToLoginWithoutHeader_ThenAnotherAccountSeesItsGames()
     {
         using var c = new Client();
-        c.ToLogin().LogIn();
+        c.ToLogin().LogIn("player", "player123");
         Click(Header + "LogoutButton");
         Until(() => Active("Canvas/Login"));
         Assert.False(Active("Canvas/Header"));
         Assert.False(Active("Canvas/Lobby"));
         Assert.Empty(c.Server.Users);
+        c.LogIn();
+        Assert.All(Scenes.Games, g => Assert.True(Active("Canvas/Lobby/Tabs/Tab0/" + g)));
     }
 
     [Fact]
