@@ -32,6 +32,8 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
             transform.GetChild(0).GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
 
             seat = gameObject.name;
+            // Registration pairs with the removal in OnDestroy, so that clear all reaches this spot.
+            GameManager.clearBtnR.Add(this);
 
             if (UIManager.Instance.game)
             {

@@ -74,6 +74,8 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
 
         gameController = GameController.Instance;
         betHistory = new LinkedList<int>();
+        // Registration pairs with the removal in OnDestroy, so that clear all reaches this spot.
+        GameManager.clearBtnCR.Add(this);
         
         // Create a chip on the button 
         if (UIManager.Instance != null)
@@ -115,6 +117,31 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
 
     public void OnPointerEnter(PointerEventData eventData)
     {
+        // The odds line of this spot's bet, by the count of numbers it covers.
+        switch (ConnectButtons.Length)
+        {
+            case 2:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Split2);
+                break;
+            case 3:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Street3);
+                break;
+            case 4:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Corner4);
+                break;
+            case 5:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.TopLine5);
+                break;
+            case 6:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Line6);
+                break;
+            case 12:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Split12);
+                break;
+            case 18:
+                UIManager.Instance.SplitIndicatorTxtUpdate(ButtonSplits.Split18);
+                break;
+        }
     }
 
     public void OnPointerExit(PointerEventData eventData)

@@ -122,6 +122,7 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
                         UIManager.Instance.UpdateTotalBalanceGroupJJ();
 
                     }
+                    parentName.RemoveAt(groupBetCount);
                 }
             }
             chip = betHistory.LastOrDefault();
@@ -159,6 +160,9 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
                 // Only GameJJ shows a "Play" caption on an empty button; clearPlay looks for this
                 // text.
                 transform.GetChild(3).GetChild(0).GetComponent<Text>().text = "Play";
+                break;
+                case UIManager.GameType.GameJJ16C:
+                transform.GetChild(3).GetChild(0).GetComponent<Text>().text = "";
                 break;
         }
         transform.GetChild(3).GetComponent<Image>().enabled = false;

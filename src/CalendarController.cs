@@ -97,7 +97,6 @@ public class CalendarController : MonoBehaviour
         int dayCount = 0;
         for (int i = 0; i < _totalDateNum; i++)
         {
-            Text label = _dateItems[i].GetComponentInChildren<Text>();
             _dateItems[i].SetActive(false);
             if (i >= weekday)
             {
@@ -105,7 +104,7 @@ public class CalendarController : MonoBehaviour
                 if (firstDayOfMonth.AddDays(dayCount).Month == firstDayOfMonth.Month)
                 {
                     _dateItems[i].SetActive(true);
-                    label.text = (dayCount + 1).ToString();
+                    _dateItems[i].GetComponentInChildren<Text>().text = (dayCount + 1).ToString();
                     dayCount++;
                 }
             }

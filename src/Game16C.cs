@@ -432,9 +432,9 @@ public class Game16C : MonoBehaviour
             UIManager.Instance.UpdateGameBalance(GameController.Instance.balance.ToString());
         }
 
-        // singleBetWinChips is reset here but never refilled in this method, and doubleBetWinChips
-        // is not reset, so the win dialog shows the total with whatever those two hold.
-        singleBetWinChips = 0;
+        // A card's win is a single win; doubleBetWinChips is never set, so the win dialog shows the
+        // total, the single wins and 0 doubles.
+        singleBetWinChips = s;
         totalBetWinChips = 0;
 
         // The result uses the same two-digit layout as UpdateResult. A seat bet key equal to the
@@ -536,11 +536,12 @@ public class Game16C : MonoBehaviour
             component.EnableDialog(true);
         }
 
-        // Only the regular win dialog gets the pop scale, even when the multiplier dialog is the
-        // one shown.
-        LeanTween.scale(winDialog, new Vector3(1.3f, 1.3f, 1f), 0.3f).setOnComplete(() =>
+        // The dialog shown gets the pop scale, which also brings it back from CloseWinDialog's
+        // shrink.
+        GameObject shown = GameController.Instance.powerSpinValue > 1 ? windialog2X : winDialog;
+        LeanTween.scale(shown, new Vector3(1.3f, 1.3f, 1f), 0.3f).setOnComplete(() =>
         {
-            LeanTween.scale(winDialog, new Vector3(1f, 1f, 1f), 0.15f);
+            LeanTween.scale(shown, new Vector3(1f, 1f, 1f), 0.15f);
         });
         Invoke("CloseWinDialog", 7f);
     }

@@ -491,14 +491,14 @@ public class Game52C : MonoBehaviour
             UIManager.Instance.UpdateGameBalance(GameController.Instance.balance.ToString());
         }
 
-        singleBetWinChips = 0;
+        singleBetWinChips = s;
+        doubleBetWinChips = d;
         totalBetWinChips = 0;
 
         Debug.Log(number + " highlight ");
-        // si is the suit digit and so is the first rank digit only, so for a rank of 10-12 the
-        // name built below is cut short (e.g. "312" gives "31W52").
+        // si is the suit digit and so the whole rank index, one or two digits ("312" gives "312W52").
         string si = number.Substring(0, 1);
-        string so = number.Substring(1, 1);
+        string so = number.Substring(1);
         GameController gameCtrl = GameController.Instance;
 
         bool doubleChance = false;
@@ -516,8 +516,6 @@ public class Game52C : MonoBehaviour
         GameObject winButton = GameObject.Find(si + so + "W52");
         Animator Wanim = winButton.GetComponent<Animator>();
         Wanim.Play("winButton");
-        // Only the total is set here; singleBetWinChips was zeroed above and doubleBetWinChips is
-        // not reset, so the win dialog shows whatever those fields hold at that point.
         totalBetWinChips = totalWin;
 
         AudioManager.Instance.wheelSpinSound.Stop();
@@ -601,10 +599,11 @@ public class Game52C : MonoBehaviour
             _windialog.SetWinData(totalBetWinChips.ToString(), singleBetWinChips.ToString(), doubleBetWinChips.ToString(), "");
             _windialog.EnableDialog(true);
         }
-        // This pop animation always targets winDialog, even when the 2X dialog is the one shown.
-        LeanTween.scale(winDialog, new Vector3(1.3f, 1.3f, 1f), 0.3f).setOnComplete(() => {
+        // The dialog shown gets the pop, which also brings it back from CloseWinDialog's shrink.
+        GameObject shown = GameController.Instance.powerSpinValue > 1 ? windialog2X : winDialog;
+        LeanTween.scale(shown, new Vector3(1.3f, 1.3f, 1f), 0.3f).setOnComplete(() => {
 
-            LeanTween.scale(winDialog, new Vector3(1f, 1f, 1f), 0.15f);
+            LeanTween.scale(shown, new Vector3(1f, 1f, 1f), 0.15f);
         });
         Invoke("CloseWinDialog", 7.0f);
     }

@@ -348,11 +348,9 @@ public class GameSpin : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_SW);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
 
-        // Overwrites the win message at once, and the five-second HideMsg timers from both calls
-        // still run.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.isWheelSpinning = false;

@@ -124,6 +124,7 @@ public class GroupButtonJJ : MonoBehaviour
                         if (GameObject.Find(seatNumber).GetComponent<ButtonJJ>())
                         {
                             GameObject.Find(seatNumber).GetComponent<ButtonJJ>().groupBetCount -= 1;
+                            GameObject.Find(seatNumber).GetComponent<ButtonJJ>().parentName.RemoveAt(GameObject.Find(seatNumber).GetComponent<ButtonJJ>().parentName.LastIndexOf(name));
                             UpdateTotalAmount();
                         }
 
@@ -145,6 +146,7 @@ public class GroupButtonJJ : MonoBehaviour
                         if (GameObject.Find(seatNumber).GetComponent<ButtonJJ>())
                         {
                             GameObject.Find(seatNumber).GetComponent<ButtonJJ>().groupBetCount -= 1;
+                            GameObject.Find(seatNumber).GetComponent<ButtonJJ>().parentName.RemoveAt(GameObject.Find(seatNumber).GetComponent<ButtonJJ>().parentName.LastIndexOf(name));
                             UpdateTotalAmount();
                         }
 
@@ -396,11 +398,11 @@ public class GroupButtonJJ : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case UIManager.GameType.GameJJ:
-                valueChipG.transform.GetChild(0).GetComponent<Text>().text = (GetTotalWinAmt() <= 0) ? "Play" : "Play";
+                valueChipG.transform.GetChild(0).GetComponent<Text>().text = (GetTotalWinAmt() <= 0) ? "Play" : GetTotalWinAmt().ToString();
                 valueChipG.GetComponent<Image>().enabled = (GetTotalWinAmt() > 0);
 
                 transform.GetChild(3).GetComponent<Image>().enabled = false;
-                transform.GetChild(3).GetChild(0).GetComponent<Text>().text = (GetTotalWinAmt() <= 0) ? "Play" : "Play";
+                transform.GetChild(3).GetChild(0).GetComponent<Text>().text = (GetTotalWinAmt() <= 0) ? "Play" : GetTotalWinAmt().ToString();
                 transform.GetChild(3).GetChild(0).GetComponent<Text>().color = (GetTotalWinAmt() <= 0) ? Color.white : Color.white;
                 break;
             case UIManager.GameType.GameJJ16C:

@@ -46,6 +46,7 @@ public class InfoPanel : MonoBehaviour {
     public Text infoMsg;
     public GameObject blocker;
     string data;
+    string historyURL;
     int totalPlay, totalWin, totalEndpoint;
     public Text totalPlayTxt;
     public Text totalWinTxt;
@@ -86,7 +87,7 @@ public class InfoPanel : MonoBehaviour {
               }
           }
 
-          string reportURL = dbUrl + "playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&offset=" + currentOffset;
+          string reportURL = historyURL.Substring(0, historyURL.IndexOf("&offset=")) + "&offset=" + currentOffset;
         Debug.Log(reportURL);
           WWW url = new WWW(reportURL);
           StartCoroutine(loadData(url));
@@ -136,6 +137,7 @@ public class InfoPanel : MonoBehaviour {
                 resultBtn.GetComponent<Image>().sprite = NormalSprite;
                 AudioManager.Instance.PlayMusic(AudioManager.Music.CHIPS_TC);
                 this.gameObject.SetActive(true);
+                PreparePayslip();
                 break;
             case UIManager.GameType.DOUBLE_CHANCE:
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -143,6 +145,7 @@ public class InfoPanel : MonoBehaviour {
                 resultBtn.GetComponent<Image>().sprite = NormalSprite;
                 AudioManager.Instance.PlayMusic(AudioManager.Music.CHIPS_DC);
                 this.gameObject.SetActive(true);
+                PreparePayslip();
                 break;
             default:
                 break;
@@ -171,6 +174,7 @@ public class InfoPanel : MonoBehaviour {
     }
     IEnumerator loadData(WWW url)
     {
+        historyURL = url.url;
         Debug.Log(url.url);
         while (!url.isDone)
         {
@@ -198,10 +202,10 @@ public class InfoPanel : MonoBehaviour {
         else
             infoMsg.text = "";
 
-        while (totalEntry > 200)
+        while (totalEntry > 100)
         {
             totalPages += 1;
-            totalEntry -= 200;
+            totalEntry -= 100;
         }
         if (totalEntry > 0)
         {
@@ -378,7 +382,7 @@ public class InfoPanel : MonoBehaviour {
             GameController.Instance.gameHistoryList.Add(his);
         }
 
-        if (GameController.Instance.gameHistoryList.Count > 1)
+        if (GameController.Instance.gameHistoryList.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -410,6 +414,7 @@ public class InfoPanel : MonoBehaviour {
         }
         pageNumberTxt.text =currentpageNumber.ToString();
         blocker.SetActive(false);
+        historyLoadingPanel.SetActive(false);
         PrepareGameHistory();
     }
     public List<Bets> sort(List<Bets> a)
@@ -1101,6 +1106,21 @@ public class InfoPanel : MonoBehaviour {
     }
     public void PopulatePaySlip(List<PayslipSlot> payslipSlots, int section)
     {
+        int count = 0;
+        GameObject payslipContainer = payCheckTab.transform.GetChild(section - 1).gameObject;
+        ClearPayslip(payslipContainer);
+        foreach (PayslipSlot slot in payslipSlots)
+        {
+            GameObject payslip = Instantiate(BetDetailsItem);
+            payslip.transform.SetParent(payslipContainer.transform.GetChild(0).GetChild(0), false);
+            payslip.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = slot.seat;
+            payslip.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = slot.chip.ToString();
+            payslip.transform.GetChild(2).GetComponent<Text>().text = slot.winPrize.ToString();
+            payslip.name = slot.seat + "P";
+            payslip.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            payslip.transform.localPosition = new Vector3(0, -(count * payslip.GetComponent<RectTransform>().sizeDelta.y + count * 10), 0);
+            count++;
+        }
     }
 
     private void PopulateGameHistory(List<History> gameHistoryList)

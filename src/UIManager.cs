@@ -863,21 +863,21 @@ public class UIManager : MonoBehaviour
 		public void OnRulesPressed()
 		{
 				if (game != null) {
-						game.GetComponent<Game> ().infoPanel.GetComponent<InfoPanel> ().OnRulesPressed ();
+						infoPanel.GetComponent<InfoPanel> ().OnRulesPressed ();
 				}
 		}
 
 		public void OnPayCheckPressed()
 		{
 				if (game != null) {
-						game.GetComponent<Game> ().infoPanel.GetComponent<InfoPanel> ().OnPayCheckPressed ();
+						infoPanel.GetComponent<InfoPanel> ().OnPayCheckPressed ();
 				}
 		}
 
 		public void OnHistoryPressed()
 		{
 				if (game != null) {
-						game.GetComponent<Game> ().infoPanel.GetComponent<InfoPanel> ().OnHistoryPressed ();
+						infoPanel.GetComponent<InfoPanel> ().OnHistoryPressed ();
 				}
 		}
 
@@ -1775,6 +1775,10 @@ public class UIManager : MonoBehaviour
 								game.GetComponent<Game52C> ().infoPanel.GetComponent<InfoPanel> ().OnCloseInfoDialog ();
 								break;
 						case GameType.DOUBLE_CHANCE:
+								game.GetComponent<GameDCPrint> ().infoPanel.GetComponent<InfoPanel> ().OnCloseInfoDialog ();
+								break;
+						case GameType.RT1:
+								game.GetComponent<GameR> ().infoPanel.GetComponent<InfoPanel> ().OnCloseInfoDialog ();
 								break;
 						}
 				}

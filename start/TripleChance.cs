@@ -128,6 +128,7 @@ public static partial class Scenes
         game.RemoveBtn = Btn("Remove", buttons, null);
         game.muteButton = Btn("Mute", buttons, null);
         Btn("Quit", buttons, game.Quit);
+        game.infoPanel = InfoPanel(root);
 
         game.txtInPlay = Label("InPlay", root);
         game.txtTimer = Label("Timer", root);

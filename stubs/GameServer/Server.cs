@@ -316,6 +316,7 @@ namespace GameServer
         {
             Http.Map("/api/getVersion.php", _ => HttpResponse.Json(new { P = "", D = "", M = Settings.ServerVersion }));
             Http.Map("/api/bulletin.php", _ => HttpResponse.Json(new { message = Settings.BulletinMessage, active = Settings.BulletinActive }));
+            InfoEndpoints.Map(this);
         }
     }
 }

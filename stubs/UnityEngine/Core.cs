@@ -189,13 +189,19 @@ namespace UnityEngine
             list.Insert(Math.Clamp(index, 0, list.Count), this);
         }
 
-        // Positions are translation only: a world position is the sum of the local positions up the chain.
+        // Positions are translation and scale, no rotation: a world position is the sum of the local
+        // positions up the chain, each scaled by the scales above it (a canvas's scale shrinks its
+        // units in the world).
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 position
         {
-            get => parentT == null ? localPos : parentT.position + localPos;
-            set => localPos = parentT == null ? value : value - parentT.position;
+            get => parentT == null ? localPos : parentT.position + Scaled(localPos, parentT.lossyScale, false);
+            set => localPos = parentT == null ? value : Scaled(value - parentT.position, parentT.lossyScale, true);
         }
+        internal Vector3 lossyScale => parentT == null ? localScl : Scaled(localScl, parentT.lossyScale, false);
+        static Vector3 Scaled(Vector3 v, Vector3 s, bool divide) => divide
+            ? new Vector3(s.x != 0 ? v.x / s.x : 0, s.y != 0 ? v.y / s.y : 0, s.z != 0 ? v.z / s.z : 0)
+            : new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 forward => Quaternion.Rotate(localRot, new Vector3(0, 0, 1));
