@@ -9,6 +9,7 @@ public static partial class Scenes
     {
         Game16C game = Obj<Game16C>("Game16C", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
         game.chipVPrefab = ChipMarkerPrefab();
         game.betSlotInfoLayer = Obj("BetSlotInfo", root);
         Transform board = Obj("Board", root).transform;

@@ -40,6 +40,7 @@ public static partial class Scenes
     {
         Game52C game = Obj<Game52C>("Game52C", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
         game.buttonPrefab = Card52Prefab();
         game.buttonWheelPrefab = WheelCell52Prefab();
         game.CardSuiteI = Sprites("Suit", 4);

@@ -26,6 +26,7 @@ public static partial class Scenes
     {
         GameDCPrint game = Obj<GameDCPrint>("GameDC", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
         game.singleBetSlotPrefab = SlotPrefab<ButtonDC>("SingleSlot", seat => seat.numberSelection);
         game.doubleBetSlotPrefab = SlotPrefab<ButtonDC>("DoubleSlot", seat => seat.numberSelection);
 

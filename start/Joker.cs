@@ -111,6 +111,7 @@ public static partial class Scenes
     {
         GameJoker game = Obj<GameJoker>("GameJJ", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
         game.chipVPrefab = ChipMarkerPrefab();
         Transform board = Obj("Board", root).transform;
         game.betButtonContainer = CardSeats(board, 3);

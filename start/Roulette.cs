@@ -37,6 +37,7 @@ public static partial class Scenes
     {
         GameR game = Obj<GameR>("GameR", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
 
         GameObject chip = Obj<BetChip>("BetChip", null).gameObject;
         Label("Value", chip.transform);

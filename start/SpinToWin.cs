@@ -21,6 +21,7 @@ public static partial class Scenes
     {
         GameSpin game = Obj<GameSpin>("GameS2W", null);
         Transform root = game.transform;
+        game.infoPanel = InfoPanel(root);
 
         game.singleBetContainer = Obj("Spots", Obj("Board", root).transform);
         GameObject chipImage = Engine.MakePrefab(Obj<Image>("ChipImage", null).gameObject);
