@@ -109,6 +109,7 @@ public static partial class Scenes
         Btn("MonthPrev", popUp, calendar.MonthPrev);
         Btn("MonthNext", popUp, calendar.MonthNext);
         CalendarDateItem item = Obj<CalendarDateItem>("Item1", Obj("Days", popUp).transform);
+        item._calendarInstance = calendar;
         item.gameObject.AddComponent<Image>();
         item.gameObject.AddComponent<Button>().onClick.AddListener(item.OnDateItemClick);
         Label("Day", item.transform);

@@ -192,6 +192,44 @@ public class RouletteTests : IDisposable
         Assert.True(Active(G + "Buttons/Double") && !Active(G + "Buttons/Repeat"));
     }
 
+    [Fact]
+    public void Round_NoMoreBetsWheelToTheNumberItsColourWinsPaidAtTheirOddsHistoryTableCleared()
+    {
+        // The wait after the result gives the ball time to land before the next round.
+        using var c = Open(s => { s.BetSeconds = 3; s.SpinSeconds = 1; s.ResultSeconds = 8; });
+        NewRound(3);
+        Wait(() => !Game.wheelSpinning); // the last round's ball has landed
+        Chip(10);
+        // Every number, and the three groups of which exactly one holds any result.
+        foreach (string spot in Enumerable.Range(0, 38).Select(n => n.ToString()).Concat(new[] { "Red", "Black", "Split0-37" })) Click(Spot(spot));
+        Until(() => Controller.inPlay == 410);
+        Wait(() => Active(G + "ButtonBlocker"));
+        Assert.Equal(Constants.NO_MORE_BETS, Text(G + "Instruction/Message"));
+        Until(() => Controller.inPlay == 0); // the result: the round's bets are off the table
+        Assert.Equal(("", ""), (Chips("5"), Chips("Red")));
+        Assert.True(Game.wheelSpinning);
+        Assert.Equal("", Text(G + "Win0")); // the win shows when the ball lands
+        Draw draw;
+        lock (c.Server.Sync) draw = Room(c).Draws.Last();
+        Assert.Equal(1f, Game.wheelPanel.GetComponent<CanvasGroup>().alpha);
+        int number = int.Parse(draw.Result);
+        string shown = number == 37 ? "00" : draw.Result;
+        int win = draw.Bonus * (10 * 36 + 10 * (number == 0 || number == 37 ? 18 : 2));
+        Assert.Equal((5000 - 410 + win).ToString(), Text(G + "Balance0"));
+        Assert.Equal(5000 - 410 + win, c.Account("demo").Balance);
+        Assert.Equal(shown, Text(G + "History/Row0/Number"));
+        Assert.True(Active(G + "Buttons/Repeat") && Interactable("Repeat"));
+        Until(() => !Game.wheelSpinning);
+
+        WheelR1 wheel = Game.wheel.GetComponent<WheelR1>();
+        Assert.Same(wheel.placeHolders[number], wheel.ball.transform.parent);
+        Assert.Equal(shown, Text(G + "WheelPanel/WheelResult/Number"));
+        Assert.Equal(Game.redButtonID.Contains(shown) ? Color.red : Game.blackButtonID.Contains(shown) ? Color.yellow : Color.green, Game.wheelResultImg.color);
+        Assert.Equal((win.ToString(), win.ToString()), (Text(G + "Win0"), Text(G + "WheelPanel/Win1")));
+        Assert.True(Game.winText0.enabled);
+        Until(() => Text(G + "Instruction/Message") == Constants.PLACE_YOUR_BETS && Game.wheelPanel.GetComponent<CanvasGroup>().alpha == 0);
+    }
+
     [Theory]
     [InlineData("broke", 5000, 10, 0, "Table/Numbers/7")]        // BetButton.OnError
     [InlineData("demo", 15, 10, 1, "Table/Groups/Red")]          // ButtonConnecter.OnError, over the limit
