@@ -10,6 +10,8 @@ public static partial class Scenes
         Game16C game = Obj<Game16C>("Game16C", null);
         Transform root = game.transform;
         game.infoPanel = InfoPanel(root);
+        // 16 Cards' bet details put the seat's text on the line's child 0, not in a seat image.
+        game.infoPanel.GetComponent<global::InfoPanel>().BetDetailsItem = CardDetailRow();
         game.chipVPrefab = ChipMarkerPrefab();
         game.betSlotInfoLayer = Obj("BetSlotInfo", root);
         Transform board = Obj("Board", root).transform;
@@ -79,5 +81,14 @@ public static partial class Scenes
         winDialog.tripleWinTxt = Label("Triple", winDialog.transform);
         game.windialog2X = WinDialog2X(root);
         return Engine.MakePrefab(game.gameObject);
+    }
+
+    static GameObject CardDetailRow()
+    {
+        GameObject row = Obj("DetailRow", null);
+        Label("Seat", row.transform);
+        Label("Text", Obj("Chips", row.transform).transform);
+        Label("Prize", row.transform);
+        return Engine.MakePrefab(row);
     }
 }

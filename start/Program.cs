@@ -1,5 +1,5 @@
 // The start: builds the Loader scene, runs frames in real time and carries out the typed commands
-// of one line each (type, click, call, key, wait, show, quit).
+// of one line each (type, click, rclick, hover, call, key, wait, show, quit).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -62,6 +62,9 @@ public static class Program
                     break;
                 case "rclick":
                     Engine.Click(Find(words[1]), true);
+                    break;
+                case "hover":
+                    Engine.Hover(Find(words[1]));
                     break;
                 case "call":
                     Call(Find(words[1]), words[2]);

@@ -175,6 +175,7 @@ public static partial class Scenes
 
         Popup exit = Obj<Popup>("ExitPopup", canvas);
         ui.exitPopup = exit.gameObject;
+        gameManager.AlertBox = exit.gameObject;
         Label("Message", exit.transform, "Do you want to exit?");
         Btn("YesButton", exit.transform, gameManager.Exit);
         Btn("NoButton", exit.transform, exit.OnClose);

@@ -66,6 +66,8 @@ namespace Aptitude {
         public void OnLogout () {
             UIManager.Instance.RestLoginAndLobby (true, false);
             UIManager.Instance.EnableHeader (false);
+            // Header.SwitchToLobby shows the bulletin with the lobby.
+            UIManager.Instance.bulletinMessage.SetActive (false);
         }
 
         public void AddListener () {
@@ -312,10 +314,16 @@ namespace Aptitude {
                     UpdateHistory (data.GetSFSArray ("history"));
                     UpdateBalance (data.GetInt ("balance"));
                     UpdateSeats (data.GetSFSArray ("bets"), false);
+                    UpdateInPlay (data.GetInt ("inPlay"));
                     GameUI.Instance.UpdateMsg (data.GetUtfString ("state") == "bet");
+                    // Joined while the wheel spins: the same state as a player who saw "No More Bets."
+                    if (data.GetUtfString ("state") == "spin") {
+                        OnNoMoreBets ();
+                    }
                     break;
                 case "new_round":
                     OnNewRound (data);
+                    ui.UpdatePowerModeOnRest (powerSpinMode, powerSpinValue);
                     GameUI.Instance.UpdateMsg (true);
                     break;
                 case "timer":
@@ -381,7 +389,10 @@ namespace Aptitude {
             GameUI.Instance.UpdateMsg (false);
             ui.HighLightReset ();
             ui.CancelTweens ();
-            ui.isWheelSpinning = true;
+            // Roulette keeps its own GameR.wheelSpinning; only the other games set this one back.
+            if (ui.gameType != UIManager.GameType.RT1) {
+                ui.isWheelSpinning = true;
+            }
             AudioManager.Instance.wheelSpinSound.Play ();
             switch (ui.gameType) {
                 case UIManager.GameType.TRIPLE_CHANCE:
@@ -490,7 +501,6 @@ namespace Aptitude {
             }
             ClearBoard ();
             UpdateInPlay (0);
-            ui.UpdatePowerModeOnRest (powerSpinMode, powerSpinValue);
             ui.SwitchDouble (false);
             ui.EnablePlayButton (UIManager.ButtonType.REPEAT, previousBet.Count > 0 || previousGroupBet.Count > 0);
         }
@@ -507,6 +517,8 @@ namespace Aptitude {
                         game.winDialog.GetComponent<WinDialog> ().SetWinData (win.ToString (), data.GetInt ("s").ToString (), data.GetInt ("d").ToString (), data.GetInt ("t").ToString ());
                         game.winDialog.GetComponent<WinDialog> ().EnableDialog (true);
                     }
+                    // CloseWinDialog shrinks the dialog to 0.1 as it hides it: the next one opens at full size.
+                    (powerSpinValue > 1 ? game.windialog2X : game.winDialog).transform.localScale = Vector3.one;
                     ui.ShowWinDialog ();
                     break;
                 case UIManager.GameType.DOUBLE_CHANCE:
@@ -519,6 +531,8 @@ namespace Aptitude {
                         gameDC.winDialog.GetComponent<WinDialog> ().SetWinData (win.ToString (), data.GetInt ("s").ToString (), data.GetInt ("d").ToString (), "");
                         gameDC.winDialog.GetComponent<WinDialog> ().EnableDialog (true);
                     }
+                    // CloseWinDialog shrinks the dialog to 0.1 as it hides it: the next one opens at full size.
+                    (powerSpinValue > 1 ? gameDC.windialog2X : gameDC.winDialog).transform.localScale = Vector3.one;
                     break;
                 case UIManager.GameType.GameS2W:
                     // GameSpin.ShowWinDialog is empty and UIManager.ShowWinDialog knows only Game:

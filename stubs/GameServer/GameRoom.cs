@@ -300,6 +300,7 @@ namespace GameServer
             m.PutInt("timer", Phase == RoundPhase.Bet ? betLeft : 0);
             m.PutUtfString("drawTime", round.DrawTime);
             m.PutInt("balance", user.Account.Balance);
+            m.PutInt("inPlay", player?.InPlay ?? 0);
             m.PutSFSArray("history", History());
             m.PutSFSObject("prices", Rules.Prices());
             m.PutSFSArray("bets", SeatTotals(player != null ? player.Totals.Keys : Enumerable.Empty<string>(), player));

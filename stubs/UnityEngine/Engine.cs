@@ -1,6 +1,6 @@
 // Part of the stand-in of the Unity engine for this project, not the engine itself:
 // the host API. The start program and the tests drive the stand-in through this class only:
-// they register scene builders, load the first scene, run frames, press keys and click.
+// they register scene builders, load the first scene, run frames, press keys, click and hover.
 using System;
 using System.Linq;
 using System.Threading;
@@ -98,6 +98,7 @@ namespace UnityEngine
             LeanTween.Clear();
             Web.Clear();
             PlayerPrefs.Forget();
+            hovered = null;
         }
 
         /// <summary>"Root/child/grandchild" from a root of the loaded scene, active or not.</summary>
@@ -146,6 +147,35 @@ namespace UnityEngine
                 return true;
             }
             return false;
+        }
+
+        static GameObject hovered;
+
+        /// <summary>
+        /// The pointer moves onto the object: OnPointerExit of the object hovered before, then
+        /// OnPointerEnter, each on the object's handlers or, with none there, its nearest ancestor's.
+        /// </summary>
+        public static void Hover(GameObject go)
+        {
+            var data = new PointerEventData(EventSystem.current);
+            Send<IPointerExitHandler>(hovered, h => h.OnPointerExit(data));
+            hovered = go != null && go.activeInHierarchy ? go : null;
+            Send<IPointerEnterHandler>(hovered, h => h.OnPointerEnter(data));
+        }
+
+        static void Send<T>(GameObject go, Action<T> call)
+        {
+            for (var t = go != null ? go.transform : null; t != null; t = t.parent)
+            {
+                var receivers = t.gameObject.components.Where(c => !c.destroyed && (!(c is Behaviour b) || b.enabled)).OfType<T>().ToList();
+                if (receivers.Count == 0) continue;
+                foreach (var r in receivers)
+                {
+                    try { call(r); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+                return;
+            }
         }
     }
 }

@@ -43,6 +43,29 @@ public class Cards16Tests : CardTable
     }
 
     [Fact]
+    public void InfoDetails_ListEachCardBetWithItsPrize()
+    {
+        using var c = Open(s => { s.BetSeconds = 2; s.SpinSeconds = 0; s.ResultSeconds = 0; s.Seed = PlainSeed; });
+        NewRound(2);
+        Chip(10);
+        Click(Card("12"));
+        Click(Card("31"));
+        Until(() => Text(G + "InPlay0") == "20");
+        Wait(() => Text(G + "InPlay0") == "0");
+        Ticket ticket;
+        lock (c.Server.Sync) ticket = c.Server.Tickets.All.Single();
+        Press("Info");
+        string H = G + "InfoPanel/HistoryTab/";
+        Until(() => Find(H + "List/Viewport/Content").transform.childCount == 1);
+        Click(H + "List/Viewport/Content/0H");
+        Click(H + "Details");
+        Transform details = Find(H + "BetDetails/List/Viewport/Content").transform;
+        Assert.Equal(new[] { ("JD", "10", ticket.Wins["12"].ToString()), ("KS", "10", ticket.Wins["31"].ToString()) },
+            new[] { "12D", "31D" }.Select(n => details.Find(n)).Select(t => (t.GetChild(0).GetComponent<Text>().text,
+                t.GetChild(1).GetChild(0).GetComponent<Text>().text, t.GetChild(2).GetComponent<Text>().text)));
+    }
+
+    [Fact]
     public void BetCardsRowsAndColumns_EachCardGetsTheChip()
     {
         using var c = Open();
@@ -118,6 +141,7 @@ public class Cards16Tests : CardTable
         Assert.True(Active(G + "WheelPanel/Highlight"));
         Wait(() => Find(G + "WheelPanel").transform.localPosition.x == 0);  // the panel slid in
         Wait(() => Text(G + "InPlay0") == "0");
+        Assert.True(UIManager.Instance.wheel.GetComponent<WheelJJ>().coinPS.gameObject.activeSelf);  // the panel stays till the next round
         Assert.Equal(draws + 1, Room(c).Draws.Count);
         return Room(c).Draws.Last();
     }

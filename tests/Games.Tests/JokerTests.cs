@@ -257,6 +257,24 @@ public class JokerTests : CardTable
         Wait(() => Text(G + "Message") == "" && !Active(G + "ButtonBlocker"));
     }
 
+    [Fact]
+    public void OpenedWhileTheWheelSpins_ResultPaysAndClearsTheBoard()
+    {
+        using var c = Open(s => { s.BetSeconds = 3; s.SpinSeconds = 3; s.ResultSeconds = 1; });
+        NewRound(3);
+        Chip(10);
+        foreach (Transform card in Find(G + "Board/Cards").transform) Click(Card(card.name));
+        Until(() => Text(G + "InPlay0") == "120");
+        Press("Quit");
+        Wait(() => Room(c).Phase == RoundPhase.Spin);
+        Click("Canvas/Lobby/Tabs/Tab0/Joker");
+        Until(() => Active(G + "Message") && Text(G + "Message") == Constants.NO_MORE_BETS);
+        Wait(() => Text(G + "InPlay0") == "0");
+        Assert.Equal(("110", "4990.00"), (Text(G + "Win0"), Text("Canvas/Header/GameHeader/Balance")));
+        Assert.Empty(Bets);
+        Assert.Equal("Play", Caption(Card("00")));
+    }
+
     [Theory]
     [InlineData("broke", "card", nameof(Constants.NOT_ENOUGH_POINTS))]
     [InlineData("demo", "group", nameof(Constants.MAX_LIMIT_REACHED))]

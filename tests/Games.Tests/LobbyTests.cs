@@ -146,6 +146,7 @@ public class LobbyTests
         Click("Canvas/AlertDialog/CloseButton");
         Click(Header + "LogoutButton");
         Until(() => Active("Canvas/Login"));
+        Assert.False(Active("Canvas/Bulletin"));
         c.LogIn("demo", "fresh42");
         Assert.Equal("fresh42", c.Account("demo").Password);
     }

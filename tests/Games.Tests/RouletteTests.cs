@@ -4,7 +4,6 @@ using System.Linq;
 using Aptitude;
 using GameServer;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Client;
@@ -117,7 +116,7 @@ public class RouletteTests : IDisposable
         Assert.True(Interactable("Clear") && Interactable("Double") && Interactable("Remove") && Active(G + "Buttons/Double"));
         foreach (var (group, odds) in groups)
         {
-            Find(Spot(group)).GetComponent<ButtonConnecter>().OnPointerEnter(new PointerEventData(EventSystem.current));
+            Engine.Hover(Find(Spot(group)));
             Assert.Equal(odds, Text(G + "SplitIndicator"));
         }
     }
@@ -220,6 +219,7 @@ public class RouletteTests : IDisposable
         Assert.Equal(shown, Text(G + "History/Row0/Number"));
         Assert.True(Active(G + "Buttons/Repeat") && Interactable("Repeat"));
         Until(() => !Game.wheelSpinning);
+        Assert.False(UIManager.Instance.isWheelSpinning);  // Escape still opens the exit popup
 
         WheelR1 wheel = Game.wheel.GetComponent<WheelR1>();
         Assert.Same(wheel.placeHolders[number], wheel.ball.transform.parent);

@@ -59,5 +59,6 @@ public class StartTests
         Click("Canvas/ExitPopup/YesButton");
         Engine.Frame(0.02f);
         Assert.True(Engine.QuitRequested);
+        Assert.False(Active("Canvas/ExitPopup"));
     }
 }

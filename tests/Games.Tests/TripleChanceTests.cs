@@ -330,6 +330,12 @@ public class TripleChanceTests : IDisposable
         Until(() => Text(G + "ButtonControl/Tray1/Win") == ticket.S.ToString());
         Assert.Equal((ticket.D.ToString(), ticket.T.ToString()), (Text(G + "ButtonControl/Tray2/Win"), Text(G + "ButtonControl/Tray3/Win")));
         Until(() => !Active(G + "BetSlotInfo/WinDialog") && !Active(G + "WinDialog2X"));
+
+        NewRound(3);
+        round = Room(c).RoundId;
+        Press("Repeat");
+        AwaitResult(c, round);
+        Assert.Equal(Vector3.one, Find(G + (power ? "WinDialog2X" : "BetSlotInfo/WinDialog")).transform.localScale);
     }
 
     [Theory]
@@ -382,6 +388,7 @@ public class TripleChanceTests : IDisposable
         Assert.Equal(UIManager.GameType.NO_GAME, UIManager.Instance.gameType);
         Click("Canvas/Lobby/Tabs/Tab0/TripleChance");
         Until(() => Active(G + "Board") && SeatBet("5") == "10"); // the server keeps the round's bets
+        Assert.Equal("10", Text(G + "InPlay"));
         Engine.Frame(0.02f);
         Chip(10);
         Bet("5");
