@@ -128,7 +128,7 @@ public static class Program
         return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The active objects under PATH (every root when none) with their texts, toggles and interactable flags.</summary>
+    /// <summary>The active objects under PATH (every root when none) with their texts, toggles, interactable flags and a scale other than 1.</summary>
     public static string Show(string path)
     {
         var text = new StringBuilder();
@@ -175,6 +175,10 @@ public static class Program
         if (selectable != null && !selectable.interactable)
         {
             line += " (not interactable)";
+        }
+        if (!t.localScale.Equals(Vector3.one))
+        {
+            line += " (scale " + t.localScale.x + ")";
         }
         text.AppendLine(line);
         for (int i = 0; i < t.childCount; i++)
