@@ -164,9 +164,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Every message logged, as printed after "LOG: " (warnings, errors and exceptions prefixed).</summary>
-        public static event Action<string> onLog;
-
         public static void Log(object message) => Write(Text(message));
         public static void LogWarning(object message) => Write("WARNING: " + Text(message));
         public static void LogError(object message) => Write("ERROR: " + Text(message));
@@ -174,7 +171,6 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             Console.Error.WriteLine("EXCEPTION: " + e);
-            onLog?.Invoke("EXCEPTION: " + e.GetType().Name + ": " + e.Message);
         }
 
         static string Text(object message) => message == null ? "Null" : message.ToString();
@@ -182,7 +178,6 @@ namespace UnityEngine
         static void Write(string text)
         {
             Console.Out.WriteLine("LOG: " + text.Replace("\r", "").Replace("\n", "\\n"));
-            onLog?.Invoke(text);
         }
     }
 

@@ -45,7 +45,7 @@ public class Cards16Tests : CardTable
     [Fact]
     public void InfoDetails_ListEachCardBetWithItsPrize()
     {
-        using var c = Open(s => { s.BetSeconds = 2; s.SpinSeconds = 0; s.ResultSeconds = 0; s.Seed = PlainSeed; });
+        using var c = Open(s => { s.BetSeconds = 2; s.SpinSeconds = 1; s.ResultSeconds = 0; s.Seed = PlainSeed; });
         NewRound(2);
         Chip(10);
         Click(Card("12"));

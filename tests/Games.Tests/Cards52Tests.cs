@@ -9,21 +9,8 @@ using Xunit;
 using static Client;
 
 /// <summary>Issue 9: 52 Cards through Game52C, Button52C and GameController, against the server stand-in.</summary>
-public class Cards52Tests : IDisposable
+public class Cards52Tests : FailsOnThrow
 {
-    // What the scripts throw: the engine stand-in and the Sfs2X replacement (the replies' handlers)
-    // write it to stderr.
-    readonly System.IO.TextWriter stderr = Console.Error;
-    readonly System.IO.StringWriter thrown = new System.IO.StringWriter();
-
-    public Cards52Tests() => Console.SetError(thrown);
-
-    public void Dispose()
-    {
-        Console.SetError(stderr);
-        Assert.Equal("", thrown.ToString());
-    }
-
     const string G = "Canvas/Game52C(Clone)/";
     const int BetSeconds = 6;
     // The room's first draws: seed 2 gives 31 (the 2 of clubs), seed 3 311 (the queen of clubs),
@@ -41,9 +28,8 @@ public class Cards52Tests : IDisposable
         return c;
     }
 
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 20) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
+    /// <summary>Runs frames for up to about 20 s of real time (rounds run on the server's clock).</summary>
+    static void Wait(Func<bool> done) => Client.Wait(done, 20);
 
     /// <summary>Runs until betting is open with at least four seconds of it left.</summary>
     static void Betting() => Wait(() => !Active(G + "ButtonBlocker") && int.Parse(Text(G + "Timer").Split(':')[1]) >= 4);

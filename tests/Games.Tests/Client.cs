@@ -56,6 +56,10 @@ public sealed class Client : IDisposable
         Start();
     }
 
+    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
+    public static void Wait(Func<bool> done, float realSeconds = 15) =>
+        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
+
     /// <summary>Runs frames until done; 100 s of frame time is about 5 s of real time for replies to come.</summary>
     public static void Until(Func<bool> done) =>
         Assert.True(Engine.RunUntil(done, timeoutSeconds: 100, realTime: false), "timed out");
@@ -107,5 +111,23 @@ public sealed class Client : IDisposable
         Server?.Stop();
         Engine.Reset();
         File.Delete(Prefs);
+    }
+}
+
+/// <summary>
+/// A game test that fails on what the scripts throw: the engine stand-in and the client library's
+/// dispatch of replies to their listeners write it to stderr.
+/// </summary>
+public abstract class FailsOnThrow : IDisposable
+{
+    readonly TextWriter stderr = Console.Error;
+    readonly StringWriter thrown = new StringWriter();
+
+    protected FailsOnThrow() => Console.SetError(thrown);
+
+    public void Dispose()
+    {
+        Console.SetError(stderr);
+        Assert.True(thrown.ToString() == "", thrown.ToString());
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 using static Client;
 
 /// <summary>Issue 5: Double Chance through GameDCPrint, ButtonDC and GroupBtnDC, against the server stand-in.</summary>
-public class DoubleChanceTests : IDisposable
+public class DoubleChanceTests : FailsOnThrow
 {
     const string G = "Canvas/GameDC(Clone)/";
     const string Singles = G + "Board/Singles/";
@@ -16,18 +16,6 @@ public class DoubleChanceTests : IDisposable
     const string Rows = G + "Board/DoubleGroups/Rows/";
     const string Columns = G + "Board/DoubleGroups/Columns/";
     const string Buttons = G + "Buttons/";
-
-    // What the scripts throw (logged by the engine stand-in or the client library) fails the test.
-    readonly System.IO.TextWriter stderr = Console.Error;
-    readonly System.IO.StringWriter errors = new System.IO.StringWriter();
-
-    public DoubleChanceTests() => Console.SetError(errors);
-
-    public void Dispose()
-    {
-        Console.SetError(stderr);
-        Assert.True(errors.ToString() == "", errors.ToString());
-    }
 
     static Client Server(Action<Settings> configure) =>
         new Client(s => { s.BetSeconds = 60; s.Seed = 1; configure?.Invoke(s); });
@@ -44,10 +32,6 @@ public class DoubleChanceTests : IDisposable
 
     static Client Open(Action<Settings> configure = null, string name = "demo", string password = "demo123") =>
         Open(Server(configure), name, password);
-
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 15) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
 
     static string Seat(string seat) => (seat.Length == 1 ? Singles : Doubles) + seat;
     static string SeatBet(string seat) => Text(Seat(seat) + "/Bet");

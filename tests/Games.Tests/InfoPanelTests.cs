@@ -9,23 +9,8 @@ using static Client;
 
 /// <summary>Issue 11: the info panel of Triple Chance through InfoPanel, Report and CalendarController, against
 /// the server stand-in's history, results and report endpoints after rounds the test plays.</summary>
-public class InfoPanelTests : IDisposable
+public class InfoPanelTests : FailsOnThrow
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public InfoPanelTests() => Debug.onLog += OnLog;
-
-    void OnLog(string line)
-    {
-        if (line.StartsWith("EXCEPTION")) exceptions.Add(line);
-    }
-
-    public void Dispose()
-    {
-        Debug.onLog -= OnLog;
-        Assert.Empty(exceptions);
-    }
-
     const string G = "Canvas/Game90(Clone)/";
     const string P = G + "InfoPanel/";
     const string H = P + "HistoryTab/";
@@ -42,10 +27,6 @@ public class InfoPanelTests : IDisposable
         Click(G + "Chips/Chip10");
         return c;
     }
-
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 15) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
 
     static GameRoom Room(Client c) => (GameRoom)c.Server.FindRoom("TripleChance");
 

@@ -9,9 +9,8 @@ using Xunit;
 using static Client;
 
 /// <summary>What the card games' tests share: the game's prefab path, its cards, groups and buttons.</summary>
-public class CardTable : IDisposable
+public class CardTable : FailsOnThrow
 {
-    readonly List<string> exceptions = new List<string>();
     readonly string room;
     readonly Func<int, string> timer;
     protected readonly string G;
@@ -21,18 +20,6 @@ public class CardTable : IDisposable
         this.timer = timer;
         this.room = room;
         G = "Canvas/" + prefab + "(Clone)/";
-        Debug.onLog += OnLog;
-    }
-
-    void OnLog(string line)
-    {
-        if (line.StartsWith("EXCEPTION")) exceptions.Add(line);
-    }
-
-    public void Dispose()
-    {
-        Debug.onLog -= OnLog;
-        Assert.Empty(exceptions);
     }
 
     protected const string NotEnough = "NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR";
@@ -47,10 +34,6 @@ public class CardTable : IDisposable
         Engine.Frame(0.02f); // the cards' and groups' Start
         return c;
     }
-
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    protected static void Wait(Func<bool> done, float realSeconds = 15) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
 
     protected GameRoom Room(Client c) => (GameRoom)c.Server.FindRoom(room);
     /// <summary>Runs until a round's betting has just opened (its timer still at the full betting time).</summary>

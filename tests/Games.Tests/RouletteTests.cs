@@ -9,23 +9,8 @@ using Xunit;
 using static Client;
 
 /// <summary>Issue 10: Roulette through GameR, BetButton, ButtonConnecter, WheelR1 and GameController, against the server stand-in.</summary>
-public class RouletteTests : IDisposable
+public class RouletteTests : FailsOnThrow
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public RouletteTests() => Debug.onLog += OnLog;
-
-    void OnLog(string line)
-    {
-        if (line.StartsWith("EXCEPTION")) exceptions.Add(line);
-    }
-
-    public void Dispose()
-    {
-        Debug.onLog -= OnLog;
-        Assert.Empty(exceptions);
-    }
-
     const string G = "Canvas/GameR(Clone)/";
     const int Seed = 21;
 
@@ -38,9 +23,6 @@ public class RouletteTests : IDisposable
         Engine.Frame(0.02f); // the spots' and markers' Start
         return c;
     }
-
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 15) => Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
 
     static string Spot(string name) => G + "Table/" + (RouletteGame.SingleNumber(name) >= 0 ? "Numbers/" : "Groups/") + name;
     /// <summary>The total on a spot's chip marker ("" when hidden), and on its marker on the wheel's bet board.</summary>

@@ -9,23 +9,8 @@ using Xunit;
 using static Client;
 
 /// <summary>Issue 6: Spin to Win through GameSpin, Button_STW and GameController, against the server stand-in.</summary>
-public class SpinToWinTests : IDisposable
+public class SpinToWinTests : FailsOnThrow
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public SpinToWinTests() => Debug.onLog += OnLog;
-
-    void OnLog(string line)
-    {
-        if (line.StartsWith("EXCEPTION")) exceptions.Add(line);
-    }
-
-    public void Dispose()
-    {
-        Debug.onLog -= OnLog;
-        Assert.Empty(exceptions);
-    }
-
     const string G = "Canvas/GameS2W(Clone)/";
     const int BetSeconds = 4;
     // The room's first three draws: seed 11 gives 9 with no multiplier each time, seed 19 5, 1, 6
@@ -43,9 +28,8 @@ public class SpinToWinTests : IDisposable
         return c;
     }
 
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 20) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
+    /// <summary>Runs frames for up to about 20 s of real time (rounds run on the server's clock).</summary>
+    static void Wait(Func<bool> done) => Client.Wait(done, 20);
 
     /// <summary>Runs until betting is open with at least two seconds of it left.</summary>
     static void Betting() => Wait(() => !Active(G + "ButtonBlocker") && int.Parse(Text(G + "Timer").Split(':')[1]) >= 2);

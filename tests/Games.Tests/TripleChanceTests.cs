@@ -9,23 +9,8 @@ using Xunit;
 using static Client;
 
 /// <summary>Issue 4: Triple Chance through Game, UISetup, GroupBtnScript and GameController, against the server stand-in.</summary>
-public class TripleChanceTests : IDisposable
+public class TripleChanceTests : FailsOnThrow
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public TripleChanceTests() => Debug.onLog += OnLog;
-
-    void OnLog(string line)
-    {
-        if (line.StartsWith("EXCEPTION")) exceptions.Add(line);
-    }
-
-    public void Dispose()
-    {
-        Debug.onLog -= OnLog;
-        Assert.Empty(exceptions);
-    }
-
     const string G = "Canvas/Game90(Clone)/";
     const string Board = G + "Board/";
     const string NotEnough = "NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR";
@@ -43,10 +28,6 @@ public class TripleChanceTests : IDisposable
         Engine.Frame(0.02f); // the seats' Start
         return c;
     }
-
-    /// <summary>Runs frames for up to about realSeconds of real time (rounds run on the server's clock).</summary>
-    static void Wait(Func<bool> done, float realSeconds = 15) =>
-        Assert.True(Engine.RunUntil(done, realSeconds * 20), "timed out");
 
     /// <summary>Runs until a round's betting has just opened (its timer still at the full betting time).</summary>
     static void NewRound(int betSeconds) => Wait(() => Text(G + "Timer") == betSeconds.ToString("D2"));
