@@ -109,12 +109,7 @@ public static partial class Scenes
             Label("Time", item);
         }
 
-        WinDialog winDialog = Obj<WinDialog>("WinDialog", root);
-        game.winDialogPrefab = winDialog.gameObject;
-        winDialog.totalWinTxt = Label("Total", winDialog.transform);
-        winDialog.singleWinTxt = Label("Single", winDialog.transform);
-        winDialog.doubleWinTxt = Label("Double", winDialog.transform);
-        winDialog.tripleWinTxt = Label("Triple", winDialog.transform);
+        game.winDialogPrefab = SectionWinDialog(root);
         game.windialog2X = WinDialog2X(root);
         return Engine.MakePrefab(game.gameObject);
     }

@@ -171,14 +171,20 @@ public static partial class Scenes
             trays.winTxt[i] = Label("Win", trays.trays[i].transform);
         }
 
-        WinDialog winDialog = Obj<WinDialog>("WinDialog", root);
-        game.winDialogPrefab = winDialog.gameObject;
-        winDialog.totalWinTxt = Label("Total", winDialog.transform);
-        winDialog.singleWinTxt = Label("Single", winDialog.transform);
-        winDialog.doubleWinTxt = Label("Double", winDialog.transform);
-        winDialog.tripleWinTxt = Label("Triple", winDialog.transform);
+        game.winDialogPrefab = SectionWinDialog(root);
         game.windialog2X = WinDialog2X(root);
         return Engine.MakePrefab(game.gameObject);
+    }
+
+    /// <summary>The win dialog: the total, and the singles', doubles' and triples' wins.</summary>
+    static GameObject SectionWinDialog(Transform parent)
+    {
+        WinDialog dialog = Obj<WinDialog>("WinDialog", parent);
+        dialog.totalWinTxt = Label("Total", dialog.transform);
+        dialog.singleWinTxt = Label("Single", dialog.transform);
+        dialog.doubleWinTxt = Label("Double", dialog.transform);
+        dialog.tripleWinTxt = Label("Triple", dialog.transform);
+        return dialog.gameObject;
     }
 
     static GameObject WinDialog2X(Transform parent)
