@@ -458,7 +458,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayNumberSounds(int index)
     {
-        musicAudioSource.PlayOneShot(numberClips[index]);
+        effectsAudioSource.PlayOneShot(numberClips[index]);
     }
 
     /// <summary>

@@ -181,7 +181,22 @@ public class InfoPanel : MonoBehaviour {
             yield return null;
         }
         data = jsonData(url);
-        JsonData jsonvale = JsonMapper.ToObject(data);
+        JsonData jsonvale = null;
+        try
+        {
+            jsonvale = JsonMapper.ToObject(data);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+        }
+        if (jsonvale == null || !jsonvale.IsObject)
+        {
+            infoMsg.text = "Error Connecting to server";
+            blocker.SetActive(false);
+            historyLoadingPanel.SetActive(false);
+            yield break;
+        }
 
         int ticketId, playedChips, winChips, bonusSpin, gameId;
         bool cash, active;
@@ -405,6 +420,7 @@ public class InfoPanel : MonoBehaviour {
                 decreaseBtn.interactable = true;
                 increaseBtn.interactable = true;
             }
+            pageNumberTxt.text =currentpageNumber.ToString();
         }
         else
         {
@@ -412,7 +428,6 @@ public class InfoPanel : MonoBehaviour {
             increaseBtn.interactable = false;
             pageNumberTxt.text = "0";
         }
-        pageNumberTxt.text =currentpageNumber.ToString();
         blocker.SetActive(false);
         historyLoadingPanel.SetActive(false);
         PrepareGameHistory();
@@ -589,7 +604,21 @@ public class InfoPanel : MonoBehaviour {
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData jsonvale = JsonMapper.ToObject(data);
+        JsonData jsonvale = null;
+        try
+        {
+            jsonvale = JsonMapper.ToObject(data);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+        }
+        if (jsonvale == null || !(jsonvale.IsObject || jsonvale.IsArray))
+        {
+            resultLoadingPanel.SetActive(false);
+            resultViewBtn.interactable = true;
+            yield break;
+        }
         totalCurrentEntry = 0;
         JsonData datas  = null;
         int totalEntry = 0;
@@ -817,7 +846,7 @@ public class InfoPanel : MonoBehaviour {
         Debug.Log(selectedInt + "selected bet");
         float containerHeight = BetDetailsPaneInitialPosition.y * (GameController.Instance.gameHistoryList[selectedInt].BetS.Count + GameController.Instance.gameHistoryList[selectedInt].BetD.Count + GameController.Instance.gameHistoryList[selectedInt].BetT.Count +GameController.Instance.gameHistoryList[selectedInt].groupBets.Count);
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(BetDetailsPaneInitialPosition.x, BetDetailsPaneInitialPosition.y * containerHeight);
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(BetDetailsPaneInitialPosition.x, containerHeight);
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
           foreach (Bets d in GameController.Instance.gameHistoryList[selectedInt].BetS)
           {

@@ -39,8 +39,8 @@ public class Loader : MonoBehaviour
             yield return webRequest.SendWebRequest();
 
             // Waits until the download handler finishes, in case the body is not complete when the
-            // request yields.
-            while (!webRequest.downloadHandler.isDone)
+            // request yields; a failed request has no body to wait for.
+            while (string.IsNullOrEmpty(webRequest.error) && !webRequest.downloadHandler.isDone)
             {
                 yield return null;
             }

@@ -129,16 +129,24 @@ public class Report : MonoBehaviour
         data = jsonDataParse(url);
         Debug.Log(url.url);
 
-        JsonData fromUrl = JsonMapper.ToObject(data);
-        double playC = (int)fromUrl["playedChips"];
-        double winC = (int)fromUrl["winChips"];
+        try
+        {
+            JsonData fromUrl = JsonMapper.ToObject(data);
+            double playC = (int)fromUrl["playedChips"];
+            double winC = (int)fromUrl["winChips"];
 
-        double claimedC = (int)fromUrl["claimedChips"];
-        double unclaimedC = (int)fromUrl["unClaimedChips"];
-        double commC = (int)fromUrl["stokezPoints"];
-        double ntpC = (int)fromUrl["ntp"];
+            double claimedC = (int)fromUrl["claimedChips"];
+            double unclaimedC = (int)fromUrl["unClaimedChips"];
+            double commC = (int)fromUrl["stokezPoints"];
+            double ntpC = (int)fromUrl["ntp"];
 
-        PopulateGameHistory(playC, winC, claimedC, unclaimedC, commC, ntpC);
+            PopulateGameHistory(playC, winC, claimedC, unclaimedC, commC, ntpC);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+            UIManager.Instance.infoPanel.GetComponent<InfoPanel>().reportBtn.interactable = true;
+        }
         reportViewBtn.interactable = true;
     }
    

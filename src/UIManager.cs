@@ -646,7 +646,7 @@ public class UIManager : MonoBehaviour
 		public void SaveUser()
 		{
 				Aptitude.LoginController logic = GameObject.Find ("Main Camera").GetComponent<Aptitude.LoginController> ();
-				string values = logic.nameInput.text + "," + logic.passInput.text + "," + (rememberMe ? "1" : "0");
+				string values = logic.nameInput.text + ",," + (rememberMe ? "1" : "0");
 
 				Debug.Log ("Saving Data : " + logic.nameInput.text);
 
@@ -660,9 +660,9 @@ public class UIManager : MonoBehaviour
 						Aptitude.LoginController logic = GameObject.Find ("Main Camera").GetComponent<Aptitude.LoginController> ();
 						string data = PlayerPrefs.GetString (Application.identifier + Application.version);
 						string[] values = data.Split (new[] { ',' });
-						if (values [2] == "1") {
-								logic.nameInput.text = values [0];
-								logic.passInput.text = values [1];
+						if (values [values.Length - 1] == "1") {
+								logic.nameInput.text = string.Join (",", values, 0, values.Length - 2);
+								logic.passInput.text = values [values.Length - 2];
 								rememberMeT.isOn = true;
 						} else {
 								logic.nameInput.text = "";
@@ -689,11 +689,11 @@ public class UIManager : MonoBehaviour
 		void Update ()
 		{
 				if (Input.GetKey (KeyCode.C) && Input.GetKey (KeyCode.L) && Input.GetKey (KeyCode.F10)) {
-						PlayerPrefs.DeleteKey ("PJM" + Application.version);
+						PlayerPrefs.DeleteKey (Application.identifier + Application.version);
 				}
 		
 				if (Input.GetKeyDown (KeyCode.Escape) && !isWheelSpinning) {
-						if (!gameLoader.activeInHierarchy || !endLoader.activeInHierarchy) {
+						if (!gameLoader.activeInHierarchy && !endLoader.activeInHierarchy) {
 								if (exitPopup.activeInHierarchy) {
 										exitPopup.SetActive (false);
 								} else {
@@ -1858,6 +1858,7 @@ public class UIManager : MonoBehaviour
 		{
 				popUpMsg.SetActive (true);
 				popUpMsg.transform.GetChild (2).GetComponent<Text> ().text = data;
+				CancelInvoke ("hideMsgPopUp");
 				Invoke ("hideMsgPopUp", 2f);
 		}
 

@@ -92,7 +92,7 @@ namespace UnityEngine.Networking
         internal bool done;
         internal string body = "";
 
-        /// <summary>True once the request has finished, successfully or not.</summary>
+        /// <summary>True once the body has come; as in the engine, never after a connection error.</summary>
         public bool isDone => done;
         public string text => body;
     }
@@ -116,7 +116,7 @@ namespace UnityEngine.Networking
             Web.Get(url, (t, d, e) =>
             {
                 handler.body = t;
-                handler.done = true;
+                handler.done = e == null || e.StartsWith("HTTP/");
                 failure = e;
                 done = true;
                 op.done = true;

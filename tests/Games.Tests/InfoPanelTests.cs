@@ -115,6 +115,7 @@ public class InfoPanelTests : FailsOnThrow
         Click(H + "Details");
         Transform details = Content(H + "BetDetails/List/Viewport/Content");
         Assert.Equal(new[] { "5D", "42D" }, details.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(2 * 50f, details.GetComponent<RectTransform>().sizeDelta.y); // 50 a line
         Assert.Equal("Single : 5", Cell(details.Find("5D"), "Seat"));
         Assert.Equal("10", Cell(details.Find("5D"), "Chips"));
         Assert.Equal(tickets[0].Wins["5"].ToString(), details.Find("5D/Prize").GetComponent<Text>().text);
@@ -140,6 +141,25 @@ public class InfoPanelTests : FailsOnThrow
         Click(H + "Previous");
         Until(() => Text(H + "Page") == "1" && Content(Rows).childCount == 100);
         Assert.Equal(tickets[0].Id.ToString(), Cell(Content(Rows).Find("0H"), "TicketIDTxt"));
+    }
+
+    /// <summary>An error page for the history, the results and the report: each tab is usable again.</summary>
+    [Fact]
+    public void ServerErrorPage_LeavesEveryTabUsable()
+    {
+        using var c = Open(60);
+        foreach (string api in new[] { "playerGamesNew", "listTodayGames", "playerGames" })
+            c.Server.Http.Map("/api/" + api + ".php", _ => new HttpResponse { Status = 500, ContentType = "text/html", Body = "<html>Internal Server Error</html>" });
+        Click(G + "Buttons/Info");
+        Until(() => Text(H + "Message") != "");
+        Assert.Equal("Error Connecting to server", Text(H + "Message"));
+        Assert.False(Active(P + "Blocker") || Active(H + "Loading"));
+        Click(P + "Tabs/Result");
+        Until(() => Find(P + "ResultTab/View").GetComponent<Button>().interactable);
+        Assert.False(Active(P + "ResultTab/Loading"));
+        Click(P + "Tabs/Report");
+        Until(() => Find(R + "View").GetComponent<Button>().interactable);
+        Assert.True(Find(P + "Tabs/Report").GetComponent<Button>().interactable);
     }
 
     [Fact]

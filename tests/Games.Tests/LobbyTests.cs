@@ -61,16 +61,17 @@ public class LobbyTests
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void RememberMe_FillsFieldsOnNextStart(bool remember)
+    public void RememberMe_FillsTheNameOnNextStart(bool remember)
     {
         using var c = new Client();
         c.ToLogin();
         if (remember) Click("Canvas/Login/RememberMe");
         c.LogIn();
+        Assert.DoesNotContain("demo123", System.IO.File.ReadAllText(c.Prefs)); // no password kept on the device
         c.Restart();
         c.ToLogin();
         Assert.Equal(remember ? "demo" : "", Field("Canvas/Login/Username"));
-        Assert.Equal(remember ? "demo123" : "", Field("Canvas/Login/Password"));
+        Assert.Equal("", Field("Canvas/Login/Password"));
         Assert.Equal(remember, Find("Canvas/Login/RememberMe").GetComponent<UnityEngine.UI.Toggle>().isOn);
     }
 
