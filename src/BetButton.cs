@@ -165,9 +165,10 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
         lastBet -= incrementedBet;
             valueUpdates(incrementedBet, true);
+        // Taken off before clear, which resets the play buttons only when nothing is in play.
+        gameController.inPlay -= incrementedBet;
 
         clear();
-        gameController.inPlay -= incrementedBet;
         GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
     }
     public void OnUndo(int chip)

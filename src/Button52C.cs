@@ -198,6 +198,8 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
         lastBet -= totalBet;
         // With undo set, this total is not added to betHistory again.
         valueUpdates(totalBet, true);
+        // Dropped before clear, so that clear sees an empty table and resets the play buttons.
+        gameController.seatBetDict.Remove(seat);
         clear();
         gameController.inPlay -= totalBet;
         Aptitude.GameUI.Instance.UpdateInPlayChips(gameController.inPlay);

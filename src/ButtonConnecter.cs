@@ -291,8 +291,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
 
         lastBet = lastBet - val;
         valueUpdates(val, true);
-        clear();
+        // Taken off before clear, which resets the play buttons only when nothing is in play.
         gameController.inPlay -= val;
+        clear();
         GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
     }
 

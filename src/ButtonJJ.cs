@@ -196,6 +196,8 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
         // Done before clear, which zeroes lastBet anyway.
         lastBet -= chips;
         valueUpdates(chips ,true);
+        // Dropped before clear, so that clear sees an empty table and resets the play buttons.
+        gameController.seatBetDict.Remove(seat);
         clear();
         gameController.inPlay -= chips;
         Aptitude.GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
