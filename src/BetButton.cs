@@ -210,6 +210,10 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
             }
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, true);
 
+            if (!chipV)
+            {
+                updateChip();
+            }
             chipV.SetActive(true);
             chipV.transform.GetChild(0).GetComponent<Text>().text = chip.ToString();
         }

@@ -337,6 +337,8 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
             else
             {
                 updateChipV();
+                chipV.SetActive(true);
+                chipV.transform.GetChild(0).GetComponent<Text>().text = chip.ToString();
             }
 
             if (wheelPlaceHolder)
