@@ -90,6 +90,10 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
                         // Row n covers seats n0-n9; for name "3", i = 4 gives "34".
                         seat = (i + Convert.ToInt32(name) * 10).ToString("D2");
                     }
+                    else if (section == 3)
+                    {
+                        seat = ((tab == 0 ? 0 : tab * 100) + (i + Convert.ToInt32(name) * 10)).ToString("D3");
+                    }
                 }
                 else
                 {
@@ -98,6 +102,10 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
 
                         // Column n covers seats 0n-9n; for name "3", i = 4 gives "43".
                         seat = (i * 10 + Convert.ToInt32(name)).ToString("D2");
+                    }
+                    else if (section == 3)
+                    {
+                        seat = ((tab == 0 ? 0 : tab * 100) + (i * 10 + Convert.ToInt32(name))).ToString("D3");
                     }
                 }
                 if (gameController.seatBetDict.ContainsKey(seat))
@@ -174,8 +182,7 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// Adds the amounts in seatBetDict for the group's ten seats in section 2; other sections leave
-    /// seat null.
+    /// Adds the amounts in seatBetDict for the group's ten seats (section 3's in the tab).
     /// </summary>
     public int GetTotalWinAmt()
     {
@@ -190,6 +197,10 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
 
                     seat = (i + Convert.ToInt32(name) * 10).ToString("D2");
                 }
+                else if (section == 3)
+                {
+                    seat = ((tab == 0 ? 0 : tab * 100) + (i + Convert.ToInt32(name) * 10)).ToString("D3");
+                }
             }
             else
             {
@@ -197,6 +208,10 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
                 {
 
                     seat = (i * 10 + Convert.ToInt32(name)).ToString("D2");
+                }
+                else if (section == 3)
+                {
+                    seat = ((tab == 0 ? 0 : tab * 100) + (i * 10 + Convert.ToInt32(name))).ToString("D3");
                 }
             }
             if (gameController.seatBetDict.ContainsKey(seat))
