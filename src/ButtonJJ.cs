@@ -40,16 +40,11 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Right click undoes only the most recent increment; the local state changes when OnUndo
-        // is called back.
+        // Right click undoes only the most recent increment, as a click in remove mode does (with
+        // its group's counts); the seat's total changes when OnUndo is called back.
         if (eventData.button == PointerEventData.InputButton.Right)
         {
-            int chip =0;
-            if (betHistory.Count > 0)
-            {
-                chip = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(chip, seat,false);
-            }
+            UndoBet();
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_JJ);
         }
     }
@@ -143,6 +138,9 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
             }
             UIManager.Instance.Blink();
         }
+        // The refused bet's tag goes again (group tags added since stay).
+        groupBetCount--;
+        parentName.RemoveAt(parentName.LastIndexOf("S"));
 
     }
 

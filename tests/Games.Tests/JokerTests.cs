@@ -174,6 +174,21 @@ public class JokerTests : CardTable
     }
 
     [Fact]
+    public void RightClickAfterARefusedBet_TakesTheGroupStepBack()
+    {
+        using var c = Open(s => s.MaxBet = 15);
+        Chip(10);
+        Click(Group("AH"));  // the hearts: 00, 10, 20
+        Until(() => Caption(Group("AH")) == "10");
+        Click(Card("00"));   // 20 on 00: refused
+        Until(() => Text(G + "Message") == Constants.MAX_LIMIT_REACHED);
+        Assert.True(Engine.Click(Find(Card("00")), right: true));  // AH's step on 00 comes back
+        Until(() => Caption(Card("00")) == "Play");
+        Assert.Empty(Controller.groupBetDict);  // Double would bet AH again, 00 with it
+        Assert.Equal(Of("10=10 20=10"), Bets);
+    }
+
+    [Fact]
     public void DoubleThenClear()
     {
         using var c = Open();
