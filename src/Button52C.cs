@@ -62,8 +62,8 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
             AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.REPEAT, false);
             Aptitude.GameController.Instance.SendBetRequest(gameObject.name, OnError);
-            // Counted before the bet request has succeeded, so a refused bet still leaves an "S"
-            // entry for a later undo to consume.
+            // Counted before the bet request has succeeded; OnError takes a refused bet's "S" entry
+            // back.
             groupBetCount = groupBetCount + 1;
             parentName.Add("S");
         }
@@ -117,6 +117,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
                     Debug.Log(parentName[groupBetCount] + " last of list");
                     UIManager.Instance.UpdateTotalBalanceGroupJJ();
                 }
+                parentName.RemoveAt(groupBetCount);
             }
 
             // Only the chip amount is sent here; betHistory and the display are updated later
@@ -140,6 +141,8 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
             }
             UIManager.Instance.Blink();
         }
+        groupBetCount = groupBetCount - 1;
+        parentName.RemoveAt(parentName.LastIndexOf("S"));
     }
 
     public void clear()

@@ -240,6 +240,7 @@ public class Cards52Tests : FailsOnThrow
         Bet("05", chip.ToString());
         Click(Spot("05"));
         Until(() => Text(G + "Instruction/Message") == message);
+        Assert.Single(Find(Spot("05")).GetComponent<Button52C>().parentName);  // the refused bet's tag went
         Press("Double");
         Until(() => Active(Alert));
         Assert.Equal(alert, Text(AlertText));
