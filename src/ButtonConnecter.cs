@@ -291,8 +291,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
 
         lastBet = lastBet - val;
         valueUpdates(val, true);
-        clear();
+        // Taken off before clear, which resets the play buttons only when nothing is in play.
         gameController.inPlay -= val;
+        clear();
         GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
     }
 
@@ -336,6 +337,8 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
             else
             {
                 updateChipV();
+                chipV.SetActive(true);
+                chipV.transform.GetChild(0).GetComponent<Text>().text = chip.ToString();
             }
 
             if (wheelPlaceHolder)
