@@ -32,9 +32,7 @@ public class HighLightJJ : MonoBehaviour
             diamondAnim.Play("DiamondAnim");
         }
 
-        // The Animator is switched off before the cross-fade, so the frame animation will not
-        // advance until something enables it again.
-        animator.enabled = false;
+        animator.enabled = true;
         animator.speed = 1f;
         animator.CrossFade("FrameAnim", 0f);
     }

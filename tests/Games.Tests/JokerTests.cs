@@ -231,6 +231,7 @@ public class JokerTests : CardTable
         Assert.Equal((value, suit), (Sprite(G + "Result/Value"), Sprite(G + "Result/Suit")));
         Assert.Equal((value, suit), (Sprite(G + "Highlight/Outer/Value"), Sprite(G + "Highlight/Inner/Suit")));
         Assert.True(Active(G + "Highlight/Frame") && Active(G + "Result"));
+        Assert.True(Find(G + "Highlight/Frame").GetComponent<Animator>() is { enabled: true, state: "FrameAnim" });
         Assert.True(Find(Card(draw.Result) + "/Back").GetComponent<Animator>().enabled);  // it blinks
         Assert.Equal(("110", Color.green), (Text(G + "Win0"), Find(G + "Win0").GetComponent<Text>().color));
         Assert.Equal("4990.00", Text("Canvas/Header/GameHeader/Balance"));
