@@ -87,6 +87,8 @@ public class WheelDC : MonoBehaviour
     public void ShowPowerModeAfterSpin(int powerSpinValue, bool powerSpinMode)
     {
         LeanTween.cancel(powerSpinImg.gameObject);
+        LeanTween.cancel(UIManager.Instance.GetResultTxt().gameObject);
+        UIManager.Instance.GetResultTxt().transform.localScale = new Vector3(1, 1, 1);
         powerSpinImg.transform.localPosition = new Vector3(0, -130, 0);
         powerSpinImg.transform.localScale = new Vector3(1, 1, 1);
         LeanTween.alpha(powerSpinImg.gameObject, 1, 0.1f);
@@ -161,7 +163,7 @@ public class WheelDC : MonoBehaviour
         {
             powerSpinImg.gameObject.SetActive(false);
         }
-        powerSpinImg.color = new Color(255, 255, 255, 255);
+        powerSpinImg.color = new Color(255, 255, 255, 0);
         // A ping-pong count of int.MaxValue keeps these tweens running until they are cancelled.
         // The result text pulses between full size and zero.
         LeanTween.scale(UIManager.Instance.GetResultTxt().gameObject, new Vector3(0, 0, 0), 1).setLoopPingPong(int.MaxValue);

@@ -70,6 +70,8 @@ public class WheelSTW : MonoBehaviour
 
     public void ShowPowerModeAfterSpin(int powerSpinValue, bool powerSpinMode)
     {
+        LeanTween.cancel(UIManager.Instance.GetResultTxt().gameObject);
+        UIManager.Instance.GetResultTxt().transform.localScale = new Vector3(1, 1, 1);
         powerSpinImg.transform.localPosition = new Vector3(-3.5f, -70f, 0);
         powerSpinImg.transform.localScale = new Vector3(1, 1, 1);
         if (!powerSpinMode)
@@ -123,7 +125,7 @@ public class WheelSTW : MonoBehaviour
             UIManager.Instance.GetResultTxt().transform.localPosition = new Vector3(-3.5f, 40f, 0);
             powerSpinImg.gameObject.SetActive(false);
         }
-        powerSpinImg.color = new Color(255, 255, 255, 255);
+        powerSpinImg.color = new Color(255, 255, 255, 0);
         centerWheel.transform.GetChild(0).GetComponent<Animator>().StopPlayback();
         // Both pulses loop without end until LeanTween.cancel is called on these objects.
         LeanTween.scale(UIManager.Instance.GetResultTxt().gameObject, new Vector3(0f, 0f, 0f), 1f).setLoopPingPong(int.MaxValue);
@@ -158,7 +160,7 @@ public class WheelSTW : MonoBehaviour
         // tween.
         LeanTween.cancel(powerSpinImg.GetComponent<RectTransform>());
         LeanTween.scale(powerSpinImg.gameObject, new Vector3(1, 1, 1), 1f);
-        powerSpinImg.transform.position = new Vector3(-3.5f, -70f, 0);
+        powerSpinImg.transform.localPosition = new Vector3(-3.5f, -70f, 0);
         if (powerSpinMode)
         {
             if (powerSpinMode)

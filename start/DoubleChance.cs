@@ -79,6 +79,8 @@ public static partial class Scenes
         {
             Obj<SpinWheelnew>(ring, wheel.transform);
         }
+        // The inner ring's spin clip ends in an animation event for InnerWheel.
+        wheel.transform.Find("innerWheel").gameObject.AddComponent<InnerWheel>();
         Highlight highlight = Obj<Highlight>("Highlight", root);
         game.highlight = highlight.gameObject;
         highlight.midHighlight = Obj("Mid", highlight.transform);

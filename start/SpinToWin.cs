@@ -77,7 +77,8 @@ public static partial class Scenes
         WheelSTW wheel = Obj<WheelSTW>("Wheel", root);
         game.wheel = wheel.gameObject;
         wheel.centerWheel = Obj("CenterWheel", wheel.transform);
-        Obj<Animator>("Spin", wheel.centerWheel.transform);
+        // The spin clip ends in an animation event for InnerWheel.
+        Obj<Animator>("Spin", wheel.centerWheel.transform).gameObject.AddComponent<InnerWheel>();
         wheel.powerSpinImg = Obj<Image>("PowerSpin", wheel.transform, false);
         wheel.powerValSprite = Sprites("PowerValue", 5);
         Obj<SpinWheelnew>("innerWheel", wheel.transform);

@@ -187,8 +187,12 @@ public class DoubleChanceTests : FailsOnThrow
         var wheel = Game.wheel.GetComponent<WheelDC>();
         Assert.Equal("WheelSpin", wheel.centerWheel.GetComponent<Animator>().state);
         Assert.True(Active(G + "ButtonBlocker") && Active(G + "ButtonBlocker2"));
+        Find(G + "Wheel/innerWheel").GetComponent<InnerWheel>().Invoke("OnXAnimComplete", 0); // the spin clip's event
+        Engine.Frame(0.02f);
+        Assert.True(wheel.powerSpinImg.color.a < 1); // the bonus image's pulse fades it
 
         Wait(() => Text(G + "Result") != "");
+        Assert.Equal(Vector3.one, Find(G + "Result").transform.localScale); // the spin's pulse has stopped
         int s = 9 * bonus, d = 90 * bonus, win = s + d;
         Assert.Equal(result, Text(G + "Result"));
         Assert.Equal((result.Substring(0, 1), result.Substring(1, 1)), (Text(G + "Highlight/Mid/Digit"), Text(G + "Highlight/Inner/Digit")));

@@ -171,16 +171,22 @@ public class SpinToWinTests : FailsOnThrow
             Bet(0, "10");
         }
         bool noMoreBets = false, oddsOff = false;
+        float alpha = 1;
         Wait(() =>
         {
+            if (!noMoreBets && Text(G + "Message") == Constants.NO_MORE_BETS) // the spin clip's event
+                Find(G + "Wheel/CenterWheel/Spin").GetComponent<InnerWheel>().Invoke("OnXAnimComplete", 0);
             noMoreBets |= Text(G + "Message") == Constants.NO_MORE_BETS;
             oddsOff |= !Interactable("Odds") && !Interactable("Evens");
+            alpha = Math.Min(alpha, Find(G + "Wheel/PowerSpin").GetComponent<Image>().color.a);
             return Text(G + "Result") != "";
         });
         Draw draw = Room(c).Draws.Last();
         int stake = everySpot ? 100 : 10;
         int win = everySpot || draw.Result == "0" ? 90 * draw.Bonus : 0;
         Assert.True(noMoreBets && oddsOff);
+        Assert.True(alpha < 1); // the bonus image's pulse fades it
+        Assert.Equal(Vector3.one, Find(G + "Result").transform.localScale); // the result's pulse has stopped
         Assert.Equal(everySpot, win > 0);
         Assert.Equal(seed == PowerSeed, draw.Bonus > 1);
 
