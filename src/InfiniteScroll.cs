@@ -43,13 +43,11 @@ public class InfiniteScroll : MonoBehaviour
     {
         if (left)
         {
-            // Assigns a world position to a local position, so the result depends on the parent's
-            // transform.
-            constant.localPosition = leftCursor.position;
+            constant.position = leftCursor.position;
         }
         else
         {
-            constant.localPosition = rightCursor.position;
+            constant.position = rightCursor.position;
         }
     }
     public void cancel()
