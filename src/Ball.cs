@@ -28,7 +28,7 @@ public class Ball : MonoBehaviour
             longPath = false;
         }
 
-        if (offsetPoint.sqrMagnitude > reachDis)
+        if (offsetPoint.sqrMagnitude > reachDis * reachDis)
         {
             offsetPoint = offsetPoint.normalized;
 

@@ -475,9 +475,9 @@ public class WheelRT : MonoBehaviour
         }
         else
         {
-            // For positions up to 12 the walk starts at 26+index and stops before 37, then carries
+            // For positions up to 12 the walk starts at 26+index and ends at 37, then carries
             // on from position 0.
-            for (int i = (26 + index); i < 37; i++)
+            for (int i = (26 + index); i < 38; i++)
             {
                 Debug.Log(i + " i");
                 if (j == 4)
