@@ -150,10 +150,12 @@ namespace Aptitude {
             switch (UIManager.Instance.gameType) {
                 case UIManager.GameType.TRIPLE_CHANCE:
 
-                    // The lookup yields null when the game object is missing or inactive, and the
-                    // next line does not check for it. Only the RT1 branch guards the assignment.
+                    // The lookup yields null when the game object is missing or inactive; the text is
+                    // then skipped and the header below still gets the ID.
                     Text txttitle = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<Game> ().txtRoomID : null;
-                    txttitle.text = roomid;
+                    if (txttitle) {
+                        txttitle.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.GameS2W:
@@ -166,25 +168,33 @@ namespace Aptitude {
                 case UIManager.GameType.DOUBLE_CHANCE:
 
                     Text txttitleDC = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameDCPrint> ().txtRoomID : null;
-                    txttitleDC.text = roomid;
+                    if (txttitleDC) {
+                        txttitleDC.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.GameJJ:
 
                     Text txttitleJJ = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameJoker> ().txtRoomID : null;
-                    txttitleJJ.text = roomid;
+                    if (txttitleJJ) {
+                        txttitleJJ.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.GameJJ16C:
 
                     Text txttitle16C = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<Game16C> ().txtRoomID : null;
-                    txttitle16C.text = roomid;
+                    if (txttitle16C) {
+                        txttitle16C.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.GameJJ52C:
 
                     Text txttitle52C = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<Game52C> ().txtRoomID : null;
-                    txttitle52C.text = roomid;
+                    if (txttitle52C) {
+                        txttitle52C.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.RT1:
@@ -257,33 +267,31 @@ namespace Aptitude {
                 case UIManager.GameType.DOUBLE_CHANCE:
 
                     txttimer = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameDCPrint> ().txtTimer : null;
-                    // The plain ToString has no padding, so 7 shows as "7". The timer text and the
-                    // bar here are not null-checked.
-                    txttimer.text = sec.ToString ();
-                    // The bar fill is the elapsed share of a 120-second round. At sec = 90 it is
-                    // 30/120 = 0.25. It goes above 1 when sec is negative and below 0 when sec is
-                    // over 120.
-                    float seconds_int = 120 - sec;
-                    UIManager.Instance.game.GetComponent<GameDCPrint> ().UpdateTimerBar (seconds_int / 120);
-                    if (sec <= 5) {
-                        txttimer.color = Color.red;
-                    } else {
-                        txttimer.color = Color.white;
+                    if (txttimer != null) {
+                        // The plain ToString has no padding, so 7 shows as "7".
+                        txttimer.text = sec.ToString ();
+                        // The bar fill is the elapsed share of a 120-second round. At sec = 90 it is
+                        // 30/120 = 0.25. It goes above 1 when sec is negative and below 0 when sec is
+                        // over 120.
+                        float seconds_int = 120 - sec;
+                        UIManager.Instance.game.GetComponent<GameDCPrint> ().UpdateTimerBar (seconds_int / 120);
+                        if (sec <= 5) {
+                            txttimer.color = Color.red;
+                        } else {
+                            txttimer.color = Color.white;
+                        }
                     }
                     return;
 
                 case UIManager.GameType.GameJJ:
 
                     txttimer = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameJoker> ().txtTimer : null;
-                    // The colour is set before the null check below, so a missing or inactive game
-                    // object fails here, before the guarded text update is reached.
-                    if (sec <= 5) {
-                        txttimer.color = Color.red;
-                    } else {
-                        txttimer.color = Color.green;
-                    }
-
                     if (txttimer != null) {
+                        if (sec <= 5) {
+                            txttimer.color = Color.red;
+                        } else {
+                            txttimer.color = Color.green;
+                        }
                         txttimer.text = sec.ToString ("D2");
                     }
                     UIManager.Instance.game.GetComponent<GameJoker> ().UpdateImageTimer (sec);
@@ -292,17 +300,15 @@ namespace Aptitude {
                 case UIManager.GameType.GameJJ16C:
 
                     txttimer = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<Game16C> ().txtTimer : null;
-                    // Yellow from 15 down to 6, red at 5 and below, green above 15. The colour is
-                    // set before the null check, as in the GameJJ case.
-                    if (sec <= 15 && sec > 5) {
-                        txttimer.color = Color.yellow;
-                    } else if (sec <= 5) {
-                        txttimer.color = Color.red;
-                    } else {
-                        txttimer.color = Color.green;
-                    }
-
                     if (txttimer != null) {
+                        // Yellow from 15 down to 6, red at 5 and below, green above 15.
+                        if (sec <= 15 && sec > 5) {
+                            txttimer.color = Color.yellow;
+                        } else if (sec <= 5) {
+                            txttimer.color = Color.red;
+                        } else {
+                            txttimer.color = Color.green;
+                        }
                         minutes = Mathf.Floor (sec / 60).ToString ("00");
                         seconds = Mathf.Floor (sec % 60).ToString ("00");
                         txttimer.text = minutes + ":" + seconds;
@@ -315,15 +321,14 @@ namespace Aptitude {
                 case UIManager.GameType.GameJJ52C:
 
                     txttimer = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<Game52C> ().txtTimer : null;
-                    if (sec <= 15 && sec > 5) {
-                        txttimer.color = Color.yellow;
-                    } else if (sec <= 5) {
-                        txttimer.color = Color.red;
-                    } else {
-                        txttimer.color = Color.green;
-                    }
-
                     if (txttimer != null) {
+                        if (sec <= 15 && sec > 5) {
+                            txttimer.color = Color.yellow;
+                        } else if (sec <= 5) {
+                            txttimer.color = Color.red;
+                        } else {
+                            txttimer.color = Color.green;
+                        }
                         minutes = Mathf.Floor (sec / 60).ToString ("00");
                         seconds = Mathf.Floor (sec % 60).ToString ("00");
                         txttimer.text = minutes + ":" + seconds;
