@@ -432,9 +432,9 @@ public class Game16C : MonoBehaviour
             UIManager.Instance.UpdateGameBalance(GameController.Instance.balance.ToString());
         }
 
-        // A card's win is a single win; doubleBetWinChips is never set, so the win dialog shows the
-        // total, the single wins and 0 doubles.
+        // The win dialog shows the total and the single and double wins passed in.
         singleBetWinChips = s;
+        doubleBetWinChips = d;
         totalBetWinChips = 0;
 
         // The result uses the same two-digit layout as UpdateResult. A seat bet key equal to the

@@ -448,7 +448,7 @@ public class GameSpin : MonoBehaviour
         {
             var x = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
             x.offsetMax = new Vector2(0, 20);
-            gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
+            gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
             int a;
             int.TryParse(data, out a);
             gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
