@@ -557,6 +557,7 @@ public class Game : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_TC);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
         
 
@@ -565,7 +566,6 @@ public class Game : MonoBehaviour
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.isWheelSpinning = false;
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
     }
 
     IEnumerator winHighLight(int seat, string bet)

@@ -470,11 +470,9 @@ public class Game16C : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
         
-        // This overwrites the YOU_WIN message straight away. Every UpdateStatusMsg also schedules
-        // a hideMsg, so both calls end up clearing the text.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         // Unblocking the buttons and clearing the spinning flag is the last step, so bets reopen

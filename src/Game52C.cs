@@ -535,11 +535,9 @@ public class Game52C : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
 
-        // This runs straight after YOU_WIN, so the win message is replaced at once, and each call
-        // schedules its own hideMsg.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.isWheelSpinning = false;

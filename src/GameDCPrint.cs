@@ -482,13 +482,11 @@ public class GameDCPrint : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_DC);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
 
 
 
-        // Shown right after the win message and replaces it on the screen; the five-second hide is
-        // set up again.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
 

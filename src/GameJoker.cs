@@ -382,9 +382,6 @@ public class GameJoker : MonoBehaviour
         seat.transform.GetChild(1).GetComponent<SpriteChangeJJ>().PlayAnimation();
         totalBetWinChips = totalWin;
         AudioManager.Instance.wheelSpinSound.Stop();
-        // Both branches end by resetting the status to PLACE_YOUR_BETS, which replaces the YOU_WIN
-        // text straight away; the Invoke from each UpdateStatusMsg call will still clear the
-        // message later.
         if (totalWin>0)
         {
             UpdateStatusMsg(Constants.YOU_WIN);
@@ -397,8 +394,8 @@ public class GameJoker : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         // Clearing the spinning flag comes last so the rest of the UI treats the round as still
