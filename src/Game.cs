@@ -793,12 +793,13 @@ public class Game : MonoBehaviour
     public int totalBetWinChips { get; set; }
 
     /// <summary>
-    /// Each call schedules its own clear after 3 seconds, and earlier schedules are not cancelled.
-    /// A new message can therefore be cleared sooner than 3 seconds after it was set.
+    /// Each call schedules its own clear after 3 seconds and cancels the earlier schedule, so a new
+    /// message stays its full 3 seconds.
     /// </summary>
     public void UpdateStatusMsg(String msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3.0f);
     }
 

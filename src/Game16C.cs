@@ -709,6 +709,7 @@ public class Game16C : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3);
     }
 

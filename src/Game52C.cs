@@ -810,8 +810,9 @@ public class Game52C : MonoBehaviour
         {
             instructionPanel.gameObject.SetActive(true);
             txtMsg.text = msg;
-            // Each message schedules its own hide, so an earlier pending hide can clear a newer
-            // message before its full 3 seconds.
+            // Each message schedules its own hide and drops an earlier pending one, so a newer
+            // message stays its full 3 seconds.
+            CancelInvoke("hideMsg");
             Invoke("hideMsg", 3.0f);
         }
 

@@ -690,8 +690,8 @@ public class GameDCPrint : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
-        // Each call queues one more hide, so an earlier call's hide can blank a newer message
-        // before its five seconds pass.
+        // Each call drops the hide an earlier call queued, so a newer message stays its five seconds.
+        CancelInvoke("HideMsg");
         Invoke("HideMsg", 5.0f);
     }
     private void HideMsg()

@@ -454,8 +454,8 @@ public class GameJoker : MonoBehaviour
     {
         starAnimPanel.SetActive(true);
         starAnimPanel.GetComponent<Animator>().Play("StartPanelAnim");
-        // Called both at startup and on every win, so the panel always hides 5 seconds after the
-        // latest call; earlier pending calls can hide it sooner.
+        // Called both at startup and on every win; the panel hides 5 seconds after the latest call.
+        CancelInvoke("DisableStartAnimPanel");
         Invoke("DisableStartAnimPanel", 5f);
     }
 
@@ -626,8 +626,8 @@ public class GameJoker : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
-        // Each message schedules its own hide after 3 seconds, so an earlier call can clear a
-        // newer message before that message has had its full 3 seconds.
+        // The latest message hides after its full 3 seconds; an earlier pending hide is dropped.
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3f);
     }
 

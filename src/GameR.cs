@@ -580,6 +580,7 @@ public class GameR : MonoBehaviour
     void ShowInstructionPanel()
     {
         instructionPanel.SetActive(true);
+        CancelInvoke("hideIns");
         Invoke("hideIns", 3f);
     }
 

@@ -518,12 +518,13 @@ public class GameSpin : MonoBehaviour
     }
 
     /// <summary>
-    /// Each message starts its own five-second timer, so an older timer can clear a newer message
-    /// early.
+    /// Each message starts its own five-second timer and cancels the older one, so a newer message
+    /// stays its full five seconds.
     /// </summary>
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("HideMsg");
         Invoke("HideMsg", 5f);
     }
 

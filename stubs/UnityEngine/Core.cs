@@ -127,6 +127,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
         public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time);
+        public void CancelInvoke(string methodName) => Runtime.CancelInvoke(this, methodName);
     }
 
     public class Transform : Component, IEnumerable

@@ -477,6 +477,9 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour mb, string method, float time) =>
             invokes.Add((mb, method, Time.time + time, frameCount));
 
+        internal static void CancelInvoke(MonoBehaviour mb, string method) =>
+            invokes.RemoveAll(inv => ReferenceEquals(inv.mb, mb) && inv.method == method);
+
         internal static void ProcessInvokes()
         {
             foreach (var inv in invokes.ToArray())
