@@ -557,6 +557,7 @@ public class Game : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_TC);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
         
 
@@ -565,7 +566,6 @@ public class Game : MonoBehaviour
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.isWheelSpinning = false;
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
     }
 
     IEnumerator winHighLight(int seat, string bet)
@@ -793,12 +793,13 @@ public class Game : MonoBehaviour
     public int totalBetWinChips { get; set; }
 
     /// <summary>
-    /// Each call schedules its own clear after 3 seconds, and earlier schedules are not cancelled.
-    /// A new message can therefore be cleared sooner than 3 seconds after it was set.
+    /// Each call schedules its own clear after 3 seconds and cancels the earlier schedule, so a new
+    /// message stays its full 3 seconds.
     /// </summary>
     public void UpdateStatusMsg(String msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3.0f);
     }
 

@@ -432,9 +432,9 @@ public class Game16C : MonoBehaviour
             UIManager.Instance.UpdateGameBalance(GameController.Instance.balance.ToString());
         }
 
-        // A card's win is a single win; doubleBetWinChips is never set, so the win dialog shows the
-        // total, the single wins and 0 doubles.
+        // The win dialog shows the total and the single and double wins passed in.
         singleBetWinChips = s;
+        doubleBetWinChips = d;
         totalBetWinChips = 0;
 
         // The result uses the same two-digit layout as UpdateResult. A seat bet key equal to the
@@ -470,11 +470,9 @@ public class Game16C : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
         
-        // This overwrites the YOU_WIN message straight away. Every UpdateStatusMsg also schedules
-        // a hideMsg, so both calls end up clearing the text.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         // Unblocking the buttons and clearing the spinning flag is the last step, so bets reopen
@@ -711,6 +709,7 @@ public class Game16C : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3);
     }
 

@@ -535,11 +535,9 @@ public class Game52C : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
 
-        // This runs straight after YOU_WIN, so the win message is replaced at once, and each call
-        // schedules its own hideMsg.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.isWheelSpinning = false;
@@ -812,8 +810,9 @@ public class Game52C : MonoBehaviour
         {
             instructionPanel.gameObject.SetActive(true);
             txtMsg.text = msg;
-            // Each message schedules its own hide, so an earlier pending hide can clear a newer
-            // message before its full 3 seconds.
+            // Each message schedules its own hide and drops an earlier pending one, so a newer
+            // message stays its full 3 seconds.
+            CancelInvoke("hideMsg");
             Invoke("hideMsg", 3.0f);
         }
 

@@ -482,13 +482,11 @@ public class GameDCPrint : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_DC);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
 
 
 
-        // Shown right after the win message and replaces it on the screen; the five-second hide is
-        // set up again.
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
 
@@ -692,8 +690,8 @@ public class GameDCPrint : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
-        // Each call queues one more hide, so an earlier call's hide can blank a newer message
-        // before its five seconds pass.
+        // Each call drops the hide an earlier call queued, so a newer message stays its five seconds.
+        CancelInvoke("HideMsg");
         Invoke("HideMsg", 5.0f);
     }
     private void HideMsg()

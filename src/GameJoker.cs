@@ -382,9 +382,6 @@ public class GameJoker : MonoBehaviour
         seat.transform.GetChild(1).GetComponent<SpriteChangeJJ>().PlayAnimation();
         totalBetWinChips = totalWin;
         AudioManager.Instance.wheelSpinSound.Stop();
-        // Both branches end by resetting the status to PLACE_YOUR_BETS, which replaces the YOU_WIN
-        // text straight away; the Invoke from each UpdateStatusMsg call will still clear the
-        // message later.
         if (totalWin>0)
         {
             UpdateStatusMsg(Constants.YOU_WIN);
@@ -397,8 +394,8 @@ public class GameJoker : MonoBehaviour
         {
             AudioManager.Instance.wheelSpinSound.Stop();
             AudioManager.Instance.PlayEffects(AudioManager.Effects.NO_WIN_JJ);
+            UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         }
-        UpdateStatusMsg(Constants.PLACE_YOUR_BETS);
         ButtonBlocker2.gameObject.SetActive(false);
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         // Clearing the spinning flag comes last so the rest of the UI treats the round as still
@@ -457,8 +454,8 @@ public class GameJoker : MonoBehaviour
     {
         starAnimPanel.SetActive(true);
         starAnimPanel.GetComponent<Animator>().Play("StartPanelAnim");
-        // Called both at startup and on every win, so the panel always hides 5 seconds after the
-        // latest call; earlier pending calls can hide it sooner.
+        // Called both at startup and on every win; the panel hides 5 seconds after the latest call.
+        CancelInvoke("DisableStartAnimPanel");
         Invoke("DisableStartAnimPanel", 5f);
     }
 
@@ -629,8 +626,8 @@ public class GameJoker : MonoBehaviour
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
-        // Each message schedules its own hide after 3 seconds, so an earlier call can clear a
-        // newer message before that message has had its full 3 seconds.
+        // The latest message hides after its full 3 seconds; an earlier pending hide is dropped.
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3f);
     }
 

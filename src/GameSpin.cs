@@ -448,7 +448,7 @@ public class GameSpin : MonoBehaviour
         {
             var x = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
             x.offsetMax = new Vector2(0, 20);
-            gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
+            gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
             int a;
             int.TryParse(data, out a);
             gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
@@ -518,12 +518,13 @@ public class GameSpin : MonoBehaviour
     }
 
     /// <summary>
-    /// Each message starts its own five-second timer, so an older timer can clear a newer message
-    /// early.
+    /// Each message starts its own five-second timer and cancels the older one, so a newer message
+    /// stays its full five seconds.
     /// </summary>
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
+        CancelInvoke("HideMsg");
         Invoke("HideMsg", 5f);
     }
 

@@ -478,7 +478,7 @@ namespace UnityEngine
             invokes.Add((mb, method, Time.time + time, frameCount));
 
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            invokes.RemoveAll(inv => inv.mb == mb && inv.method == method);
+            invokes.RemoveAll(inv => ReferenceEquals(inv.mb, mb) && inv.method == method);
 
         internal static void ProcessInvokes()
         {
