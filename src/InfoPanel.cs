@@ -162,6 +162,21 @@ public class InfoPanel : MonoBehaviour {
         }
         else return "not loaded";
     }
+
+    // The reply as JSON, or null when it is not JSON (an error page, "not loaded"); an empty body
+    // gives JsonData of no type.
+    private JsonData ParseReply(string data)
+    {
+        try
+        {
+            return JsonMapper.ToObject(data);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+            return null;
+        }
+    }
     public void OnReportPressed()
     {
         AudioManager.Instance.PlayEffects(AudioManager.Effects.INFO_BTN_TC);
@@ -181,15 +196,7 @@ public class InfoPanel : MonoBehaviour {
             yield return null;
         }
         data = jsonData(url);
-        JsonData jsonvale = null;
-        try
-        {
-            jsonvale = JsonMapper.ToObject(data);
-        }
-        catch (Exception e)
-        {
-            Debug.Log(e.Message);
-        }
+        JsonData jsonvale = ParseReply(data);
         if (jsonvale == null || !jsonvale.IsObject)
         {
             infoMsg.text = "Error Connecting to server";
@@ -604,15 +611,7 @@ public class InfoPanel : MonoBehaviour {
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData jsonvale = null;
-        try
-        {
-            jsonvale = JsonMapper.ToObject(data);
-        }
-        catch (Exception e)
-        {
-            Debug.Log(e.Message);
-        }
+        JsonData jsonvale = ParseReply(data);
         if (jsonvale == null || !(jsonvale.IsObject || jsonvale.IsArray))
         {
             resultLoadingPanel.SetActive(false);
