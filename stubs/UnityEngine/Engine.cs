@@ -125,28 +125,14 @@ namespace UnityEngine
             if (go == null || !go.activeInHierarchy) return false;
             var system = EventSystem.current;
             var data = new PointerEventData(system) { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left };
-            for (var t = go.transform; t != null; t = t.parent)
+            return Deliver(go, c => c is Button || c is Toggle || c is IPointerClickHandler, (c, at) =>
             {
-                var receivers = t.gameObject.components
-                    .Where(c => !c.destroyed && (!(c is Behaviour b) || b.enabled)
-                                && (c is Button || c is Toggle || c is IPointerClickHandler))
-                    .ToList();
-                if (receivers.Count == 0) continue;
-                foreach (var c in receivers)
-                {
-                    try
-                    {
-                        if (c is Selectable s && s.interactable && system != null)
-                            system.SetSelectedGameObject(t.gameObject, data);
-                        if (c is Button button && !right && button.interactable) button.onClick.Invoke();
-                        if (c is Toggle toggle && !right && toggle.interactable) toggle.isOn = !toggle.isOn;
-                        if (c is IPointerClickHandler handler) handler.OnPointerClick(data);
-                    }
-                    catch (Exception e) { Debug.LogException(e); }
-                }
-                return true;
-            }
-            return false;
+                if (c is Selectable s && s.interactable && system != null)
+                    system.SetSelectedGameObject(at, data);
+                if (c is Button button && !right && button.interactable) button.onClick.Invoke();
+                if (c is Toggle toggle && !right && toggle.interactable) toggle.isOn = !toggle.isOn;
+                if (c is IPointerClickHandler handler) handler.OnPointerClick(data);
+            });
         }
 
         static GameObject hovered;
@@ -158,24 +144,29 @@ namespace UnityEngine
         public static void Hover(GameObject go)
         {
             var data = new PointerEventData(EventSystem.current);
-            Send<IPointerExitHandler>(hovered, h => h.OnPointerExit(data));
+            Deliver(hovered, c => c is IPointerExitHandler, (c, _) => ((IPointerExitHandler)c).OnPointerExit(data));
             hovered = go != null && go.activeInHierarchy ? go : null;
-            Send<IPointerEnterHandler>(hovered, h => h.OnPointerEnter(data));
+            Deliver(hovered, c => c is IPointerEnterHandler, (c, _) => ((IPointerEnterHandler)c).OnPointerEnter(data));
         }
 
-        static void Send<T>(GameObject go, Action<T> call)
+        /// <summary>
+        /// Calls call(receiver, its object) for each enabled component that receives, on the object or,
+        /// with none there, its nearest ancestor that has one; false when none has.
+        /// </summary>
+        static bool Deliver(GameObject go, Func<Component, bool> receives, Action<Component, GameObject> call)
         {
             for (var t = go != null ? go.transform : null; t != null; t = t.parent)
             {
-                var receivers = t.gameObject.components.Where(c => !c.destroyed && (!(c is Behaviour b) || b.enabled)).OfType<T>().ToList();
+                var receivers = t.gameObject.components.Where(c => !c.destroyed && (!(c is Behaviour b) || b.enabled) && receives(c)).ToList();
                 if (receivers.Count == 0) continue;
-                foreach (var r in receivers)
+                foreach (var c in receivers)
                 {
-                    try { call(r); }
+                    try { call(c, t.gameObject); }
                     catch (Exception e) { Debug.LogException(e); }
                 }
-                return;
+                return true;
             }
+            return false;
         }
     }
 }
