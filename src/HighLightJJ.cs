@@ -40,37 +40,37 @@ public class HighLightJJ : MonoBehaviour
     public void ShowHighlight(int index, string winNum)
     {
         frame.SetActive(true);
-        Sprite cardValue = null, cardSpriteTxt = null;
+        Sprite cardSuitSprite = null, cardValueSprite = null;
         string cardValueTxt = "";
         // For the first two modes winNum is read as value digit then suit digit, so "23" selects
         // value 2 and suit 3.
-        int value1 = int.Parse(winNum.Substring(0, 1));
-        int value2 = int.Parse(winNum.Substring(1, 1));
+        int valueIndex = int.Parse(winNum.Substring(0, 1));
+        int suitIndex = int.Parse(winNum.Substring(1, 1));
 
         switch (UIManager.Instance.gameType)
         {
             case UIManager.GameType.GameJJ:
-                cardSpriteTxt = UIManager.Instance.game.GetComponent<GameJoker>().CardValueI[value1];
-                cardValue = UIManager.Instance.game.GetComponent<GameJoker>().CardSuiteI[value2];
+                cardValueSprite = UIManager.Instance.game.GetComponent<GameJoker>().CardValueI[valueIndex];
+                cardSuitSprite = UIManager.Instance.game.GetComponent<GameJoker>().CardSuiteI[suitIndex];
                     break;
             
             case UIManager.GameType.GameJJ16C:
-                cardSpriteTxt = UIManager.Instance.game.GetComponent<Game16C>().CardValueI[value1];
-                cardValue = UIManager.Instance.game.GetComponent<Game16C>().CardSuiteI[value2];
+                cardValueSprite = UIManager.Instance.game.GetComponent<Game16C>().CardValueI[valueIndex];
+                cardSuitSprite = UIManager.Instance.game.GetComponent<Game16C>().CardSuiteI[suitIndex];
                 break;
 
             case UIManager.GameType.GameJJ52C:
                 // In the 52-card mode the order is reversed, suit first then value, and a
                 // three-character string carries a two-digit value: "312" gives suit 3, value 12.
-                value2 = int.Parse(winNum.Substring(0, 1));
-                value1 = int.Parse(winNum.Substring(1, 1));
+                suitIndex = int.Parse(winNum.Substring(0, 1));
+                valueIndex = int.Parse(winNum.Substring(1, 1));
                 if (winNum.Length == 3)
                 {
-                    value1 = int.Parse(winNum.Substring(1, 2));
+                    valueIndex = int.Parse(winNum.Substring(1, 2));
                 }
 
-                cardValueTxt = UIManager.Instance.game.GetComponent<Game52C>().CardValueI[value1];
-                cardValue = UIManager.Instance.game.GetComponent<Game52C>().CardSuiteI[value2];
+                cardValueTxt = UIManager.Instance.game.GetComponent<Game52C>().CardValueI[valueIndex];
+                cardSuitSprite = UIManager.Instance.game.GetComponent<Game52C>().CardSuiteI[suitIndex];
                 break;
         }
 
@@ -78,7 +78,7 @@ public class HighLightJJ : MonoBehaviour
         {
             case 0:
                 innerHighlight.SetActive(true);
-                innerHighlight.transform.GetChild(0).GetComponent<Image>().sprite = cardValue;
+                innerHighlight.transform.GetChild(0).GetComponent<Image>().sprite = cardSuitSprite;
                 break;
 
             case 1:
@@ -89,7 +89,7 @@ public class HighLightJJ : MonoBehaviour
                     case UIManager.GameType.GameJJ16C:
                     // Any mode not listed falls back to the sprite value display.
                     default:
-                        outerHighlight.transform.GetChild(0).GetComponent<Image>().sprite = cardSpriteTxt;
+                        outerHighlight.transform.GetChild(0).GetComponent<Image>().sprite = cardValueSprite;
                         break;
 
                     case UIManager.GameType.GameJJ52C:
