@@ -14,7 +14,7 @@ public class Ball : MonoBehaviour
     public float rotSpeed = 10;
     public bool fixPos;
 
-    public void MoveBalll()
+    public void MoveBall()
     {
         if (startPosFix)
         {
@@ -64,7 +64,7 @@ public class Ball : MonoBehaviour
         if (moveBall)
         {
             LeanTween.cancel(gameObject);
-            MoveBalll();
+            MoveBall();
         }
         if (fixPos)
         {
