@@ -7,7 +7,7 @@ public class BallR : MonoBehaviour
     public float height = 200f;
     float counter;
 
-    public void SetballParameters(float w, float h, float s)
+    public void SetBallParameters(float w, float h, float s)
     {
         width = w;
         height = h;

@@ -60,13 +60,13 @@ public class WheelR1 : MonoBehaviour
         ball.enabled = true;
         // The ball slows in three steps: 450/450/6, then 400/400/5 after 3s, then 350/350/4.5
         // after another 1.5s.
-        ball.SetballParameters(450f, 450f, 6f);
+        ball.SetBallParameters(450f, 450f, 6f);
         ball.gameObject.SetActive(true);
 
         yield return new WaitForSeconds(3f);
-        ball.SetballParameters(400f, 400f, 5f);
+        ball.SetBallParameters(400f, 400f, 5f);
         yield return new WaitForSeconds(1.5f);
-        ball.SetballParameters(350f, 350f, 4.5f);
+        ball.SetBallParameters(350f, 350f, 4.5f);
         yield return new WaitForSeconds(1f);
 
         distance = Vector3.Distance(target_T.position, ball.transform.position);
