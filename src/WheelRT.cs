@@ -49,7 +49,7 @@ public class WheelRT : MonoBehaviour
     public Transform placeHolderHolder;
     public Transform movePathHolder;
     public Transform outerPathHolder;
-    int counterccc;
+    int gizmoNumberIndex;
     public Transform startPoint;
     // Start is called before the first frame update
     void Start()
@@ -107,14 +107,14 @@ public class WheelRT : MonoBehaviour
         {
 
 
-            if (counterccc >= numbers.Length)
+            if (gizmoNumberIndex >= numbers.Length)
             {
-                counterccc = 0;
+                gizmoNumberIndex = 0;
             }
 
-            winNum = numbers[counterccc].ToString();
+            winNum = numbers[gizmoNumberIndex].ToString();
             SpinWheelSeq1(winNum);
-            counterccc++;
+            gizmoNumberIndex++;
             createPaths = false;
         }
     }
