@@ -132,12 +132,12 @@ public class WheelRT : MonoBehaviour
 
         int index = int.Parse(lucky);
 
-        List<Vector3> pointssss1 = new List<Vector3>();
+        List<Vector3> placeHolderPositions = new List<Vector3>();
         List<Vector3> movePathPath = new List<Vector3>();
         List<Vector3> outerPathPath = new List<Vector3>();
 
         placeHolderPathR.Clear();
-        pointssss1.Clear();
+        placeHolderPositions.Clear();
 
         int pathIndex = 0;
 
@@ -163,7 +163,7 @@ public class WheelRT : MonoBehaviour
             if (placeHolderPathR.Count < 36)
             {
                 placeHolderPathR.Add(placeHolders[numbers[i]]);
-                pointssss1.Add(placeHolders[numbers[i]].localPosition);
+                placeHolderPositions.Add(placeHolders[numbers[i]].localPosition);
 
                 // Example: a winner at position 10 takes positions 10..37, which is 28 entries,
                 // and k becomes 38.
@@ -191,7 +191,7 @@ public class WheelRT : MonoBehaviour
             {
                 Debug.Log(i);
                 placeHolderPathR.Add(placeHolders[numbers[i]]);
-                pointssss1.Add(placeHolders[numbers[i]].localPosition);
+                placeHolderPositions.Add(placeHolders[numbers[i]].localPosition);
 
                 k = k1;
             }
@@ -261,8 +261,8 @@ public class WheelRT : MonoBehaviour
         // Reversed so the path finishes on the winning placeholder, the first point that was
         // collected.
         placeHolderPathR.Reverse();
-        pointssss1.Reverse();
-        Vector3[] placeHolderPoints = pointssss1.ToArray();
+        placeHolderPositions.Reverse();
+        Vector3[] placeHolderPoints = placeHolderPositions.ToArray();
 
 
         // Made before the move path is trimmed, so the placeholder path keeps all 36 points.
