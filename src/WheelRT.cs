@@ -31,7 +31,7 @@ public class WheelRT : MonoBehaviour
     /// Sized 38 to match numbers; SpinWheel1 reads numbers, paths and placeHolders from index 37
     /// downward, so each needs 38 entries.
     /// </summary>
-    private int[] finalNumbers = new int[38];
+    private int[] reverseNumbers = new int[38];
 
     private Transform[] reversePath = new Transform[38];
     private Transform[] reversePlaceHolder = new Transform[38];
@@ -425,7 +425,7 @@ public class WheelRT : MonoBehaviour
         // Reverses the wheel order; paths and placeHolders are then mirrored to match.
         for (int i = 0; i < numbers.Length; i++)
         {
-            finalNumbers[i] = numbers[37 - i];
+            reverseNumbers[i] = numbers[37 - i];
         }
 
         for (int i = 0; i < paths.Length; i++)
@@ -435,12 +435,12 @@ public class WheelRT : MonoBehaviour
 
         for (int i = 0; i < placeHolders.Length; i++)
         {
-            reversePlaceHolder[i] = placeHolders[finalNumbers[i]];
+            reversePlaceHolder[i] = placeHolders[reverseNumbers[i]];
         }
 
-        for (int i = 0; i < finalNumbers.Length; i++)
+        for (int i = 0; i < reverseNumbers.Length; i++)
         {
-            if (finalNumbers[i] == int.Parse(lucky))
+            if (reverseNumbers[i] == int.Parse(lucky))
             {
                 index = i;
             }
