@@ -62,11 +62,11 @@ public class WheelRT : MonoBehaviour
         LeanTween.rotateAroundLocal(wheelImage, Vector3.forward, 360, 10).setLoopCount(-1);
 
         int i = 0;
-        Vector3[] tempo1 = new Vector3[paths.Length];
+        Vector3[] pathPositions = new Vector3[paths.Length];
 
         foreach (var item in paths)
         {
-            tempo1[i] = item.position;
+            pathPositions[i] = item.position;
             i++;
         }
         Reset();
