@@ -364,10 +364,8 @@ public class WheelRT : MonoBehaviour
             pathPoints.Add(path.localPosition);
         }
 
-        Vector3[] tempo = pathPoints.ToArray();
-
         // Spline over every outer ring point; each pass lasts 1s.
-        LeanTween.moveSplineLocal(Ball.gameObject, tempo, 1f)
+        LeanTween.moveSplineLocal(Ball.gameObject, pathPoints.ToArray(), 1f)
             .setOrientToPath(false)
             .setRepeat(4)
             .setOnComplete(() =>
@@ -529,9 +527,6 @@ public class WheelRT : MonoBehaviour
         // Ball1 is placed straight on the winning placeholder and turned to face its parent.
         Ball1.position = placeHolders[int.Parse(lucky)].position;
         Ball1.LookAt(Ball1.parent, -Ball1.parent.forward);
-
-        Vector3[] tempo = pathPoints.ToArray();
-        Transform[] tempo1 = pointssss.ToArray();
 
         Ball1.gameObject.SetActive(true);
         LeanTween.cancel(Ball1.gameObject);
