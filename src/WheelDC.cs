@@ -24,13 +24,11 @@ public class WheelDC : MonoBehaviour
     void Awake()
     {
         UIManager.Instance.FirstGame = true;
-        Animator animator = centerWheel.GetComponent<Animator>();
         coinPS = Instantiate(coinPSPrefab).GetComponent<ParticleSystem>();
         coinPS.gameObject.SetActive(false);
         coinPS.transform.SetParent(centerWheel.transform);
         coinPS.transform.localPosition = new Vector3(0, 0, 0);
         coinPS.transform.localScale = new Vector3(0.66f, 0.66f, 0.66f);
-        animator = centerWheel.GetComponent<Animator>();
     }
 
     /// <summary>
