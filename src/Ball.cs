@@ -33,7 +33,6 @@ public class Ball : MonoBehaviour
             offsetPoint = offsetPoint.normalized;
 
             transform.Translate(offsetPoint * speed * Time.deltaTime, Space.World);
-            Quaternion q = Quaternion.LookRotation(offsetPoint);
         }
         else
         {
