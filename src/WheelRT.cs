@@ -133,7 +133,7 @@ public class WheelRT : MonoBehaviour
         int index = int.Parse(lucky);
 
         List<Vector3> placeHolderPositions = new List<Vector3>();
-        List<Vector3> movePathPath = new List<Vector3>();
+        List<Vector3> movePathPositions = new List<Vector3>();
         List<Vector3> outerPathPath = new List<Vector3>();
 
         placeHolderPathR.Clear();
@@ -203,7 +203,7 @@ public class WheelRT : MonoBehaviour
         Debug.Log(k);
 
         movePathR.Clear();
-        movePathPath.Clear();
+        movePathPositions.Clear();
         // The inner ring path starts where the placeholder walk stopped, and l keeps the sibling
         // index of the last point taken.
         for (int i = k; i < paths.Length; i++)
@@ -211,7 +211,7 @@ public class WheelRT : MonoBehaviour
             if (movePathR.Count < 36)
             {
                 movePathR.Add(paths[i]);
-                movePathPath.Add(paths[i].localPosition);
+                movePathPositions.Add(paths[i].localPosition);
                 l = paths[i].GetSiblingIndex();
             }
         }
@@ -225,7 +225,7 @@ public class WheelRT : MonoBehaviour
             for (int i = 0; i < k; i++)
             {
                 movePathR.Add(paths[i]);
-                movePathPath.Add(paths[i].localPosition);
+                movePathPositions.Add(paths[i].localPosition);
                 l = paths[i].GetSiblingIndex();
             }
         }
@@ -272,13 +272,13 @@ public class WheelRT : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             movePathR.RemoveAt(0);
-            movePathPath.RemoveAt(0);
+            movePathPositions.RemoveAt(0);
         }
 
         movePathR.Reverse();
-        movePathPath.Reverse();
+        movePathPositions.Reverse();
 
-        Vector3[] movePathPoints = movePathPath.ToArray();
+        Vector3[] movePathPoints = movePathPositions.ToArray();
 
 
         LTBezierPath bezierMPath = new LTBezierPath(movePathPoints);
