@@ -134,7 +134,7 @@ public class WheelRT : MonoBehaviour
 
         List<Vector3> placeHolderPositions = new List<Vector3>();
         List<Vector3> movePathPositions = new List<Vector3>();
-        List<Vector3> outerPathPath = new List<Vector3>();
+        List<Vector3> outerPathPositions = new List<Vector3>();
 
         placeHolderPathR.Clear();
         placeHolderPositions.Clear();
@@ -231,7 +231,7 @@ public class WheelRT : MonoBehaviour
         }
 
         outerPathR.Clear();
-        outerPathPath.Clear();
+        outerPathPositions.Clear();
 
         Debug.Log(l + " outer start point");
         // The outer ring path starts at l, so it lines up with the end of the inner ring path.
@@ -240,7 +240,7 @@ public class WheelRT : MonoBehaviour
             if (outerPathR.Count < 36)
             {
                 outerPathR.Add(outerPaths[i]);
-                outerPathPath.Add(outerPaths[i].localPosition);
+                outerPathPositions.Add(outerPaths[i].localPosition);
 
             }
         }
@@ -252,7 +252,7 @@ public class WheelRT : MonoBehaviour
             for (int i = 0; i < l; i++)
             {
                 outerPathR.Add(outerPaths[i]);
-                outerPathPath.Add(outerPaths[i].localPosition);
+                outerPathPositions.Add(outerPaths[i].localPosition);
             }
         }
 
@@ -288,15 +288,15 @@ public class WheelRT : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             outerPathR.RemoveAt(0);
-            outerPathPath.RemoveAt(0);
+            outerPathPositions.RemoveAt(0);
         }
         outerPathR.Reverse();
-        outerPathPath.Reverse();
+        outerPathPositions.Reverse();
 
 
-        Debug.Log(outerPathPath.Count);
+        Debug.Log(outerPathPositions.Count);
 
-        LTBezierPath bezierOPath = new LTBezierPath(outerPathPath.ToArray());
+        LTBezierPath bezierOPath = new LTBezierPath(outerPathPositions.ToArray());
 
 
         // Each stage reparents the ball to the holder whose local space that path's points use.
