@@ -14,7 +14,7 @@ public class Ball : MonoBehaviour
     public float rotSpeed = 10;
     public bool fixPos;
 
-    public void MoveBalll()
+    public void MoveBall()
     {
         if (startPosFix)
         {
@@ -33,7 +33,6 @@ public class Ball : MonoBehaviour
             offsetPoint = offsetPoint.normalized;
 
             transform.Translate(offsetPoint * speed * Time.deltaTime, Space.World);
-            Quaternion q = Quaternion.LookRotation(offsetPoint);
         }
         else
         {
@@ -64,7 +63,7 @@ public class Ball : MonoBehaviour
         if (moveBall)
         {
             LeanTween.cancel(gameObject);
-            MoveBalll();
+            MoveBall();
         }
         if (fixPos)
         {

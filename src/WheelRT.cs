@@ -31,7 +31,7 @@ public class WheelRT : MonoBehaviour
     /// Sized 38 to match numbers; SpinWheel1 reads numbers, paths and placeHolders from index 37
     /// downward, so each needs 38 entries.
     /// </summary>
-    private int[] finalNumbers = new int[38];
+    private int[] reverseNumbers = new int[38];
 
     private Transform[] reversePath = new Transform[38];
     private Transform[] reversePlaceHolder = new Transform[38];
@@ -49,7 +49,7 @@ public class WheelRT : MonoBehaviour
     public Transform placeHolderHolder;
     public Transform movePathHolder;
     public Transform outerPathHolder;
-    int counterccc;
+    int gizmoNumberIndex;
     public Transform startPoint;
     // Start is called before the first frame update
     void Start()
@@ -62,11 +62,11 @@ public class WheelRT : MonoBehaviour
         LeanTween.rotateAroundLocal(wheelImage, Vector3.forward, 360, 10).setLoopCount(-1);
 
         int i = 0;
-        Vector3[] tempo1 = new Vector3[paths.Length];
+        Vector3[] pathPositions = new Vector3[paths.Length];
 
         foreach (var item in paths)
         {
-            tempo1[i] = item.position;
+            pathPositions[i] = item.position;
             i++;
         }
         Reset();
@@ -107,14 +107,14 @@ public class WheelRT : MonoBehaviour
         {
 
 
-            if (counterccc >= numbers.Length)
+            if (gizmoNumberIndex >= numbers.Length)
             {
-                counterccc = 0;
+                gizmoNumberIndex = 0;
             }
 
-            winNum = numbers[counterccc].ToString();
+            winNum = numbers[gizmoNumberIndex].ToString();
             SpinWheelSeq1(winNum);
-            counterccc++;
+            gizmoNumberIndex++;
             createPaths = false;
         }
     }
@@ -132,12 +132,12 @@ public class WheelRT : MonoBehaviour
 
         int index = int.Parse(lucky);
 
-        List<Vector3> pointssss1 = new List<Vector3>();
-        List<Vector3> movePathPath = new List<Vector3>();
-        List<Vector3> outerPathPath = new List<Vector3>();
+        List<Vector3> placeHolderPositions = new List<Vector3>();
+        List<Vector3> movePathPositions = new List<Vector3>();
+        List<Vector3> outerPathPositions = new List<Vector3>();
 
         placeHolderPathR.Clear();
-        pointssss1.Clear();
+        placeHolderPositions.Clear();
 
         int pathIndex = 0;
 
@@ -163,7 +163,7 @@ public class WheelRT : MonoBehaviour
             if (placeHolderPathR.Count < 36)
             {
                 placeHolderPathR.Add(placeHolders[numbers[i]]);
-                pointssss1.Add(placeHolders[numbers[i]].localPosition);
+                placeHolderPositions.Add(placeHolders[numbers[i]].localPosition);
 
                 // Example: a winner at position 10 takes positions 10..37, which is 28 entries,
                 // and k becomes 38.
@@ -191,7 +191,7 @@ public class WheelRT : MonoBehaviour
             {
                 Debug.Log(i);
                 placeHolderPathR.Add(placeHolders[numbers[i]]);
-                pointssss1.Add(placeHolders[numbers[i]].localPosition);
+                placeHolderPositions.Add(placeHolders[numbers[i]].localPosition);
 
                 k = k1;
             }
@@ -203,7 +203,7 @@ public class WheelRT : MonoBehaviour
         Debug.Log(k);
 
         movePathR.Clear();
-        movePathPath.Clear();
+        movePathPositions.Clear();
         // The inner ring path starts where the placeholder walk stopped, and l keeps the sibling
         // index of the last point taken.
         for (int i = k; i < paths.Length; i++)
@@ -211,7 +211,7 @@ public class WheelRT : MonoBehaviour
             if (movePathR.Count < 36)
             {
                 movePathR.Add(paths[i]);
-                movePathPath.Add(paths[i].localPosition);
+                movePathPositions.Add(paths[i].localPosition);
                 l = paths[i].GetSiblingIndex();
             }
         }
@@ -225,13 +225,13 @@ public class WheelRT : MonoBehaviour
             for (int i = 0; i < k; i++)
             {
                 movePathR.Add(paths[i]);
-                movePathPath.Add(paths[i].localPosition);
+                movePathPositions.Add(paths[i].localPosition);
                 l = paths[i].GetSiblingIndex();
             }
         }
 
         outerPathR.Clear();
-        outerPathPath.Clear();
+        outerPathPositions.Clear();
 
         Debug.Log(l + " outer start point");
         // The outer ring path starts at l, so it lines up with the end of the inner ring path.
@@ -240,7 +240,7 @@ public class WheelRT : MonoBehaviour
             if (outerPathR.Count < 36)
             {
                 outerPathR.Add(outerPaths[i]);
-                outerPathPath.Add(outerPaths[i].localPosition);
+                outerPathPositions.Add(outerPaths[i].localPosition);
 
             }
         }
@@ -252,7 +252,7 @@ public class WheelRT : MonoBehaviour
             for (int i = 0; i < l; i++)
             {
                 outerPathR.Add(outerPaths[i]);
-                outerPathPath.Add(outerPaths[i].localPosition);
+                outerPathPositions.Add(outerPaths[i].localPosition);
             }
         }
 
@@ -261,8 +261,8 @@ public class WheelRT : MonoBehaviour
         // Reversed so the path finishes on the winning placeholder, the first point that was
         // collected.
         placeHolderPathR.Reverse();
-        pointssss1.Reverse();
-        Vector3[] placeHolderPoints = pointssss1.ToArray();
+        placeHolderPositions.Reverse();
+        Vector3[] placeHolderPoints = placeHolderPositions.ToArray();
 
 
         // Made before the move path is trimmed, so the placeholder path keeps all 36 points.
@@ -272,13 +272,13 @@ public class WheelRT : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             movePathR.RemoveAt(0);
-            movePathPath.RemoveAt(0);
+            movePathPositions.RemoveAt(0);
         }
 
         movePathR.Reverse();
-        movePathPath.Reverse();
+        movePathPositions.Reverse();
 
-        Vector3[] movePathPoints = movePathPath.ToArray();
+        Vector3[] movePathPoints = movePathPositions.ToArray();
 
 
         LTBezierPath bezierMPath = new LTBezierPath(movePathPoints);
@@ -288,15 +288,15 @@ public class WheelRT : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             outerPathR.RemoveAt(0);
-            outerPathPath.RemoveAt(0);
+            outerPathPositions.RemoveAt(0);
         }
         outerPathR.Reverse();
-        outerPathPath.Reverse();
+        outerPathPositions.Reverse();
 
 
-        Debug.Log(outerPathPath.Count);
+        Debug.Log(outerPathPositions.Count);
 
-        LTBezierPath bezierOPath = new LTBezierPath(outerPathPath.ToArray());
+        LTBezierPath bezierOPath = new LTBezierPath(outerPathPositions.ToArray());
 
 
         // Each stage reparents the ball to the holder whose local space that path's points use.
@@ -364,10 +364,8 @@ public class WheelRT : MonoBehaviour
             pathPoints.Add(path.localPosition);
         }
 
-        Vector3[] tempo = pathPoints.ToArray();
-
         // Spline over every outer ring point; each pass lasts 1s.
-        LeanTween.moveSplineLocal(Ball.gameObject, tempo, 1f)
+        LeanTween.moveSplineLocal(Ball.gameObject, pathPoints.ToArray(), 1f)
             .setOrientToPath(false)
             .setRepeat(4)
             .setOnComplete(() =>
@@ -425,7 +423,7 @@ public class WheelRT : MonoBehaviour
         // Reverses the wheel order; paths and placeHolders are then mirrored to match.
         for (int i = 0; i < numbers.Length; i++)
         {
-            finalNumbers[i] = numbers[37 - i];
+            reverseNumbers[i] = numbers[37 - i];
         }
 
         for (int i = 0; i < paths.Length; i++)
@@ -435,12 +433,12 @@ public class WheelRT : MonoBehaviour
 
         for (int i = 0; i < placeHolders.Length; i++)
         {
-            reversePlaceHolder[i] = placeHolders[finalNumbers[i]];
+            reversePlaceHolder[i] = placeHolders[reverseNumbers[i]];
         }
 
-        for (int i = 0; i < finalNumbers.Length; i++)
+        for (int i = 0; i < reverseNumbers.Length; i++)
         {
-            if (finalNumbers[i] == int.Parse(lucky))
+            if (reverseNumbers[i] == int.Parse(lucky))
             {
                 index = i;
             }
@@ -529,9 +527,6 @@ public class WheelRT : MonoBehaviour
         // Ball1 is placed straight on the winning placeholder and turned to face its parent.
         Ball1.position = placeHolders[int.Parse(lucky)].position;
         Ball1.LookAt(Ball1.parent, -Ball1.parent.forward);
-
-        Vector3[] tempo = pathPoints.ToArray();
-        Transform[] tempo1 = pointssss.ToArray();
 
         Ball1.gameObject.SetActive(true);
         LeanTween.cancel(Ball1.gameObject);
