@@ -149,7 +149,7 @@ public class Game : MonoBehaviour
         MuteButtonPressed(UIManager.Instance.muteB);
         muteButton.onClick.AddListener(() =>
         {
-            GameManager.instatnce.Mute();
+            GameManager.Instance.Mute();
         });
         infoPanel.SetActive(false);
 
@@ -805,7 +805,7 @@ public class Game : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
       
     }
 

@@ -157,7 +157,7 @@ public class Game16C : MonoBehaviour
     {
         MuteBtnPressed(UIManager.Instance.muteB);
         Result.gameObject.SetActive(false);
-        muteBtn.onClick.AddListener(GameManager.instatnce.Mute);
+        muteBtn.onClick.AddListener(GameManager.Instance.Mute);
         infoPanel.SetActive(false);
      
         clearBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_JJ); ClearBtnPressed();  });

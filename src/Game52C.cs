@@ -120,7 +120,7 @@ public class Game52C : MonoBehaviour
     {
         MuteBtnPressed (UIManager.Instance.muteB);
         Result.gameObject.SetActive(false);
-        muteBtn.onClick.AddListener(GameManager.instatnce.Mute);
+        muteBtn.onClick.AddListener(GameManager.Instance.Mute);
         infoPanel.SetActive(false);
         clearBtn.onClick.AddListener(() =>
        {

@@ -169,7 +169,7 @@ public class GameDCPrint : MonoBehaviour
             DoubleBtnPressed();
         }
     );
-        muteButton.onClick.AddListener(GameManager.instatnce.Mute);
+        muteButton.onClick.AddListener(GameManager.Instance.Mute);
         infoBtn.onClick.AddListener(
         () =>
         {
@@ -517,7 +517,7 @@ public class GameDCPrint : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
     public void ShowWinDialog()

@@ -638,7 +638,7 @@ public class GameJoker : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
 }

@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour
 
     public static List<BetButton> clearBtnR = new List<BetButton>();
     public static List<ButtonConnecter> clearBtnCR = new List<ButtonConnecter>();
-    private static GameManager Gm;
+    private static GameManager instance;
     public GameObject AlertBox;
     public Text AlertMsg;
 
@@ -31,15 +31,15 @@ public class GameManager : MonoBehaviour
     /// Finds the manager lazily and caches it. It returns null if the scene has none, and searches
     /// again once the cached one is destroyed.
     /// </summary>
-    public static GameManager instatnce
+    public static GameManager Instance
     {
         get
         {
-            if (Gm == null)
+            if (instance == null)
             {
-                Gm = FindObjectOfType<GameManager>();
+                instance = FindObjectOfType<GameManager>();
             }
-            return Gm;
+            return instance;
         }
     }
 

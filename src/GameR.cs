@@ -156,7 +156,7 @@ public class GameR : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
     
@@ -193,7 +193,7 @@ public class GameR : MonoBehaviour
         exitBtn.onClick.AddListener(Quit);
         // Sets the mute icon from UIManager's saved state before the listener is added.
         MuteButtonPressed(UIManager.Instance.muteB);
-        muteBtn.onClick.AddListener(GameManager.instatnce.Mute);
+        muteBtn.onClick.AddListener(GameManager.Instance.Mute);
         removeBtn.onClick.AddListener(()=> { 
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
             RemoveBtnPressed(); });

@@ -99,7 +99,7 @@ public class GameSpin : MonoBehaviour
         MuteButtonPressed(UIManager.Instance.muteB);
         infoPanel.SetActive(false);
         clearBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW); ClearBtnPressed(); });
-        muteButton.onClick.AddListener(() => { GameManager.instatnce.Mute(); });
+        muteButton.onClick.AddListener(() => { GameManager.Instance.Mute(); });
         rebetBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); RepeatBtnPressed(); });
         doubleUpBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); DoubleBtnPressed(); });
         infoBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); InfoBtnPressed(); });
@@ -250,7 +250,7 @@ public class GameSpin : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
 

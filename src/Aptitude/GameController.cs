@@ -418,7 +418,7 @@ namespace Aptitude {
                     ui.GetJokerResult ("");
                     ui.OpenPanel (true);
                     ui.SwitchSpritePlayWinJJ (false);
-                    GameManager.instatnce.DisablePlay (true);
+                    GameManager.Instance.DisablePlay (true);
                     ui.wheel.GetComponent<WheelJJ> ().StartCenterWheelRotation ("WheelSpin");
                     break;
                 case UIManager.GameType.RT1:
@@ -743,7 +743,7 @@ namespace Aptitude {
             UIManager ui = UIManager.Instance;
             // Emptied first: the card games' spots reset the play buttons only on an empty table.
             seatBetDict.Clear ();
-            GameManager.instatnce.clrAction ();
+            GameManager.Instance.clrAction ();
             if (ui.gameType == UIManager.GameType.TRIPLE_CHANCE) {
                 ui.game.GetComponent<Game> ().rightPanel.GetComponent<tripleNumberPanelSwitch> ().Reset ();
             }
