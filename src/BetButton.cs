@@ -33,7 +33,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
             seat = gameObject.name;
             // Registration pairs with the removal in OnDestroy, so that clear all reaches this spot.
-            GameManager.clearBtnR.Add(this);
+            GameManager.betButtonsR.Add(this);
 
             if (UIManager.Instance.game)
             {
@@ -231,6 +231,6 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             betHistory.Clear();
         }
-        GameManager.clearBtnR.Remove(this);
+        GameManager.betButtonsR.Remove(this);
     }
 }

@@ -27,7 +27,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     void Start()
     {
         gameController = Aptitude.GameController.Instance;
-        GameManager.clearbtn52C.Add(this);
+        GameManager.betButtons52C.Add(this);
         seat = name;
         betHistory = new LinkedList<int>();
     }
@@ -301,6 +301,6 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
         {
             betHistory.Clear();
         }
-        GameManager.clearbtn52C.Remove(this);
+        GameManager.betButtons52C.Remove(this);
     }
 }

@@ -75,7 +75,7 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         gameController = GameController.Instance;
         betHistory = new LinkedList<int>();
         // Registration pairs with the removal in OnDestroy, so that clear all reaches this spot.
-        GameManager.clearBtnCR.Add(this);
+        GameManager.groupButtonsR.Add(this);
         
         // Create a chip on the button 
         if (UIManager.Instance != null)
@@ -370,7 +370,7 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
             betHistory.Clear();
         }
 
-        // Leaves GameManager.clearBtnCR so that list holds no destroyed spots.
-        GameManager.clearBtnCR.Remove(this);
+        // Leaves GameManager.groupButtonsR so that list holds no destroyed spots.
+        GameManager.groupButtonsR.Remove(this);
     }
 }

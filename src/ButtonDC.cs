@@ -34,7 +34,7 @@ public class ButtonDC : MonoBehaviour, IPointerClickHandler
     {
         gameController = GameController.Instance;
         // Registration pairs with the removal in OnDestroy.
-        GameManager.clearbtnDC.Add(this);
+        GameManager.betButtonsDC.Add(this);
         seat = this.name;
         betHistory = new LinkedList<int>();
     }
@@ -45,7 +45,7 @@ public class ButtonDC : MonoBehaviour, IPointerClickHandler
         {
             betHistory.Clear();
         }
-        GameManager.clearbtnDC.Remove(this);
+        GameManager.betButtonsDC.Remove(this);
     }
 
     public void numberSelection()

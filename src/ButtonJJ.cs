@@ -33,7 +33,7 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
     {
         gameController = GameController.Instance;
         // Registered so a global clear can reach every button; removed again in OnDestroy.
-        GameManager.clearbtnJJ.Add(this);
+        GameManager.betButtonsJJ.Add(this);
         seat = name;
         betHistory = new LinkedList<int>();
     }
@@ -284,6 +284,6 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
         if (betHistory != null) {
             betHistory.Clear();
         }
-        GameManager.clearbtnJJ.Remove(this);
+        GameManager.betButtonsJJ.Remove(this);
     }
 }

@@ -26,7 +26,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     {
         transform.GetChild(2).gameObject.SetActive(false);
         gameController = GameController.Instance;
-        GameManager.clearbtnSTW.Add(this);
+        GameManager.betButtonsSTW.Add(this);
 
         // The GameObject name serves as the seat key for requests and for seatBetDict.
         seat = name;
@@ -41,7 +41,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
         {
             betHistory.Clear();
         }
-        GameManager.clearbtnSTW.Remove(this);
+        GameManager.betButtonsSTW.Remove(this);
     }
     public void numberSelection()
     {

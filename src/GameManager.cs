@@ -14,15 +14,15 @@ public class GameManager : MonoBehaviour
     /// These lists are static, so they outlive any one GameManager. clrAction walks only the list
     /// or lists that belong to the current game type.
     /// </summary>
-    public static List<UISetup> clearbtn = new List<UISetup>();
-    public static List<Button_STW> clearbtnSTW = new List<Button_STW>();
-    public static List<ButtonDC> clearbtnDC = new List<ButtonDC>();
-    public static List<ButtonJJ> clearbtnJJ = new List<ButtonJJ>();
-    public static List<GroupButtonJJ> clearbtnCJJ = new List<GroupButtonJJ>();
-    public static List<Button52C> clearbtn52C = new List<Button52C>();
+    public static List<UISetup> betButtonsTC = new List<UISetup>();
+    public static List<Button_STW> betButtonsSTW = new List<Button_STW>();
+    public static List<ButtonDC> betButtonsDC = new List<ButtonDC>();
+    public static List<ButtonJJ> betButtonsJJ = new List<ButtonJJ>();
+    public static List<GroupButtonJJ> groupButtonsJJ = new List<GroupButtonJJ>();
+    public static List<Button52C> betButtons52C = new List<Button52C>();
 
-    public static List<BetButton> clearBtnR = new List<BetButton>();
-    public static List<ButtonConnecter> clearBtnCR = new List<ButtonConnecter>();
+    public static List<BetButton> betButtonsR = new List<BetButton>();
+    public static List<ButtonConnecter> groupButtonsR = new List<ButtonConnecter>();
     private static GameManager instance;
     public GameObject AlertBox;
     public Text AlertMsg;
@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case UIManager.GameType.TRIPLE_CHANCE:
-                foreach (var item in clearbtn)
+                foreach (var item in betButtonsTC)
                 {
                     item.clear();
                     if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour
                 }
                 break;
             case UIManager.GameType.DOUBLE_CHANCE:
-                foreach (var item in clearbtnDC)
+                foreach (var item in betButtonsDC)
                 {
                     item.clear();
                     if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour
                 break;
 
             case UIManager.GameType.GameS2W:
-                foreach (var item in clearbtnSTW)
+                foreach (var item in betButtonsSTW)
                 {
                     item.clear();
                     if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour
                     // For both JJ layouts, remove mode ends even if bets remain. Single and group
                     // buttons feed one total.
                     UIManager.Instance.RemoveMode = false;
-                    foreach (var item in clearbtnJJ)
+                    foreach (var item in betButtonsJJ)
                     {
                         item.clear();
                         if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
                             total += gameController.seatBetDict[item.seat];
                         }
                     }
-                    foreach (var item in clearbtnCJJ)
+                    foreach (var item in groupButtonsJJ)
                     {
                         item.clear();
                         if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
                 break;
             case UIManager.GameType.GameJJ52C:
                 UIManager.Instance.RemoveMode = false;
-                foreach (var item in clearbtn52C)
+                foreach (var item in betButtons52C)
                 {
                     item.clear();
                     if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -210,7 +210,7 @@ public class GameManager : MonoBehaviour
                 break;
             case UIManager.GameType.RT1:
                 
-                    foreach (var item in clearBtnR)
+                    foreach (var item in betButtonsR)
                     {
                         item.clear();
                         if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour
                            total += gameController.seatBetDict[item.seat];
                         }
                     }
-                    foreach (var item in clearBtnCR)
+                    foreach (var item in groupButtonsR)
                     {
                         item.clear();
                         if (gameController.seatBetDict.ContainsKey(item.seat))
@@ -262,11 +262,11 @@ public class GameManager : MonoBehaviour
     public void DisablePlay(bool enable)
     {
         GameController gameController = GameController.Instance;
-        foreach (var item in clearbtnJJ)
+        foreach (var item in betButtonsJJ)
         {
             item.clearPlay(enable);
         }
-        foreach (var item in clearbtnCJJ)
+        foreach (var item in groupButtonsJJ)
         {
             item.clearPlay(enable);
         }

@@ -57,7 +57,7 @@ public class GroupButtonJJ : MonoBehaviour
         betHistory = new LinkedList<int>();
         // Registered in a shared list so a global clear can reach every group button; OnDestroy
         // removes it again.
-        GameManager.clearbtnCJJ.Add(this);
+        GameManager.groupButtonsJJ.Add(this);
         if (!GetComponent<Button>())
         {
             // Adds a Button when none exists so the object is clickable either way.
@@ -526,6 +526,6 @@ public class GroupButtonJJ : MonoBehaviour
             betHistory.Clear();
         }
 
-        GameManager.clearbtnCJJ.Remove(this);
+        GameManager.groupButtonsJJ.Remove(this);
     }
 }

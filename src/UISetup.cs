@@ -34,7 +34,7 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
     {
         gameController = GameController.Instance;
         // Registration pairs with the removal in OnDestroy.
-        GameManager.clearbtn.Add(this);
+        GameManager.betButtonsTC.Add(this);
         seat = this.name;
         betHistory = new LinkedList<int>();
     }
@@ -45,7 +45,7 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
         {
             betHistory.Clear();
         }
-        GameManager.clearbtn.Remove(this);
+        GameManager.betButtonsTC.Remove(this);
     }
 
     public void numberSelection()

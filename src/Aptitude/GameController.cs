@@ -292,7 +292,7 @@ namespace Aptitude {
         /// it by their count.
         /// </summary>
         static void PutGroupNumbers (ISFSObject bet, string seat) {
-            ButtonConnecter group = GameManager.clearBtnCR.Find (spot => spot.seat == seat);
+            ButtonConnecter group = GameManager.groupButtonsR.Find (spot => spot.seat == seat);
             if (group != null) {
                 bet.PutUtfString ("numbers", string.Join (",", group.ConnectButtons));
             }
@@ -689,7 +689,7 @@ namespace Aptitude {
         /// GroupButtonJJ.Undo, or ButtonJJ.UndoBet of a card's group step) shows its new total.
         /// </summary>
         void UndoGroupBetsJJ () {
-            foreach (GroupButtonJJ group in GameManager.clearbtnCJJ) {
+            foreach (GroupButtonJJ group in GameManager.groupButtonsJJ) {
                 if (group.betHistory.Count > group.chipValueHistory.Count) {
                     int total = group.GetTotalWinAmt ();
                     group.OnUndo (total);
@@ -715,9 +715,9 @@ namespace Aptitude {
         /// groupBetDict, not seatBetDict.
         /// </summary>
         void UpdateRouletteSpot (string seat, int total, bool undo) {
-            ButtonConnecter group = GameManager.clearBtnCR.Find (spot => spot.seat == seat);
+            ButtonConnecter group = GameManager.groupButtonsR.Find (spot => spot.seat == seat);
             if (group == null) {
-                BetButton number = GameManager.clearBtnR.Find (spot => spot.seat == seat);
+                BetButton number = GameManager.betButtonsR.Find (spot => spot.seat == seat);
                 if (undo) {
                     number.OnUndo (total);
                 } else {

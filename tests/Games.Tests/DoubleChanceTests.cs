@@ -253,7 +253,7 @@ public class DoubleChanceTests : FailsOnThrow
         Click(Buttons + "Quit");
         Until(() => Engine.FindPath("Canvas/GameDC(Clone)") == null && Active("Canvas/Lobby"));
         Assert.Equal("Lobby", c.Server.Users.Single().Room?.Name);
-        Assert.Empty(GameManager.clearbtnDC);
+        Assert.Empty(GameManager.betButtonsDC);
         Assert.True(Find("Canvas/Header/LobbyHeader/KeyButton").GetComponent<Button>().interactable);
     }
 

@@ -246,8 +246,8 @@ public class RouletteTests : FailsOnThrow
         Until(() => Engine.FindPath(G) == null && Active("Canvas/Lobby"));
         Assert.Equal("Lobby", c.Server.Users.Single().Room?.Name);
         Assert.Equal(UIManager.GameType.NO_GAME, UIManager.Instance.gameType);
-        Assert.Empty(GameManager.clearBtnR);
-        Assert.Empty(GameManager.clearBtnCR);
+        Assert.Empty(GameManager.betButtonsR);
+        Assert.Empty(GameManager.groupButtonsR);
     }
 
     [Fact]
