@@ -364,7 +364,7 @@ public class Game : MonoBehaviour
                 colour = (colour == "") ? "red" : "";
             }
 
-            GameObject instObj = GameObject.Instantiate(singleBetSlotPrefab) as GameObject;
+            GameObject instObj = GameObject.Instantiate(singleBetSlotPrefab);
             instObj.transform.SetParent(singleBetContainer.transform);
             instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             if (colour == "")
@@ -413,7 +413,7 @@ public class Game : MonoBehaviour
                 colour = (colour == "") ? "red" : "";
             }
 
-            GameObject instObj = GameObject.Instantiate(doubleBetSlotPrefab) as GameObject;
+            GameObject instObj = GameObject.Instantiate(doubleBetSlotPrefab);
             instObj.transform.SetParent(doubleBetContainer.transform);
             instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             if (colour == "")
@@ -468,7 +468,7 @@ public class Game : MonoBehaviour
                     colour = (colour == "") ? "red" : "";
                 }
 
-                GameObject instObj = GameObject.Instantiate(tripleBetSlotPrefab) as GameObject;
+                GameObject instObj = GameObject.Instantiate(tripleBetSlotPrefab);
                 instObj.transform.SetParent(panelTab.transform);
                 instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 

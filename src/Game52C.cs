@@ -204,7 +204,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 0 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[0];
@@ -215,7 +215,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 1 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[1];
@@ -226,7 +226,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 2 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[2];
@@ -237,7 +237,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 3 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[3];
@@ -272,7 +272,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 0 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[0];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -286,7 +286,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 1 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[1];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -298,7 +298,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 2 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[2];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -310,7 +310,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 3 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab,  wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab,  wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[3];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);

@@ -334,7 +334,7 @@ public class GameDCPrint : MonoBehaviour
             {
                 colorChoose = colorChoose == "" ? "red" : "";
             }
-            GameObject goPer = Instantiate(singleBetSlotPrefab) as GameObject;
+            GameObject goPer = Instantiate(singleBetSlotPrefab);
             goPer.transform.SetParent(singleBetContainer.transform);
 
             goPer.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
@@ -392,7 +392,7 @@ public class GameDCPrint : MonoBehaviour
             {
                 colorChoose = colorChoose == "" ? "red" : "";
             }
-            GameObject go = Instantiate(doubleBetSlotPrefab) as GameObject;
+            GameObject go = Instantiate(doubleBetSlotPrefab);
             go.transform.SetParent(doubleBetContainer.transform);
 
             go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);

@@ -296,7 +296,7 @@ public class GameSpin : MonoBehaviour
             {
                 color = color == "" ? "red" : "";
             }
-            var singleBet = Instantiate(singleBetSlotPrefab) as GameObject;
+            var singleBet = Instantiate(singleBetSlotPrefab);
             singleBet.GetComponent<Animator>().enabled = false;
             singleBet.GetComponent<Outline>().enabled = false;
             singleBet.transform.SetParent(singleBetContainer.transform);
@@ -309,7 +309,7 @@ public class GameSpin : MonoBehaviour
         }
 
         //Creating and setting up remaining positions
-        var zero = Instantiate(singleBetSlotPrefab) as GameObject;
+        var zero = Instantiate(singleBetSlotPrefab);
         zero.transform.SetParent(singleBetContainer.transform);
         zero.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
         zero.GetComponent<Animator>().enabled = false;
@@ -333,7 +333,7 @@ public class GameSpin : MonoBehaviour
         // Only the first character names the slot, which matches the single-digit names 0 to 9.
         string obj = number.Substring(0, 1);
 
-        var winningSlot = (GameObject)singleBetContainer.transform.Find(obj).gameObject;
+        var winningSlot = singleBetContainer.transform.Find(obj).gameObject;
         var GC = GameController.Instance;
         singleBetWinChips = s;
         AudioManager.Instance.wheelSpinSound.Stop();
