@@ -618,9 +618,9 @@ public class Game : MonoBehaviour
     }
 
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                

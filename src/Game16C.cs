@@ -568,9 +568,9 @@ public class Game16C : MonoBehaviour
 
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 clearBtn.interactable = enable;

@@ -624,9 +624,9 @@ public class Game52C : MonoBehaviour
         }
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 // Only the enabled sprite is set; disabling leaves the current sprite unchanged.

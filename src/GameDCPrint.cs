@@ -549,9 +549,9 @@ public class GameDCPrint : MonoBehaviour
     /// Enabling sets the enabled sprite, but disabling leaves the sprite as it was and only blocks
     /// clicks.
     /// </summary>
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 if (enable)
