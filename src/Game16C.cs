@@ -357,27 +357,27 @@ public class Game16C : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
         GameController.RandomBet status = GameController.Instance.GenRandomBet(section, randomChip, OnError);
-        bool backupNeeded = false;
+        bool placed = false;
         bool showWarning = false;
 
         switch (status)
         {
             case GameController.RandomBet.FULL:
-                backupNeeded = true;
+                placed = true;
                 break;
             case GameController.RandomBet.PARTIAL:
-                backupNeeded = true;
+                placed = true;
                 showWarning = true;
                 break;
             case GameController.RandomBet.NONE:
-                backupNeeded = false;
+                placed = false;
                 break;
         }
 
 
         // The warning shows for NONE and PARTIAL and stays hidden only for FULL. A status outside
-        // the three cases leaves backupNeeded false and also raises the warning.
-        if (backupNeeded == false || showWarning == true)
+        // the three cases leaves placed false and also raises the warning.
+        if (placed == false || showWarning == true)
         {
             Debug.Log("show warning");
             // The alert is raised only while a game is set on the UI manager, though the debug

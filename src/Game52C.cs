@@ -420,24 +420,24 @@ public class Game52C : MonoBehaviour
         // returns decides the alert below.
         var retval = GameController.Instance.GenRandomBet(section, randomChip, OnError);
 
-        bool hasError = false;
-        bool hasPartialError = false;
+        bool placed = false;
+        bool partial = false;
 
 
         switch (retval)
         {
-            case GameController.RandomBet.FULL: hasError = true; break;
+            case GameController.RandomBet.FULL: placed = true; break;
             case GameController.RandomBet.PARTIAL:
-                hasError = true;
-                hasPartialError = true;
+                placed = true;
+                partial = true;
                 break;
-            case GameController.RandomBet.NONE: hasError = false; break;
+            case GameController.RandomBet.NONE: placed = false; break;
             default: break;
         }
 
         // The condition is true for NONE and PARTIAL and false for FULL, so the not-enough-points
         // alert is shown in the NONE and PARTIAL cases.
-        if (!hasError || hasPartialError)
+        if (!placed || partial)
         {
             Debug.Log("show warning");
             UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);

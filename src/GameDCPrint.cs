@@ -245,25 +245,25 @@ public class GameDCPrint : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_DC);
         Aptitude.GameController.RandomBet response = Aptitude.GameController.Instance.GenRandomBet(section, randomChip, OnError);
-        bool someFailed = false;
-        bool someFailedPartial = false;
+        bool placed = false;
+        bool partial = false;
         switch (response)
         {
             /// Full success	
             case Aptitude.GameController.RandomBet.FULL:
-                someFailed = true;
+                placed = true;
                 break;
             /// Partial success	
             case Aptitude.GameController.RandomBet.PARTIAL:
-                someFailed = true;
-                someFailedPartial = true;
+                placed = true;
+                partial = true;
                 break;
             /// Full fail	
             case Aptitude.GameController.RandomBet.NONE:
-                someFailed = false;
+                placed = false;
                 break;
         }
-        if (someFailed)
+        if (placed)
         {
             // Only section 2 has random buttons here, so only they are reset before marking the
             // pressed one.
@@ -274,7 +274,7 @@ public class GameDCPrint : MonoBehaviour
             button.GetComponent<Image>().sprite = randSpritesEnabled;
         }
         /// Show pop-up
-        if (!someFailed || someFailedPartial)
+        if (!placed || partial)
         {
             Debug.Log("show warning");
             if (UIManager.Instance.game != null)

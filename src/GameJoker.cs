@@ -283,31 +283,31 @@ public class GameJoker : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
         GameController.RandomBet isRandPossible = GameController.Instance.GenRandomBet(section,randomChip, OnError);
-        bool loop = false, dialogPopup = false;
+        bool placed = false, dialogPopup = false;
         switch (isRandPossible)
         {
             case GameController.RandomBet.FULL:
                 {
-                    loop = true;
+                    placed = true;
                     break;
                 }
             case GameController.RandomBet.PARTIAL:
                 {
-                    loop = true;
+                    placed = true;
                         dialogPopup = true;
                     break;
                 }
             case GameController.RandomBet.NONE:
                     {
                         dialogPopup = false;
-                        loop = false;
+                        placed = false;
                         break;
                     }
         }
 
-        // The warning shows for NONE (no loop) and for PARTIAL (dialogPopup), but not for FULL, so
+        // The warning shows for NONE (not placed) and for PARTIAL (dialogPopup), but not for FULL, so
         // a partly placed random bet still tells the player points ran out.
-        if (!loop || dialogPopup)
+        if (!placed || dialogPopup)
         {
             Debug.Log("show warning");
             if (UIManager.Instance.game != null)

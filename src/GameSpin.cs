@@ -225,7 +225,7 @@ public class GameSpin : MonoBehaviour
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW);
         GameController.RandomBet result = GameController.Instance.GenRandomBet(section, randomChip, OnError);
         bool isBetSuccess = false;
-        bool isPartical = false;
+        bool isPartial = false;
         switch (result)
         {
             case GameController.RandomBet.FULL:
@@ -233,7 +233,7 @@ public class GameSpin : MonoBehaviour
                 break;
             case GameController.RandomBet.PARTIAL:
                 isBetSuccess = true;
-                isPartical = true;
+                isPartial = true;
                 break;
             case GameController.RandomBet.NONE:
                 isBetSuccess = false;
@@ -241,7 +241,7 @@ public class GameSpin : MonoBehaviour
         }
         // A partial random bet counts as placed, yet still shows the not-enough-points message
         // because only some chips fit.
-        if (!isBetSuccess || isPartical)
+        if (!isBetSuccess || isPartial)
         {
             UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
             UIManager.Instance.Blink();
