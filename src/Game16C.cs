@@ -331,18 +331,16 @@ public class Game16C : MonoBehaviour
     {
         // This searches the whole scene on every call, so it reaches every active GroupButtonJJ,
         // not just the ones in this panel.
-        GroupButtonJJ[] temp = GameObject.FindObjectsOfType<GroupButtonJJ>();
-        foreach(GroupButtonJJ temp2 in temp)
+        foreach(GroupButtonJJ groupButton in GameObject.FindObjectsOfType<GroupButtonJJ>())
         {
-            temp2.clearV();
+            groupButton.clearV();
         }
     }
     public void UpdateTotalBalanceGroup()
     {
-        GroupButtonJJ[] temp = GameObject.FindObjectsOfType<GroupButtonJJ>();
-        foreach (GroupButtonJJ temp2 in temp)
+        foreach (GroupButtonJJ groupButton in GameObject.FindObjectsOfType<GroupButtonJJ>())
         {
-            temp2.UpdateTotalAmount();
+            groupButton.UpdateTotalAmount();
         }
     }
 
@@ -393,12 +391,9 @@ public class Game16C : MonoBehaviour
     }
 
     public void OnClearLeftRandom() {
-        int index = 0;
-
-        foreach (Button o in secLeftRandom)
+        foreach (Button randButton in secLeftRandom)
         {
-            o.GetComponent<UnityEngine.UI.Image>().sprite = randSpritesDisabled;
-            index++;
+            randButton.GetComponent<UnityEngine.UI.Image>().sprite = randSpritesDisabled;
         }
     }
 

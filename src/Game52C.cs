@@ -390,8 +390,7 @@ public class Game52C : MonoBehaviour
 
     public  void ClearGroupButtonValue()
     {
-        GroupButtonJJ[] buttons = (GroupButtonJJ[])FindObjectsOfType(typeof(GroupButtonJJ));
-        foreach (GroupButtonJJ g in buttons)
+        foreach (GroupButtonJJ g in FindObjectsOfType<GroupButtonJJ>())
         {
             g.clearV();
         }
@@ -399,8 +398,7 @@ public class Game52C : MonoBehaviour
 
     public void UpdateTotalBalanceGroup()
     {
-        GroupButtonJJ[] buttons = (GroupButtonJJ[])FindObjectsOfType(typeof(GroupButtonJJ));
-        foreach (GroupButtonJJ g in buttons)
+        foreach (GroupButtonJJ g in FindObjectsOfType<GroupButtonJJ>())
         {
             g.UpdateTotalAmount();
         }
@@ -449,11 +447,9 @@ public class Game52C : MonoBehaviour
 
     public void OnClearLeftRandom()
     {
-        int i = 0;
         foreach (Button r in secLeftRandom)
         {
             r.GetComponent<Image>().sprite = randSpritesDisabled;
-            i++;
         }
     }
 
@@ -514,8 +510,7 @@ public class Game52C : MonoBehaviour
         // GameObject.Find returns null when no wheel button has this name, and the GetComponent
         // call that follows would then throw.
         GameObject winButton = GameObject.Find(si + so + "W52");
-        Animator Wanim = winButton.GetComponent<Animator>();
-        Wanim.Play("winButton");
+        winButton.GetComponent<Animator>().Play("winButton");
         totalBetWinChips = totalWin;
 
         AudioManager.Instance.wheelSpinSound.Stop();

@@ -448,7 +448,6 @@ public class GameDCPrint : MonoBehaviour
     /// </summary>
     public void HighlightWonNumber(string number, int totalwin, int s, int d, int t)
     {
-        Aptitude.GameController gameController = Aptitude.GameController.Instance;
         singleBetWinChips = 0;
         doubleBetWinChips = 0;
         totalBetWinChips = 0;

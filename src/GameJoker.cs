@@ -322,11 +322,9 @@ public class GameJoker : MonoBehaviour
 
     public void OnClearLeftRandom()
     {
-        int i = 0;
         foreach (Button randButton in secLeftRandom)
         {
             randButton.GetComponent<Image>().sprite = randSpritesDisabled;
-            i++;
         }
     }
 
@@ -619,8 +617,7 @@ public class GameJoker : MonoBehaviour
         // ≈ 0.67, growing to 1 as the timer reaches zero. Values above 90 give a negative fill,
         // which Unity clamps to 0.
         var value = 90 - timer;
-        var fill = value / 90;
-        timerBg.fillAmount = fill;
+        timerBg.fillAmount = value / 90;
     }
 
     public void UpdateStatusMsg(string msg)

@@ -261,7 +261,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void DisablePlay(bool enable)
     {
-        GameController gameController = GameController.Instance;
         foreach (var item in betButtonsJJ)
         {
             item.clearPlay(enable);

@@ -190,8 +190,7 @@ public class GameSpin : MonoBehaviour
                 // Assumes at least one ':' when a space is present; "10 AM" has no ':' and a[1]
                 // throws.
                 string[] a = data.Split(':');
-                string t = a[0] + ":" + a[1] + " " + time[1];
-                drawTimeTxt.text = t;
+                drawTimeTxt.text = a[0] + ":" + a[1] + " " + time[1];
             }
             else
             {
@@ -270,11 +269,9 @@ public class GameSpin : MonoBehaviour
     }
     public void OnClearLeftRandom()
     {
-        var a = 0;
         foreach (var item in secLeftRandom)
         {
             item.GetComponent<Image>().sprite = randSpritesDisabled;
-            a++;
         }
     }
 
@@ -323,8 +320,7 @@ public class GameSpin : MonoBehaviour
     {
         // GameObject.Find searches the whole scene, so any other active object with the same name
         // can be returned instead.
-        GameObject singleBet = GameObject.Find(seatNo);
-        return singleBet;
+        return GameObject.Find(seatNo);
     }
 
     public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
@@ -334,7 +330,6 @@ public class GameSpin : MonoBehaviour
         string obj = number.Substring(0, 1);
 
         var winningSlot = singleBetContainer.transform.Find(obj).gameObject;
-        var GC = GameController.Instance;
         singleBetWinChips = s;
         AudioManager.Instance.wheelSpinSound.Stop();
         if (singleBetWinChips > 0)
