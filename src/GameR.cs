@@ -115,7 +115,7 @@ public class GameR : MonoBehaviour
         LeanTween.cancel(wheelPanel);
         if (open)
         {
-            DiableWheelResult();
+            DisableWheelResult();
             HidePowerImg();
             EnableWinLabel(false);
             wheelPanel.GetComponent<CanvasGroup>().alpha = 1;
@@ -178,7 +178,7 @@ public class GameR : MonoBehaviour
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
 
         });
-        repeatBtn.onClick.AddListener(() => { RepeatBtnpressed();
+        repeatBtn.onClick.AddListener(() => { RepeatBtnPressed();
             AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_RT);
         });
         doubleBtn.onClick.AddListener(() => { DoubleBtnPressed();
@@ -266,7 +266,7 @@ public class GameR : MonoBehaviour
 
 
 
-    public void RepeatBtnpressed()
+    public void RepeatBtnPressed()
     {
         GameObject.Find("Main Camera").GetComponent<GameController>().SendRebetRequest(OnError);
     }
@@ -343,14 +343,14 @@ public class GameR : MonoBehaviour
     /// Ends the spin state and shows the win. A total above 0 fills both win labels and plays the
     /// win sound and effects; otherwise the labels are emptied.
     /// </summary>
-    public void HighLightWonNumber(string number,int totalWIn)
+    public void HighLightWonNumber(string number,int totalWin)
     {
         wheelSpinning = false;
         totalBetWinChips = 0;
         Debug.Log(number);
         AudioManager.Instance.wheelSpinSound.Stop();
 
-        totalBetWinChips = totalWIn;
+        totalBetWinChips = totalWin;
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         if (totalBetWinChips > 0)
         {
@@ -470,7 +470,7 @@ public class GameR : MonoBehaviour
 
     }
 
-    public void DiableWheelResult()
+    public void DisableWheelResult()
     {
         wheelResultImg.gameObject.SetActive(false);
     }
