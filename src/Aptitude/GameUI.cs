@@ -48,7 +48,7 @@ namespace Aptitude {
         public void UpdateRoomID (string roomid) {
 
             int len;
-            string splitg;
+            string second;
 
 
             // The ID is decorated first and then written out in a second switch. The header at the
@@ -63,8 +63,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "TC" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "TC" + second;
                     } else {
                         // A one-character ID gets the code appended ("7" becomes "7TC"). An empty
                         // ID gives just "TC". A null ID throws on the Length check above before
@@ -78,8 +78,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "SW" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "SW" + second;
                     } else {
                         roomid = roomid + "SW";
                     }
@@ -90,8 +90,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "DC" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "DC" + second;
                     } else {
                         roomid = roomid + "DC";
                     }
@@ -101,8 +101,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "JJ" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "JJ" + second;
                     } else {
                         roomid = roomid + "JJ";
                     }
@@ -112,8 +112,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "SC" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "SC" + second;
                     } else {
                         roomid = roomid + "SC";
                     }
@@ -123,8 +123,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring (0, len);
-                        splitg = roomid.Substring (len, roomid.Length - len);
-                        roomid = first + "FC" + splitg;
+                        second = roomid.Substring (len, roomid.Length - len);
+                        roomid = first + "FC" + second;
                     } else {
                         roomid = roomid + "FC";
                     }
@@ -136,8 +136,8 @@ namespace Aptitude {
                     if (roomid.Length >= 2) {
                         len = roomid.Length / 2;
                         string first = roomid.Substring(0, len);
-                        splitg = roomid.Substring(len, roomid.Length - len);
-                        roomid = first + splitg;
+                        second = roomid.Substring(len, roomid.Length - len);
+                        roomid = first + second;
                     }
                     else {
                         // A null ID is turned into an empty string here, but only for RT1. The
@@ -199,9 +199,9 @@ namespace Aptitude {
 
                 case UIManager.GameType.RT1:
 
-                    Text txttitleRningT1 = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameR>().txtRoomID : null;
-                    if (txttitleRningT1) { 
-                        txttitleRningT1.text = roomid;
+                    Text txttitleRT1 = (UIManager.Instance.game != null && UIManager.Instance.game.activeSelf) ? UIManager.Instance.game.GetComponent<GameR>().txtRoomID : null;
+                    if (txttitleRT1) { 
+                        txttitleRT1.text = roomid;
                     }
                     break;
             }
@@ -273,8 +273,8 @@ namespace Aptitude {
                         // The bar fill is the elapsed share of a 120-second round. At sec = 90 it is
                         // 30/120 = 0.25. It goes above 1 when sec is negative and below 0 when sec is
                         // over 120.
-                        float seconds_int = 120 - sec;
-                        UIManager.Instance.game.GetComponent<GameDCPrint> ().UpdateTimerBar (seconds_int / 120);
+                        float elapsed = 120 - sec;
+                        UIManager.Instance.game.GetComponent<GameDCPrint> ().UpdateTimerBar (elapsed / 120);
                         if (sec <= 5) {
                             txttimer.color = Color.red;
                         } else {
