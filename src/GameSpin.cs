@@ -187,10 +187,10 @@ public class GameSpin : MonoBehaviour
             if (data.Contains(" "))
             {
                 string[] time = data.Split(' ');
-                // Assumes at least one ':' when a space is present; "10 AM" has no ':' and a[1]
-                // throws.
-                string[] a = data.Split(':');
-                drawTimeTxt.text = a[0] + ":" + a[1] + " " + time[1];
+                // Assumes at least one ':' when a space is present; "10 AM" has no ':' and
+                // timeParts[1] throws.
+                string[] timeParts = data.Split(':');
+                drawTimeTxt.text = timeParts[0] + ":" + timeParts[1] + " " + time[1];
             }
             else
             {
@@ -426,10 +426,10 @@ public class GameSpin : MonoBehaviour
         {
             gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
             gamePlayHis[index].transform.GetChild(2).GetComponent<Text>().text = dTime;
-            int a;
+            int number;
             // A result that fails to parse becomes 0 and takes scoreCardColors[0].
-            int.TryParse(data, out a);
-            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
+            int.TryParse(data, out number);
+            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[number];
 
             // The bonus badge shows only for bonus above 1. The sprite index is bonus - 1, and 0
             // and 1 both use sprite 0.
@@ -441,12 +441,12 @@ public class GameSpin : MonoBehaviour
     {
         if (gamePlayHis.Length != 0)
         {
-            var x = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
-            x.offsetMax = new Vector2(0, 20);
+            var bonusRect = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
+            bonusRect.offsetMax = new Vector2(0, 20);
             gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
-            int a;
-            int.TryParse(data, out a);
-            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
+            int number;
+            int.TryParse(data, out number);
+            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[number];
         }
     }
 
