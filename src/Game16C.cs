@@ -300,10 +300,10 @@ public class Game16C : MonoBehaviour
             // sprite, the second the suit sprite. A result like "37" shows CardValueI[3] with
             // CardSuiteI[7]. Each index must fit its sprite array, and a non-digit character
             // throws a FormatException.
-            int index = int.Parse(number.Substring(0, 1));
-            int cindex = int.Parse(number.Substring(1, 1));
-            Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[index];
-            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cindex];
+            int cardNumber = int.Parse(number.Substring(0, 1));
+            int cardSuite = int.Parse(number.Substring(1, 1));
+            Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
+            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
 
         }
         else

@@ -232,10 +232,10 @@ public class GameJoker : MonoBehaviour
             // CardSuiteI, so "37" shows CardValueI[3] with CardSuiteI[7]. A shorter string makes
             // Substring throw, and a non-digit makes int.Parse throw.
             int cardNumber = int.Parse(number.Substring(0, 1));
-            int CardSuite = int.Parse(number.Substring(1, 1));
+            int cardSuite = int.Parse(number.Substring(1, 1));
 
             Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
-            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[CardSuite];
+            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
         }
         else
         {
@@ -539,12 +539,12 @@ public class GameJoker : MonoBehaviour
         if (data.Length == 2)
         {
             int cardNumber = int.Parse(data.Substring(0, 1));
-            int CardSuite = int.Parse(data.Substring(1, 1));
+            int cardSuite = int.Parse(data.Substring(1, 1));
             // The index is not range-checked here; callers must pass an index within gamePlayHis.
             if (gamePlayHis.Length > 1)
             {
                 gamePlayHis[index].GetChild(0).GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
-                gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[CardSuite];
+                gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
                 gamePlayHis[index].GetChild(0).GetChild(2).GetComponent<Text>().text = dTime;
                 // A bonus of 0 or 1 both use powerValSprite[0]; bonus n above 1 uses index n-1, so
                 // bonus 3 shows powerValSprite[2].
