@@ -149,7 +149,7 @@ public class Game : MonoBehaviour
         MuteButtonPressed(UIManager.Instance.muteB);
         muteButton.onClick.AddListener(() =>
         {
-            GameManager.instatnce.Mute();
+            GameManager.Instance.Mute();
         });
         infoPanel.SetActive(false);
 
@@ -364,7 +364,7 @@ public class Game : MonoBehaviour
                 colour = (colour == "") ? "red" : "";
             }
 
-            GameObject instObj = GameObject.Instantiate(singleBetSlotPrefab) as GameObject;
+            GameObject instObj = GameObject.Instantiate(singleBetSlotPrefab);
             instObj.transform.SetParent(singleBetContainer.transform);
             instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             if (colour == "")
@@ -413,7 +413,7 @@ public class Game : MonoBehaviour
                 colour = (colour == "") ? "red" : "";
             }
 
-            GameObject instObj = GameObject.Instantiate(doubleBetSlotPrefab) as GameObject;
+            GameObject instObj = GameObject.Instantiate(doubleBetSlotPrefab);
             instObj.transform.SetParent(doubleBetContainer.transform);
             instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             if (colour == "")
@@ -468,7 +468,7 @@ public class Game : MonoBehaviour
                     colour = (colour == "") ? "red" : "";
                 }
 
-                GameObject instObj = GameObject.Instantiate(tripleBetSlotPrefab) as GameObject;
+                GameObject instObj = GameObject.Instantiate(tripleBetSlotPrefab);
                 instObj.transform.SetParent(panelTab.transform);
                 instObj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 
@@ -618,9 +618,9 @@ public class Game : MonoBehaviour
     }
 
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                
@@ -805,7 +805,7 @@ public class Game : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
       
     }
 

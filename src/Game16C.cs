@@ -157,7 +157,7 @@ public class Game16C : MonoBehaviour
     {
         MuteBtnPressed(UIManager.Instance.muteB);
         Result.gameObject.SetActive(false);
-        muteBtn.onClick.AddListener(GameManager.instatnce.Mute);
+        muteBtn.onClick.AddListener(GameManager.Instance.Mute);
         infoPanel.SetActive(false);
      
         clearBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_JJ); ClearBtnPressed();  });
@@ -300,10 +300,10 @@ public class Game16C : MonoBehaviour
             // sprite, the second the suit sprite. A result like "37" shows CardValueI[3] with
             // CardSuiteI[7]. Each index must fit its sprite array, and a non-digit character
             // throws a FormatException.
-            int index = int.Parse(number.Substring(0, 1));
-            int cindex = int.Parse(number.Substring(1, 1));
-            Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[index];
-            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cindex];
+            int cardNumber = int.Parse(number.Substring(0, 1));
+            int cardSuite = int.Parse(number.Substring(1, 1));
+            Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
+            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
 
         }
         else
@@ -331,18 +331,16 @@ public class Game16C : MonoBehaviour
     {
         // This searches the whole scene on every call, so it reaches every active GroupButtonJJ,
         // not just the ones in this panel.
-        GroupButtonJJ[] temp = GameObject.FindObjectsOfType<GroupButtonJJ>();
-        foreach(GroupButtonJJ temp2 in temp)
+        foreach(GroupButtonJJ groupButton in GameObject.FindObjectsOfType<GroupButtonJJ>())
         {
-            temp2.clearV();
+            groupButton.clearV();
         }
     }
     public void UpdateTotalBalanceGroup()
     {
-        GroupButtonJJ[] temp = GameObject.FindObjectsOfType<GroupButtonJJ>();
-        foreach (GroupButtonJJ temp2 in temp)
+        foreach (GroupButtonJJ groupButton in GameObject.FindObjectsOfType<GroupButtonJJ>())
         {
-            temp2.UpdateTotalAmount();
+            groupButton.UpdateTotalAmount();
         }
     }
 
@@ -357,27 +355,27 @@ public class Game16C : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
         GameController.RandomBet status = GameController.Instance.GenRandomBet(section, randomChip, OnError);
-        bool backupNeeded = false;
+        bool placed = false;
         bool showWarning = false;
 
         switch (status)
         {
             case GameController.RandomBet.FULL:
-                backupNeeded = true;
+                placed = true;
                 break;
             case GameController.RandomBet.PARTIAL:
-                backupNeeded = true;
+                placed = true;
                 showWarning = true;
                 break;
             case GameController.RandomBet.NONE:
-                backupNeeded = false;
+                placed = false;
                 break;
         }
 
 
         // The warning shows for NONE and PARTIAL and stays hidden only for FULL. A status outside
-        // the three cases leaves backupNeeded false and also raises the warning.
-        if (backupNeeded == false || showWarning == true)
+        // the three cases leaves placed false and also raises the warning.
+        if (placed == false || showWarning == true)
         {
             Debug.Log("show warning");
             // The alert is raised only while a game is set on the UI manager, though the debug
@@ -393,12 +391,9 @@ public class Game16C : MonoBehaviour
     }
 
     public void OnClearLeftRandom() {
-        int index = 0;
-
-        foreach (Button o in secLeftRandom)
+        foreach (Button randButton in secLeftRandom)
         {
-            o.GetComponent<UnityEngine.UI.Image>().sprite = randSpritesDisabled;
-            index++;
+            randButton.GetComponent<UnityEngine.UI.Image>().sprite = randSpritesDisabled;
         }
     }
 
@@ -568,9 +563,9 @@ public class Game16C : MonoBehaviour
 
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 clearBtn.interactable = enable;

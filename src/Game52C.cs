@@ -120,7 +120,7 @@ public class Game52C : MonoBehaviour
     {
         MuteBtnPressed (UIManager.Instance.muteB);
         Result.gameObject.SetActive(false);
-        muteBtn.onClick.AddListener(GameManager.instatnce.Mute);
+        muteBtn.onClick.AddListener(GameManager.Instance.Mute);
         infoPanel.SetActive(false);
         clearBtn.onClick.AddListener(() =>
        {
@@ -204,7 +204,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 0 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[0];
@@ -215,7 +215,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 1 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[1];
@@ -226,7 +226,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 2 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[2];
@@ -237,7 +237,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 3 + "" + i;
-            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer) as GameObject;
+            GameObject goButton = Instantiate(buttonPrefab, betButtonContainer);
             goButton.name = objName;
             goButton.GetComponent<Button52C>().wheelButton = getWheelBtn(objName + "W52");
             goButton.GetComponent<Button52C>().suiteImg.sprite = CardSuiteI[3];
@@ -272,7 +272,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 0 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[0];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -286,7 +286,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 1 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[1];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -298,7 +298,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 2 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab, wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[2];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -310,7 +310,7 @@ public class Game52C : MonoBehaviour
         {
 
             string objName = 3 + "" + i + "W52";
-            GameObject goButton = Instantiate(buttonWheelPrefab,  wheelButtonsContainerPanel) as GameObject;
+            GameObject goButton = Instantiate(buttonWheelPrefab,  wheelButtonsContainerPanel);
             goButton.name = objName;
             goButton.GetComponent<WheelButton52C>().suiteImg.sprite = CardSuiteI[3];
             goButton.GetComponent<WheelButton52C>().valueTxt.text = cardName(i);
@@ -390,8 +390,7 @@ public class Game52C : MonoBehaviour
 
     public  void ClearGroupButtonValue()
     {
-        GroupButtonJJ[] buttons = (GroupButtonJJ[])FindObjectsOfType(typeof(GroupButtonJJ));
-        foreach (GroupButtonJJ g in buttons)
+        foreach (GroupButtonJJ g in FindObjectsOfType<GroupButtonJJ>())
         {
             g.clearV();
         }
@@ -399,8 +398,7 @@ public class Game52C : MonoBehaviour
 
     public void UpdateTotalBalanceGroup()
     {
-        GroupButtonJJ[] buttons = (GroupButtonJJ[])FindObjectsOfType(typeof(GroupButtonJJ));
-        foreach (GroupButtonJJ g in buttons)
+        foreach (GroupButtonJJ g in FindObjectsOfType<GroupButtonJJ>())
         {
             g.UpdateTotalAmount();
         }
@@ -420,24 +418,24 @@ public class Game52C : MonoBehaviour
         // returns decides the alert below.
         var retval = GameController.Instance.GenRandomBet(section, randomChip, OnError);
 
-        bool hasError = false;
-        bool hasPartialError = false;
+        bool placed = false;
+        bool partial = false;
 
 
         switch (retval)
         {
-            case GameController.RandomBet.FULL: hasError = true; break;
+            case GameController.RandomBet.FULL: placed = true; break;
             case GameController.RandomBet.PARTIAL:
-                hasError = true;
-                hasPartialError = true;
+                placed = true;
+                partial = true;
                 break;
-            case GameController.RandomBet.NONE: hasError = false; break;
+            case GameController.RandomBet.NONE: placed = false; break;
             default: break;
         }
 
         // The condition is true for NONE and PARTIAL and false for FULL, so the not-enough-points
         // alert is shown in the NONE and PARTIAL cases.
-        if (!hasError || hasPartialError)
+        if (!placed || partial)
         {
             Debug.Log("show warning");
             UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
@@ -449,11 +447,9 @@ public class Game52C : MonoBehaviour
 
     public void OnClearLeftRandom()
     {
-        int i = 0;
         foreach (Button r in secLeftRandom)
         {
             r.GetComponent<Image>().sprite = randSpritesDisabled;
-            i++;
         }
     }
 
@@ -514,8 +510,7 @@ public class Game52C : MonoBehaviour
         // GameObject.Find returns null when no wheel button has this name, and the GetComponent
         // call that follows would then throw.
         GameObject winButton = GameObject.Find(si + so + "W52");
-        Animator Wanim = winButton.GetComponent<Animator>();
-        Wanim.Play("winButton");
+        winButton.GetComponent<Animator>().Play("winButton");
         totalBetWinChips = totalWin;
 
         AudioManager.Instance.wheelSpinSound.Stop();
@@ -624,9 +619,9 @@ public class Game52C : MonoBehaviour
         }
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 // Only the enabled sprite is set; disabling leaves the current sprite unchanged.

@@ -169,7 +169,7 @@ public class GameDCPrint : MonoBehaviour
             DoubleBtnPressed();
         }
     );
-        muteButton.onClick.AddListener(GameManager.instatnce.Mute);
+        muteButton.onClick.AddListener(GameManager.Instance.Mute);
         infoBtn.onClick.AddListener(
         () =>
         {
@@ -245,25 +245,25 @@ public class GameDCPrint : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_DC);
         Aptitude.GameController.RandomBet response = Aptitude.GameController.Instance.GenRandomBet(section, randomChip, OnError);
-        bool someFailed = false;
-        bool someFailedPartial = false;
+        bool placed = false;
+        bool partial = false;
         switch (response)
         {
             /// Full success	
             case Aptitude.GameController.RandomBet.FULL:
-                someFailed = true;
+                placed = true;
                 break;
             /// Partial success	
             case Aptitude.GameController.RandomBet.PARTIAL:
-                someFailed = true;
-                someFailedPartial = true;
+                placed = true;
+                partial = true;
                 break;
             /// Full fail	
             case Aptitude.GameController.RandomBet.NONE:
-                someFailed = false;
+                placed = false;
                 break;
         }
-        if (someFailed)
+        if (placed)
         {
             // Only section 2 has random buttons here, so only they are reset before marking the
             // pressed one.
@@ -274,7 +274,7 @@ public class GameDCPrint : MonoBehaviour
             button.GetComponent<Image>().sprite = randSpritesEnabled;
         }
         /// Show pop-up
-        if (!someFailed || someFailedPartial)
+        if (!placed || partial)
         {
             Debug.Log("show warning");
             if (UIManager.Instance.game != null)
@@ -334,7 +334,7 @@ public class GameDCPrint : MonoBehaviour
             {
                 colorChoose = colorChoose == "" ? "red" : "";
             }
-            GameObject goPer = Instantiate(singleBetSlotPrefab) as GameObject;
+            GameObject goPer = Instantiate(singleBetSlotPrefab);
             goPer.transform.SetParent(singleBetContainer.transform);
 
             goPer.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
@@ -392,7 +392,7 @@ public class GameDCPrint : MonoBehaviour
             {
                 colorChoose = colorChoose == "" ? "red" : "";
             }
-            GameObject go = Instantiate(doubleBetSlotPrefab) as GameObject;
+            GameObject go = Instantiate(doubleBetSlotPrefab);
             go.transform.SetParent(doubleBetContainer.transform);
 
             go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
@@ -448,7 +448,6 @@ public class GameDCPrint : MonoBehaviour
     /// </summary>
     public void HighlightWonNumber(string number, int totalwin, int s, int d, int t)
     {
-        Aptitude.GameController gameController = Aptitude.GameController.Instance;
         singleBetWinChips = 0;
         doubleBetWinChips = 0;
         totalBetWinChips = 0;
@@ -517,7 +516,7 @@ public class GameDCPrint : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
     public void ShowWinDialog()
@@ -549,9 +548,9 @@ public class GameDCPrint : MonoBehaviour
     /// Enabling sets the enabled sprite, but disabling leaves the sprite as it was and only blocks
     /// clicks.
     /// </summary>
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 if (enable)

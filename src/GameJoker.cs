@@ -232,10 +232,10 @@ public class GameJoker : MonoBehaviour
             // CardSuiteI, so "37" shows CardValueI[3] with CardSuiteI[7]. A shorter string makes
             // Substring throw, and a non-digit makes int.Parse throw.
             int cardNumber = int.Parse(number.Substring(0, 1));
-            int CardSuite = int.Parse(number.Substring(1, 1));
+            int cardSuite = int.Parse(number.Substring(1, 1));
 
             Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
-            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[CardSuite];
+            Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
         }
         else
         {
@@ -283,31 +283,31 @@ public class GameJoker : MonoBehaviour
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
         GameController.RandomBet isRandPossible = GameController.Instance.GenRandomBet(section,randomChip, OnError);
-        bool loop = false, dialogPopup = false;
+        bool placed = false, dialogPopup = false;
         switch (isRandPossible)
         {
             case GameController.RandomBet.FULL:
                 {
-                    loop = true;
+                    placed = true;
                     break;
                 }
             case GameController.RandomBet.PARTIAL:
                 {
-                    loop = true;
+                    placed = true;
                         dialogPopup = true;
                     break;
                 }
             case GameController.RandomBet.NONE:
                     {
                         dialogPopup = false;
-                        loop = false;
+                        placed = false;
                         break;
                     }
         }
 
-        // The warning shows for NONE (no loop) and for PARTIAL (dialogPopup), but not for FULL, so
+        // The warning shows for NONE (not placed) and for PARTIAL (dialogPopup), but not for FULL, so
         // a partly placed random bet still tells the player points ran out.
-        if (!loop || dialogPopup)
+        if (!placed || dialogPopup)
         {
             Debug.Log("show warning");
             if (UIManager.Instance.game != null)
@@ -322,11 +322,9 @@ public class GameJoker : MonoBehaviour
 
     public void OnClearLeftRandom()
     {
-        int i = 0;
         foreach (Button randButton in secLeftRandom)
         {
             randButton.GetComponent<Image>().sprite = randSpritesDisabled;
-            i++;
         }
     }
 
@@ -464,9 +462,9 @@ public class GameJoker : MonoBehaviour
         starAnimPanel.SetActive(false);
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 {
@@ -541,12 +539,12 @@ public class GameJoker : MonoBehaviour
         if (data.Length == 2)
         {
             int cardNumber = int.Parse(data.Substring(0, 1));
-            int CardSuite = int.Parse(data.Substring(1, 1));
+            int cardSuite = int.Parse(data.Substring(1, 1));
             // The index is not range-checked here; callers must pass an index within gamePlayHis.
             if (gamePlayHis.Length > 1)
             {
                 gamePlayHis[index].GetChild(0).GetChild(0).GetComponent<Image>().sprite = CardValueI[cardNumber];
-                gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[CardSuite];
+                gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
                 gamePlayHis[index].GetChild(0).GetChild(2).GetComponent<Text>().text = dTime;
                 // A bonus of 0 or 1 both use powerValSprite[0]; bonus n above 1 uses index n-1, so
                 // bonus 3 shows powerValSprite[2].
@@ -619,8 +617,7 @@ public class GameJoker : MonoBehaviour
         // ≈ 0.67, growing to 1 as the timer reaches zero. Values above 90 give a negative fill,
         // which Unity clamps to 0.
         var value = 90 - timer;
-        var fill = value / 90;
-        timerBg.fillAmount = fill;
+        timerBg.fillAmount = value / 90;
     }
 
     public void UpdateStatusMsg(string msg)
@@ -638,7 +635,7 @@ public class GameJoker : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
 }

@@ -99,7 +99,7 @@ public class GameSpin : MonoBehaviour
         MuteButtonPressed(UIManager.Instance.muteB);
         infoPanel.SetActive(false);
         clearBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW); ClearBtnPressed(); });
-        muteButton.onClick.AddListener(() => { GameManager.instatnce.Mute(); });
+        muteButton.onClick.AddListener(() => { GameManager.Instance.Mute(); });
         rebetBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); RepeatBtnPressed(); });
         doubleUpBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); DoubleBtnPressed(); });
         infoBtn.onClick.AddListener(() => { AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW); InfoBtnPressed(); });
@@ -187,11 +187,10 @@ public class GameSpin : MonoBehaviour
             if (data.Contains(" "))
             {
                 string[] time = data.Split(' ');
-                // Assumes at least one ':' when a space is present; "10 AM" has no ':' and a[1]
-                // throws.
-                string[] a = data.Split(':');
-                string t = a[0] + ":" + a[1] + " " + time[1];
-                drawTimeTxt.text = t;
+                // Assumes at least one ':' when a space is present; "10 AM" has no ':' and
+                // timeParts[1] throws.
+                string[] timeParts = data.Split(':');
+                drawTimeTxt.text = timeParts[0] + ":" + timeParts[1] + " " + time[1];
             }
             else
             {
@@ -225,7 +224,7 @@ public class GameSpin : MonoBehaviour
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_SW);
         GameController.RandomBet result = GameController.Instance.GenRandomBet(section, randomChip, OnError);
         bool isBetSuccess = false;
-        bool isPartical = false;
+        bool isPartial = false;
         switch (result)
         {
             case GameController.RandomBet.FULL:
@@ -233,7 +232,7 @@ public class GameSpin : MonoBehaviour
                 break;
             case GameController.RandomBet.PARTIAL:
                 isBetSuccess = true;
-                isPartical = true;
+                isPartial = true;
                 break;
             case GameController.RandomBet.NONE:
                 isBetSuccess = false;
@@ -241,7 +240,7 @@ public class GameSpin : MonoBehaviour
         }
         // A partial random bet counts as placed, yet still shows the not-enough-points message
         // because only some chips fit.
-        if (!isBetSuccess || isPartical)
+        if (!isBetSuccess || isPartial)
         {
             UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
             UIManager.Instance.Blink();
@@ -250,7 +249,7 @@ public class GameSpin : MonoBehaviour
 
     public void Quit()
     {
-        GameManager.instatnce.closeGameRequest();
+        GameManager.Instance.closeGameRequest();
     }
 
 
@@ -270,11 +269,9 @@ public class GameSpin : MonoBehaviour
     }
     public void OnClearLeftRandom()
     {
-        var a = 0;
         foreach (var item in secLeftRandom)
         {
             item.GetComponent<Image>().sprite = randSpritesDisabled;
-            a++;
         }
     }
 
@@ -296,7 +293,7 @@ public class GameSpin : MonoBehaviour
             {
                 color = color == "" ? "red" : "";
             }
-            var singleBet = Instantiate(singleBetSlotPrefab) as GameObject;
+            var singleBet = Instantiate(singleBetSlotPrefab);
             singleBet.GetComponent<Animator>().enabled = false;
             singleBet.GetComponent<Outline>().enabled = false;
             singleBet.transform.SetParent(singleBetContainer.transform);
@@ -309,7 +306,7 @@ public class GameSpin : MonoBehaviour
         }
 
         //Creating and setting up remaining positions
-        var zero = Instantiate(singleBetSlotPrefab) as GameObject;
+        var zero = Instantiate(singleBetSlotPrefab);
         zero.transform.SetParent(singleBetContainer.transform);
         zero.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
         zero.GetComponent<Animator>().enabled = false;
@@ -323,8 +320,7 @@ public class GameSpin : MonoBehaviour
     {
         // GameObject.Find searches the whole scene, so any other active object with the same name
         // can be returned instead.
-        GameObject singleBet = GameObject.Find(seatNo);
-        return singleBet;
+        return GameObject.Find(seatNo);
     }
 
     public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
@@ -333,8 +329,7 @@ public class GameSpin : MonoBehaviour
         // Only the first character names the slot, which matches the single-digit names 0 to 9.
         string obj = number.Substring(0, 1);
 
-        var winningSlot = (GameObject)singleBetContainer.transform.Find(obj).gameObject;
-        var GC = GameController.Instance;
+        var winningSlot = singleBetContainer.transform.Find(obj).gameObject;
         singleBetWinChips = s;
         AudioManager.Instance.wheelSpinSound.Stop();
         if (singleBetWinChips > 0)
@@ -378,9 +373,9 @@ public class GameSpin : MonoBehaviour
 
     }
 
-    public void EnablePlayButton(UIManager.ButtonType bttonType, bool enable)
+    public void EnablePlayButton(UIManager.ButtonType buttonType, bool enable)
     {
-        switch (bttonType)
+        switch (buttonType)
         {
             case UIManager.ButtonType.CLEAR:
                 clearBtn.interactable = enable;
@@ -431,10 +426,10 @@ public class GameSpin : MonoBehaviour
         {
             gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
             gamePlayHis[index].transform.GetChild(2).GetComponent<Text>().text = dTime;
-            int a;
+            int number;
             // A result that fails to parse becomes 0 and takes scoreCardColors[0].
-            int.TryParse(data, out a);
-            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
+            int.TryParse(data, out number);
+            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[number];
 
             // The bonus badge shows only for bonus above 1. The sprite index is bonus - 1, and 0
             // and 1 both use sprite 0.
@@ -446,12 +441,12 @@ public class GameSpin : MonoBehaviour
     {
         if (gamePlayHis.Length != 0)
         {
-            var x = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
-            x.offsetMax = new Vector2(0, 20);
+            var bonusRect = gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>();
+            bonusRect.offsetMax = new Vector2(0, 20);
             gamePlayHis[index].transform.GetChild(1).GetComponent<Text>().text = data;
-            int a;
-            int.TryParse(data, out a);
-            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[a];
+            int number;
+            int.TryParse(data, out number);
+            gamePlayHis[index].GetComponent<Image>().sprite = scoreCardColors[number];
         }
     }
 
