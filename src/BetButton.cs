@@ -37,7 +37,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
             if (UIManager.Instance.game)
             {
-                chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab) as GameObject;
+                chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab);
                 chipV.transform.GetComponent<BetChip>().seatNo = seat;
                 chipV.transform.GetComponent<BetChip>().seat = true;
                 chipV.transform.SetParent(this.transform);
@@ -55,7 +55,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
     #region updateChip
     void updateChip()
     {
-        chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab) as GameObject;
+        chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab);
         chipV.transform.GetComponent<BetChip>().seatNo = seat;
         chipV.transform.GetComponent<BetChip>().seat = true;
         chipV.transform.parent = this.transform;

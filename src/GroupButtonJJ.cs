@@ -116,7 +116,7 @@ public class GroupButtonJJ : MonoBehaviour
             {
                 foreach (var childButton in ConnectButtons)
                 {
-                    string seatNumber = (string)childButton;
+                    string seatNumber = childButton;
                     if (gameController.seatBetDict.ContainsKey(seatNumber))
                     {
                         // Only seats that still hold a bet are included, and each linked ButtonJJ
@@ -140,7 +140,7 @@ public class GroupButtonJJ : MonoBehaviour
             {
                 foreach (var childButton in ConnectButtons)
                 {
-                    string seatNumber = (string)childButton;
+                    string seatNumber = childButton;
                     if (gameController.seatBetDict.ContainsKey(seatNumber))
                     {
                         if (GameObject.Find(seatNumber).GetComponent<ButtonJJ>())
@@ -169,7 +169,7 @@ public class GroupButtonJJ : MonoBehaviour
             {
                 foreach (var childButton in ConnectButtons)
                 {
-                    string seatNumber = (string) childButton;
+                    string seatNumber = childButton;
                     if (gameController.seatBetDict.ContainsKey(seatNumber))
                     {
                         ButtonJJ buttonJJChild = null;
@@ -194,7 +194,7 @@ public class GroupButtonJJ : MonoBehaviour
             {
                 foreach (var childButton in ConnectButtons)
                 {
-                    string seatNumber =(string)childButton;
+                    string seatNumber = childButton;
                     if (gameController.seatBetDict.ContainsKey(seatNumber))
                     {
                         ButtonJJ buttonJJChild = null;
