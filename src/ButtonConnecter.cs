@@ -213,11 +213,11 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
     {
         string message = "";
         // Other exception types leave the message empty, and the empty status is still shown.
-        if (e is NotEnoughCoinsException ex)
+        if (e is NotEnoughCoinsException)
         {
             message = Constants.NOT_ENOUGH_POINTS;
         }
-        else if (e is MaxLimitReachedException ex1)
+        else if (e is MaxLimitReachedException)
         {
             message = Constants.MAX_LIMIT_REACHED;
         }
