@@ -72,8 +72,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (betHistory.Count > 0)
             {
-                int item = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(item, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
@@ -86,8 +85,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (betHistory.Count > 0)
             {
-                int item = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(item, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 			AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
         }
@@ -193,8 +191,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (!undo)
             {
-                int delta = chip - lastBet;
-                betHistory.AddLast(delta);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
 
