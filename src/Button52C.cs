@@ -37,13 +37,11 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     {
         if (eventData.button == PointerEventData.InputButton.Right)
         {
-            int chipToRemove = 0;
             if (betHistory.Count > 0)
             {
                 // Right-click always clears the newest chip without touching the group totals,
                 // unlike UndoBet.
-                chipToRemove = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(chipToRemove, seat, false);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat, false);
             }
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_JJ);
         }
@@ -72,7 +70,6 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     // Undo the last bet, also taking it off the group button it was placed through
     public void UndoBet()
     {
-        int chipToRemove = 0;
         if (betHistory.Count > 0)
         {
             if (parentName.Count > 0 && groupBetCount > 0)
@@ -122,8 +119,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
 
             // Only the chip amount is sent here; betHistory and the display are updated later
             // through OnUndo, once the request comes back.
-            chipToRemove = betHistory.LastOrDefault();
-            gameController.SendClearSingleBetRequest(chipToRemove, seat, false);
+            gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat, false);
         }
     }
 
@@ -245,8 +241,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
             {
                 // betHistory holds the step between totals, not the totals themselves: with
                 // lastBet 10 and a new total of 25, 15 is stored and lastBet becomes 25.
-                int activeChip = chip - lastBet;
-                betHistory.AddLast(activeChip);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
 
