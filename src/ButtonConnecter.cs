@@ -155,11 +155,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         // when there is no history.
         if (eventData.button == PointerEventData.InputButton.Right)
         {
-            int lastBet = 0;
             if (betHistory.Count > 0)
             {
-                lastBet = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(lastBet, name, true);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), name, true);
                 AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
             }
         }
@@ -194,11 +192,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
     {
         if (UIManager.Instance.RemoveMode)
         {
-            int lastBet = 0;
             if (betHistory.Count > 0)
             {
-                lastBet = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(lastBet, name, true);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), name, true);
                 AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
             }
         }
@@ -325,8 +321,7 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         {
             if (!undo)
             {
-                int betStep = chip - lastBet;
-                betHistory.AddLast(betStep);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
             if (chipV != null)
