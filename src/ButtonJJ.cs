@@ -75,7 +75,6 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void UndoBet()
     {
-        int chip = 0;
         if (betHistory.Count > 0)
         {
             if (parentName.Count > 0)
@@ -120,8 +119,7 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
                     parentName.RemoveAt(groupBetCount);
                 }
             }
-            chip = betHistory.LastOrDefault();
-            gameController.SendClearSingleBetRequest(chip, seat,false);
+            gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat,false);
         }
     }
     public void OnError(Exception e)
@@ -238,8 +236,7 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
             {
                 // The increment is the difference from the last total, for example a total of 30
                 // after 10 stores 20.
-                int chips = chip - lastBet;
-                betHistory.AddLast(chips);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, true);
