@@ -59,13 +59,10 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void UndoBet()
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW);
-        int undoValue = 0;
-
         if (betHistory.Count > 0)
         {
             // Only asks for the undo; the history changes in OnUndo.
-            undoValue = betHistory.LastOrDefault();
-            gameController.SendClearSingleBetRequest(undoValue, seat);
+            gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
         }
     }
 
@@ -89,9 +86,8 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void valueUpdates(int chip, bool undo = false)
     {
         gameObject.transform.GetChild(0).GetComponent<Text>().text = name;
-        string tempChip = chip.ToString();
 
-        gameObject.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = tempChip;
+        gameObject.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = chip.ToString();
         chipValue = chip;
 
         BetButtonChipUpdate();
@@ -106,8 +102,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, true);
             if (!undo)
             {
-                int lastBetInstance = (chip - lastBet);
-                betHistory.AddLast(lastBetInstance);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
 
             }
@@ -159,7 +154,6 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void clear()
     {
         transform.GetChild(2).gameObject.SetActive(false);
-        UIManager gm = UIManager.Instance;
         gameObject.transform.GetChild(0).GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
         gameObject.transform.GetChild(0).GetComponent<Text>().text = name;
         gameObject.transform.GetChild(0).GetComponent<Text>().color = new Color32(255, 255, 255, 255);
@@ -182,7 +176,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.REMOVE, false);
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, false);
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, false);
-            gm.game.GetComponent<GameSpin>().chipHighLight.SetActive(true);
+            UIManager.Instance.game.GetComponent<GameSpin>().chipHighLight.SetActive(true);
             UIManager.Instance.RemoveMode = false;
         }
     }
@@ -225,12 +219,9 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
         {
 
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW);
-            int undoValue = 0;
-
             if (betHistory.Count > 0)
             {
-                undoValue = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(undoValue, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 
 
