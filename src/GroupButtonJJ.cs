@@ -335,8 +335,7 @@ public class GroupButtonJJ : MonoBehaviour
             if (!undo)
             {
                 // History stores increments rather than totals: going from 30 to 50 records 20.
-                int value = chip - lastBet;
-                betHistory.AddLast(value);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
 
