@@ -57,10 +57,8 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
         }
 
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_TC);
-        // This local hides the static field. The request goes through the GameController component
-        // found on "Main Camera".
-        GameObject gameController = GameObject.Find("Main Camera");
-        gameController.GetComponent<GameController>().SendBetArrayRequest(this.section, this.row, this.tab, this.name, OnError);
+        // The request goes through the GameController component found on "Main Camera".
+        GameObject.Find("Main Camera").GetComponent<GameController>().SendBetArrayRequest(this.section, this.row, this.tab, this.name, OnError);
 
     }
 
