@@ -21,7 +21,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     private bool onMouseOver;
     private int lastBet;
     public GameObject ChipContainer, chipImage;
-    private int temp;
+    private int remainingValue;
     void Start()
     {
         transform.GetChild(2).gameObject.SetActive(false);
@@ -121,15 +121,15 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     /// </summary>
     void BetButtonChipUpdate()
     {
-        temp = chipValue;
+        remainingValue = chipValue;
 
-        int[] getNumOfChipsArray = new int[UIManager.Instance.selectedChip.Length];
+        int[] chipCounts = new int[UIManager.Instance.selectedChip.Length];
         for (int i = UIManager.Instance.selectedChip.Length - 1; i > -1; i--)
         {
-            if (temp >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
+            if (remainingValue >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
             {
-                getNumOfChipsArray[i]++;
-                temp = temp - UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips;
+                chipCounts[i]++;
+                remainingValue = remainingValue - UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips;
             }
         }
 
@@ -140,13 +140,13 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             Destroy(ChipContainer.transform.GetChild(h).gameObject);
         }
 
-        for (int i = 0; i < getNumOfChipsArray.Length; i++)
+        for (int i = 0; i < chipCounts.Length; i++)
         {
-            for (int j = 0; j < getNumOfChipsArray[i]; j++)
+            for (int j = 0; j < chipCounts[i]; j++)
             {
-                GameObject temp = Instantiate(chipImage, new Vector3(-50, -40, 0f), Quaternion.identity, ChipContainer.transform);
-                temp.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
-                temp.transform.localPosition = new Vector3(-40, -40, 0f);
+                GameObject chip = Instantiate(chipImage, new Vector3(-50, -40, 0f), Quaternion.identity, ChipContainer.transform);
+                chip.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
+                chip.transform.localPosition = new Vector3(-40, -40, 0f);
             }
         }
     }
