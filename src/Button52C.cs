@@ -207,10 +207,10 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     //undo last selected chip
     public void OnUndo(int chip)
     {
-        int result = betHistory.LastOrDefault();
+        int lastStep = betHistory.LastOrDefault();
         // Throws if betHistory is empty, so callers must only call this while a bet is present.
         betHistory.RemoveLast();
-        lastBet -= result;
+        lastBet -= lastStep;
         valueUpdates(chip, true);
         if (betHistory.Count <= 0)
         {
@@ -277,10 +277,10 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     /// </summary>
     private void betButtonChipUpdate()
     {
-        int retDiv = chipValue;
+        int total = chipValue;
         for (int i = 0; i < UIManager.Instance.selectedChip.Length; i++)
         {
-            if (retDiv >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
+            if (total >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
             {
                 betChip.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
 
