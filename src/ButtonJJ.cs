@@ -205,9 +205,9 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void OnUndo(int chip)
     {
-        int i = betHistory.LastOrDefault();
+        int lastStep = betHistory.LastOrDefault();
         betHistory.RemoveLast();
-        lastBet -= i;
+        lastBet -= lastStep;
         valueUpdates(chip,true);
         if (betHistory.Count <= 0)
         {
