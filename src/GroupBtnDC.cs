@@ -23,12 +23,12 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Shared by all instances; Start only counts them up.
     /// </summary>
-    private static int index;
+    private static int instanceCount;
 
     private void Start()
     {
         gameController = Aptitude.GameController.Instance;
-        index++;
+        instanceCount++;
     }
 
     /// <summary>
@@ -110,13 +110,13 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
                 }
                 if (gameController.seatBetDict.ContainsKey(seat))
                 {
-                    ButtonDC k = null;
+                    ButtonDC seatButton = null;
                     if (GameObject.Find(seat).GetComponent<ButtonDC>())
                     {
-                        k = GameObject.Find(seat).GetComponent<ButtonDC>();
+                        seatButton = GameObject.Find(seat).GetComponent<ButtonDC>();
                     }
                     // Only the most recent bet on each seat is undone; an empty history gives 0.
-                    int bet = k.betHistory.LastOrDefault();
+                    int bet = seatButton.betHistory.LastOrDefault();
 
                     ISFSObject item = new SFSObject();
                     item.PutText("seat", seat);
@@ -165,12 +165,12 @@ public class GroupBtnDC : MonoBehaviour, IPointerClickHandler
             }
             if (gameController.seatBetDict.ContainsKey(seat))
             {
-                ButtonDC k = null;
+                ButtonDC seatButton = null;
                 if (GameObject.Find(seat).GetComponent<ButtonDC>())
                 {
-                    k = GameObject.Find(seat).GetComponent<ButtonDC>();
+                    seatButton = GameObject.Find(seat).GetComponent<ButtonDC>();
                 }
-                int bet = k.betHistory.LastOrDefault();
+                int bet = seatButton.betHistory.LastOrDefault();
 
                 ISFSObject item = new SFSObject();
                 item.PutText("seat", seat);
