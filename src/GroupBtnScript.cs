@@ -35,14 +35,14 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Static counter bumped once per instance in Start. The shown code never reads it.
     /// </summary>
-    static int index;
+    static int instanceCount;
 
 
     // Use this for initialization
     void Start()
     {
         gameController = GameController.Instance;
-        index++;
+        instanceCount++;
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
         else if (eventData.button == PointerEventData.InputButton.Right)
         {
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_TC);
-            ISFSArray temp = new SFSArray();
+            ISFSArray clearBetSeatArray = new SFSArray();
             string seat = null;
             tripleNumberPanelSwitch tabs = GameObject.Find("Triple").GetComponent<tripleNumberPanelSwitch>();
             for (int i = 0; i < 10; i++)
@@ -160,12 +160,12 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
                     ISFSObject data = new SFSObject();
                     data.PutText("seat", seat);
                     data.PutInt("bet", bet);
-                    temp.AddSFSObject(data);
+                    clearBetSeatArray.AddSFSObject(data);
                 }
             }
             // One batched request is sent even when no seats match, in which case the array is
             // empty.
-            gameController.SendUndoGroupBetRequest(temp);
+            gameController.SendUndoGroupBetRequest(clearBetSeatArray);
         }
     }
 
@@ -176,7 +176,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
     void Undo()
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_TC);
-        ISFSArray temp = new SFSArray();
+        ISFSArray clearBetSeatArray = new SFSArray();
         for (int i = 0; i < 10; i++)
         {
             string seat = null;
@@ -223,12 +223,12 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
                 data.PutText("seat", seat);
                 data.PutInt("bet", bet);
 
-                temp.AddSFSObject(data);
+                clearBetSeatArray.AddSFSObject(data);
             }
 
 
         }
-        gameController.SendUndoGroupBetRequest(temp);
+        gameController.SendUndoGroupBetRequest(clearBetSeatArray);
     }
 
     /// <summary>
