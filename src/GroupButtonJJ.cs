@@ -226,19 +226,19 @@ public class GroupButtonJJ : MonoBehaviour
     void OnError(Exception e)
     {
         // Exceptions of other types leave the status message empty.
-        string errorType = "";
+        string message = "";
         if (e is NotEnoughCoinsException)
         {
-            errorType = Constants.NOT_ENOUGH_POINTS;
+            message = Constants.NOT_ENOUGH_POINTS;
         }
         else if (e is MaxLimitReachedException)
         {
-            errorType = Constants.MAX_LIMIT_REACHED;
+            message = Constants.MAX_LIMIT_REACHED;
         }
 
         if (UIManager.Instance.game != null)
         {
-            UIManager.Instance.UpdateStatusMsg(errorType);
+            UIManager.Instance.UpdateStatusMsg(message);
         }
     }
 
@@ -464,16 +464,16 @@ public class GroupButtonJJ : MonoBehaviour
         bool hasAllConnectButtons = false;
         if (row)
         {
-            int har,
-                has,
-                had;
-            gameController.seatBetDict.TryGetValue(ConnectButtons[0], out har);
-            gameController.seatBetDict.TryGetValue(ConnectButtons[1], out has);
-            gameController.seatBetDict.TryGetValue(ConnectButtons[2], out had);
+            int firstBet,
+                secondBet,
+                thirdBet;
+            gameController.seatBetDict.TryGetValue(ConnectButtons[0], out firstBet);
+            gameController.seatBetDict.TryGetValue(ConnectButtons[1], out secondBet);
+            gameController.seatBetDict.TryGetValue(ConnectButtons[2], out thirdBet);
             if (gameController.seatBetDict.ContainsKey(ConnectButtons[0]) &&
                 gameController.seatBetDict.ContainsKey(ConnectButtons[1]) && gameController.seatBetDict.ContainsKey(ConnectButtons[2]))
             {
-                if (har > 0 && has > 0 && had > 0)
+                if (firstBet > 0 && secondBet > 0 && thirdBet > 0)
                 {
                     hasAllConnectButtons = true;
                 }
@@ -489,18 +489,18 @@ public class GroupButtonJJ : MonoBehaviour
         }
         else
         {
-            int har,
-                has,
-                had,
-                hac;
-            gameController.seatBetDict.TryGetValue(ConnectButtons[0], out har);
-            gameController.seatBetDict.TryGetValue(ConnectButtons[1], out has);
-            gameController.seatBetDict.TryGetValue(ConnectButtons[2], out had);
-            gameController.seatBetDict.TryGetValue(ConnectButtons[3], out hac);
+            int firstBet,
+                secondBet,
+                thirdBet,
+                fourthBet;
+            gameController.seatBetDict.TryGetValue(ConnectButtons[0], out firstBet);
+            gameController.seatBetDict.TryGetValue(ConnectButtons[1], out secondBet);
+            gameController.seatBetDict.TryGetValue(ConnectButtons[2], out thirdBet);
+            gameController.seatBetDict.TryGetValue(ConnectButtons[3], out fourthBet);
             if (gameController.seatBetDict.ContainsKey(ConnectButtons[0]) && gameController.seatBetDict.ContainsKey(ConnectButtons[1]) &&
                 gameController.seatBetDict.ContainsKey(ConnectButtons[2]) && gameController.seatBetDict.ContainsKey(ConnectButtons[3]))
             {
-                if (har > 0 && has > 0 && had > 0 && hac > 0)
+                if (firstBet > 0 && secondBet > 0 && thirdBet > 0 && fourthBet > 0)
                 {
                     hasAllConnectButtons = true;
                 }
