@@ -63,12 +63,12 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         /**
          * Get a reference of its wheel marker
          */
-        WheelMarker[] arr = FindObjectsOfType(typeof(WheelMarker)) as WheelMarker[];
-        for (int i = 0; i < arr.Length; i++)
+        WheelMarker[] markers = FindObjectsOfType(typeof(WheelMarker)) as WheelMarker[];
+        for (int i = 0; i < markers.Length; i++)
         {
-            if(arr[i].transform.name == seat + "WP")
+            if(markers[i].transform.name == seat + "WP")
             {
-                wheelPlaceHolder = arr[i].gameObject;
+                wheelPlaceHolder = markers[i].gameObject;
             }
         }
 
