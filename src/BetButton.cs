@@ -155,16 +155,16 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
     public void Undo()
     {
-        int incrementedBet = 0;
+        int totalBet = 0;
         foreach (var i in betHistory)
         {
-            incrementedBet += i;
+            totalBet += i;
         }
 
-        lastBet -= incrementedBet;
-            valueUpdates(incrementedBet, true);
+        lastBet -= totalBet;
+            valueUpdates(totalBet, true);
         // Taken off before clear, which resets the play buttons only when nothing is in play.
-        gameController.inPlay -= incrementedBet;
+        gameController.inPlay -= totalBet;
 
         clear();
         GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
