@@ -37,7 +37,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
             if (UIManager.Instance.game)
             {
-                chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab) as GameObject;
+                chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab);
                 chipV.transform.GetComponent<BetChip>().seatNo = seat;
                 chipV.transform.GetComponent<BetChip>().seat = true;
                 chipV.transform.SetParent(this.transform);
@@ -55,7 +55,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
     #region updateChip
     void updateChip()
     {
-        chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab) as GameObject;
+        chipV = Instantiate(UIManager.Instance.game.GetComponent<GameR>().betChipPrefab);
         chipV.transform.GetComponent<BetChip>().seatNo = seat;
         chipV.transform.GetComponent<BetChip>().seat = true;
         chipV.transform.parent = this.transform;
@@ -72,8 +72,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (betHistory.Count > 0)
             {
-                int item = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(item, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
@@ -86,8 +85,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (betHistory.Count > 0)
             {
-                int item = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(item, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 			AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
         }
@@ -157,16 +155,16 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
 
     public void Undo()
     {
-        int incrementedBet = 0;
+        int totalBet = 0;
         foreach (var i in betHistory)
         {
-            incrementedBet += i;
+            totalBet += i;
         }
 
-        lastBet -= incrementedBet;
-            valueUpdates(incrementedBet, true);
+        lastBet -= totalBet;
+            valueUpdates(totalBet, true);
         // Taken off before clear, which resets the play buttons only when nothing is in play.
-        gameController.inPlay -= incrementedBet;
+        gameController.inPlay -= totalBet;
 
         clear();
         GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
@@ -193,8 +191,7 @@ public class BetButton : MonoBehaviour, IPointerClickHandler
         {
             if (!undo)
             {
-                int delta = chip - lastBet;
-                betHistory.AddLast(delta);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
 

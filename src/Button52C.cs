@@ -37,13 +37,11 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     {
         if (eventData.button == PointerEventData.InputButton.Right)
         {
-            int chipToRemove = 0;
             if (betHistory.Count > 0)
             {
                 // Right-click always clears the newest chip without touching the group totals,
                 // unlike UndoBet.
-                chipToRemove = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(chipToRemove, seat, false);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat, false);
             }
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_JJ);
         }
@@ -72,7 +70,6 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     // Undo the last bet, also taking it off the group button it was placed through
     public void UndoBet()
     {
-        int chipToRemove = 0;
         if (betHistory.Count > 0)
         {
             if (parentName.Count > 0 && groupBetCount > 0)
@@ -122,8 +119,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
 
             // Only the chip amount is sent here; betHistory and the display are updated later
             // through OnUndo, once the request comes back.
-            chipToRemove = betHistory.LastOrDefault();
-            gameController.SendClearSingleBetRequest(chipToRemove, seat, false);
+            gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat, false);
         }
     }
 
@@ -211,10 +207,10 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     //undo last selected chip
     public void OnUndo(int chip)
     {
-        int result = betHistory.LastOrDefault();
+        int lastStep = betHistory.LastOrDefault();
         // Throws if betHistory is empty, so callers must only call this while a bet is present.
         betHistory.RemoveLast();
-        lastBet -= result;
+        lastBet -= lastStep;
         valueUpdates(chip, true);
         if (betHistory.Count <= 0)
         {
@@ -245,8 +241,7 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
             {
                 // betHistory holds the step between totals, not the totals themselves: with
                 // lastBet 10 and a new total of 25, 15 is stored and lastBet becomes 25.
-                int activeChip = chip - lastBet;
-                betHistory.AddLast(activeChip);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
 
@@ -282,10 +277,10 @@ public class Button52C : MonoBehaviour, IPointerClickHandler
     /// </summary>
     private void betButtonChipUpdate()
     {
-        int retDiv = chipValue;
+        int total = chipValue;
         for (int i = 0; i < UIManager.Instance.selectedChip.Length; i++)
         {
-            if (retDiv >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
+            if (total >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
             {
                 betChip.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
 

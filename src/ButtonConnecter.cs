@@ -63,12 +63,12 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         /**
          * Get a reference of its wheel marker
          */
-        WheelMarker[] arr = FindObjectsOfType(typeof(WheelMarker)) as WheelMarker[];
-        for (int i = 0; i < arr.Length; i++)
+        WheelMarker[] markers = FindObjectsOfType(typeof(WheelMarker)) as WheelMarker[];
+        for (int i = 0; i < markers.Length; i++)
         {
-            if(arr[i].transform.name == seat + "WP")
+            if(markers[i].transform.name == seat + "WP")
             {
-                wheelPlaceHolder = arr[i].gameObject;
+                wheelPlaceHolder = markers[i].gameObject;
             }
         }
 
@@ -155,11 +155,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         // when there is no history.
         if (eventData.button == PointerEventData.InputButton.Right)
         {
-            int lastBet = 0;
             if (betHistory.Count > 0)
             {
-                lastBet = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(lastBet, name, true);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), name, true);
                 AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
             }
         }
@@ -194,11 +192,9 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
     {
         if (UIManager.Instance.RemoveMode)
         {
-            int lastBet = 0;
             if (betHistory.Count > 0)
             {
-                lastBet = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(lastBet, name, true);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), name, true);
                 AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_RT);
             }
         }
@@ -213,11 +209,11 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
     {
         string message = "";
         // Other exception types leave the message empty, and the empty status is still shown.
-        if (e is NotEnoughCoinsException ex)
+        if (e is NotEnoughCoinsException)
         {
             message = Constants.NOT_ENOUGH_POINTS;
         }
-        else if (e is MaxLimitReachedException ex1)
+        else if (e is MaxLimitReachedException)
         {
             message = Constants.MAX_LIMIT_REACHED;
         }
@@ -325,8 +321,7 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
         {
             if (!undo)
             {
-                int betStep = chip - lastBet;
-                betHistory.AddLast(betStep);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
             if (chipV != null)

@@ -21,7 +21,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     private bool onMouseOver;
     private int lastBet;
     public GameObject ChipContainer, chipImage;
-    private int temp;
+    private int remainingValue;
     void Start()
     {
         transform.GetChild(2).gameObject.SetActive(false);
@@ -59,13 +59,10 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void UndoBet()
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW);
-        int undoValue = 0;
-
         if (betHistory.Count > 0)
         {
             // Only asks for the undo; the history changes in OnUndo.
-            undoValue = betHistory.LastOrDefault();
-            gameController.SendClearSingleBetRequest(undoValue, seat);
+            gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
         }
     }
 
@@ -89,9 +86,8 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void valueUpdates(int chip, bool undo = false)
     {
         gameObject.transform.GetChild(0).GetComponent<Text>().text = name;
-        string tempChip = chip.ToString();
 
-        gameObject.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = tempChip;
+        gameObject.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = chip.ToString();
         chipValue = chip;
 
         BetButtonChipUpdate();
@@ -106,8 +102,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, true);
             if (!undo)
             {
-                int lastBetInstance = (chip - lastBet);
-                betHistory.AddLast(lastBetInstance);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
 
             }
@@ -126,15 +121,15 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     /// </summary>
     void BetButtonChipUpdate()
     {
-        temp = chipValue;
+        remainingValue = chipValue;
 
-        int[] getNumOfChipsArray = new int[UIManager.Instance.selectedChip.Length];
+        int[] chipCounts = new int[UIManager.Instance.selectedChip.Length];
         for (int i = UIManager.Instance.selectedChip.Length - 1; i > -1; i--)
         {
-            if (temp >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
+            if (remainingValue >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips)
             {
-                getNumOfChipsArray[i]++;
-                temp = temp - UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips;
+                chipCounts[i]++;
+                remainingValue = remainingValue - UIManager.Instance.selectedChip[i].GetComponent<HoverButton>().chips;
             }
         }
 
@@ -145,13 +140,13 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             Destroy(ChipContainer.transform.GetChild(h).gameObject);
         }
 
-        for (int i = 0; i < getNumOfChipsArray.Length; i++)
+        for (int i = 0; i < chipCounts.Length; i++)
         {
-            for (int j = 0; j < getNumOfChipsArray[i]; j++)
+            for (int j = 0; j < chipCounts[i]; j++)
             {
-                GameObject temp = Instantiate(chipImage, new Vector3(-50, -40, 0f), Quaternion.identity, ChipContainer.transform);
-                temp.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
-                temp.transform.localPosition = new Vector3(-40, -40, 0f);
+                GameObject chip = Instantiate(chipImage, new Vector3(-50, -40, 0f), Quaternion.identity, ChipContainer.transform);
+                chip.GetComponent<Image>().sprite = UIManager.Instance.selectedChip[i].GetComponent<Image>().sprite;
+                chip.transform.localPosition = new Vector3(-40, -40, 0f);
             }
         }
     }
@@ -159,7 +154,6 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
     public void clear()
     {
         transform.GetChild(2).gameObject.SetActive(false);
-        UIManager gm = UIManager.Instance;
         gameObject.transform.GetChild(0).GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
         gameObject.transform.GetChild(0).GetComponent<Text>().text = name;
         gameObject.transform.GetChild(0).GetComponent<Text>().color = new Color32(255, 255, 255, 255);
@@ -182,7 +176,7 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.REMOVE, false);
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, false);
             UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, false);
-            gm.game.GetComponent<GameSpin>().chipHighLight.SetActive(true);
+            UIManager.Instance.game.GetComponent<GameSpin>().chipHighLight.SetActive(true);
             UIManager.Instance.RemoveMode = false;
         }
     }
@@ -225,12 +219,9 @@ public class Button_STW : MonoBehaviour, IPointerClickHandler
         {
 
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_SW);
-            int undoValue = 0;
-
             if (betHistory.Count > 0)
             {
-                undoValue = betHistory.LastOrDefault();
-                gameController.SendClearSingleBetRequest(undoValue, seat);
+                gameController.SendClearSingleBetRequest(betHistory.LastOrDefault(), seat);
             }
 
 

@@ -35,14 +35,14 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Static counter bumped once per instance in Start. The shown code never reads it.
     /// </summary>
-    static int index;
+    static int instanceCount;
 
 
     // Use this for initialization
     void Start()
     {
         gameController = GameController.Instance;
-        index++;
+        instanceCount++;
     }
 
     /// <summary>
@@ -57,10 +57,8 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
         }
 
         AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_TC);
-        // This local hides the static field. The request goes through the GameController component
-        // found on "Main Camera".
-        GameObject gameController = GameObject.Find("Main Camera");
-        gameController.GetComponent<GameController>().SendBetArrayRequest(this.section, this.row, this.tab, this.name, OnError);
+        // The request goes through the GameController component found on "Main Camera".
+        GameObject.Find("Main Camera").GetComponent<GameController>().SendBetArrayRequest(this.section, this.row, this.tab, this.name, OnError);
 
     }
 
@@ -104,7 +102,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
         else if (eventData.button == PointerEventData.InputButton.Right)
         {
             AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_TC);
-            ISFSArray temp = new SFSArray();
+            ISFSArray clearBetSeatArray = new SFSArray();
             string seat = null;
             tripleNumberPanelSwitch tabs = GameObject.Find("Triple").GetComponent<tripleNumberPanelSwitch>();
             for (int i = 0; i < 10; i++)
@@ -162,12 +160,12 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
                     ISFSObject data = new SFSObject();
                     data.PutText("seat", seat);
                     data.PutInt("bet", bet);
-                    temp.AddSFSObject(data);
+                    clearBetSeatArray.AddSFSObject(data);
                 }
             }
             // One batched request is sent even when no seats match, in which case the array is
             // empty.
-            gameController.SendUndoGroupBetRequest(temp);
+            gameController.SendUndoGroupBetRequest(clearBetSeatArray);
         }
     }
 
@@ -178,7 +176,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
     void Undo()
     {
         AudioManager.Instance.PlayMusic(AudioManager.Music.UNDO_TC);
-        ISFSArray temp = new SFSArray();
+        ISFSArray clearBetSeatArray = new SFSArray();
         for (int i = 0; i < 10; i++)
         {
             string seat = null;
@@ -225,12 +223,12 @@ public class GroupBtnScript : MonoBehaviour, IPointerClickHandler
                 data.PutText("seat", seat);
                 data.PutInt("bet", bet);
 
-                temp.AddSFSObject(data);
+                clearBetSeatArray.AddSFSObject(data);
             }
 
 
         }
-        gameController.SendUndoGroupBetRequest(temp);
+        gameController.SendUndoGroupBetRequest(clearBetSeatArray);
     }
 
     /// <summary>
