@@ -206,7 +206,7 @@ public class InfoPanel : MonoBehaviour {
         }
 
         int ticketId, playedChips, winChips, bonusSpin, gameId;
-        bool cash, active;
+        bool claimed, cancelled;
         string spinTime, ticketTime, seatNo,luckyNo;
         string ticketTime12;
         double stakez;
@@ -238,14 +238,14 @@ public class InfoPanel : MonoBehaviour {
             ticketId = (int)printer[i]["ticketId"];
             playedChips = (int)printer[i]["playedChips"];
             winChips = (int)printer[i]["winChips"];
-            cash = (bool)printer[i]["claimed"];
+            claimed = (bool)printer[i]["claimed"];
             gameId = (int)printer[i]["gameId"];
             stakez = (double)printer[i]["stokezPoints"];
             luckyNo = (string)printer[i]["luckyNo"];
             bonusSpin = (int)printer[i]["bonusSpinVal"];
             spinTime = (string)printer[i]["spinTime"];
             ticketTime = (string)printer[i]["ticketTime"];
-            active = (bool)printer[i]["cancelled"];
+            cancelled = (bool)printer[i]["cancelled"];
             ticketTime12 = "";
             List<Bets> SingleDigit = new List<Bets>();
             List<Bets> DoubleDigit = new List<Bets>();
@@ -314,7 +314,7 @@ public class InfoPanel : MonoBehaviour {
                 GroupBets newBet = new GroupBets(groupId, seatNo, chips, prize);
                 groupBets.Add(newBet);
             }
-            History his = new History(ticketTime12, "P", gameName, playedChips, winChips, cash, ticketId, SingleDigit, DoubleDigit, TripleDigit, luckyNo, bonusSpin, spinTime, ticketTime, active, stakez, groupBets);
+            History his = new History(ticketTime12, "P", gameName, playedChips, winChips, claimed, ticketId, SingleDigit, DoubleDigit, TripleDigit, luckyNo, bonusSpin, spinTime, ticketTime, cancelled, stakez, groupBets);
 
             GameController.Instance.gameHistoryList.Add(his);
         }
