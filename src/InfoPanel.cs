@@ -333,7 +333,7 @@ public class InfoPanel : MonoBehaviour {
             Debug.Log(ticketId);
             List<Bets> SingleDigit = new List<Bets>();
             List<Bets> DoubleDigit = new List<Bets>();
-            List<Bets> TrippleDigit = new List<Bets>();
+            List<Bets> TripleDigit = new List<Bets>();
             gameName = gameId.ToString();
             int halfLength = gameName.Length / 2;
             string firstHalf = gameName.Substring(0, halfLength);
@@ -382,12 +382,12 @@ public class InfoPanel : MonoBehaviour {
 
                 else if (seatNo.Length == 3)
                 {
-                    TrippleDigit.Add(newBet);
+                    TripleDigit.Add(newBet);
                 }
             }
             sort(SingleDigit);
             sort(DoubleDigit);
-            sort(TrippleDigit);
+            sort(TripleDigit);
             List<GroupBets> groupBets = new List<GroupBets>();
             for (int j = 0; j < normal[i]["groupBets"].Count; j++)
             {
@@ -399,7 +399,7 @@ public class InfoPanel : MonoBehaviour {
                 GroupBets newBet = new GroupBets(groupId, seatNo, chips, prize);
                 groupBets.Add(newBet);
             }
-            History his = new History(playedChips, winChips, gameName, bonusSpin, luckyNo, SingleDigit, DoubleDigit, TrippleDigit, groupBets, ticketId, ticketTime12, spinTime);
+            History his = new History(playedChips, winChips, gameName, bonusSpin, luckyNo, SingleDigit, DoubleDigit, TripleDigit, groupBets, ticketId, ticketTime12, spinTime);
 
             GameController.Instance.gameHistoryList.Add(his);
         }
