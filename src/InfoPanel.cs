@@ -196,8 +196,8 @@ public class InfoPanel : MonoBehaviour {
             yield return null;
         }
         data = jsonData(url);
-        JsonData jsonvale = ParseReply(data);
-        if (jsonvale == null || !jsonvale.IsObject)
+        JsonData jsonValue = ParseReply(data);
+        if (jsonValue == null || !jsonValue.IsObject)
         {
             infoMsg.text = "Error Connecting to server";
             blocker.SetActive(false);
@@ -213,10 +213,10 @@ public class InfoPanel : MonoBehaviour {
         string gameName = "";
         Aptitude.GameController.Instance.gameHistoryList.Clear();
         totalCurrentEntry = 0;
-        JsonData datas = jsonvale["data"]; 
+        JsonData datas = jsonValue["data"]; 
         JsonData printer = datas["printer"];
         JsonData normal = datas["normal"];
-        int totalEntry = (int)jsonvale["totalCount"];
+        int totalEntry = (int)jsonValue["totalCount"];
         totalPages = 0;
         Debug.Log(totalEntry + " total entrys");
         if (totalEntry == 0)
@@ -611,8 +611,8 @@ public class InfoPanel : MonoBehaviour {
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData jsonvale = ParseReply(data);
-        if (jsonvale == null || !(jsonvale.IsObject || jsonvale.IsArray))
+        JsonData jsonValue = ParseReply(data);
+        if (jsonValue == null || !(jsonValue.IsObject || jsonValue.IsArray))
         {
             resultLoadingPanel.SetActive(false);
             resultViewBtn.interactable = true;
@@ -621,13 +621,13 @@ public class InfoPanel : MonoBehaviour {
         totalCurrentEntry = 0;
         JsonData datas  = null;
         int totalEntry = 0;
-        if (!jsonvale.IsArray)
+        if (!jsonValue.IsArray)
         {
-            datas = jsonvale["data"];
+            datas = jsonValue["data"];
         }
         else
         {
-            datas = jsonvale;
+            datas = jsonValue;
         }
         totalPages = 0;
         Debug.Log(totalEntry + " total entrys");
