@@ -830,7 +830,7 @@ public class InfoPanel : MonoBehaviour {
         betDetailsTab.SetActive(true);
         ClearGameHistory(betDetailsConstant);
         int count = 0;
-        Vector2 BetDetailsPaneInitialPosition = new Vector2(644, 50);
+        Vector2 rowSize = new Vector2(644, 50);
         List<GameObject> spawnedItems = new List<GameObject>();
         int selectedInt = 0;
         if (selectedTicket.Length == 2)
@@ -843,9 +843,9 @@ public class InfoPanel : MonoBehaviour {
             int.TryParse(selectedTicket.Substring(0, 4), out selectedInt);
             
         Debug.Log(selectedInt + "selected bet");
-        float containerHeight = BetDetailsPaneInitialPosition.y * (GameController.Instance.gameHistoryList[selectedInt].BetS.Count + GameController.Instance.gameHistoryList[selectedInt].BetD.Count + GameController.Instance.gameHistoryList[selectedInt].BetT.Count +GameController.Instance.gameHistoryList[selectedInt].groupBets.Count);
+        float containerHeight = rowSize.y * (GameController.Instance.gameHistoryList[selectedInt].BetS.Count + GameController.Instance.gameHistoryList[selectedInt].BetD.Count + GameController.Instance.gameHistoryList[selectedInt].BetT.Count +GameController.Instance.gameHistoryList[selectedInt].groupBets.Count);
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(BetDetailsPaneInitialPosition.x, containerHeight);
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, containerHeight);
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
           foreach (Bets d in GameController.Instance.gameHistoryList[selectedInt].BetS)
           {
@@ -1158,11 +1158,11 @@ public class InfoPanel : MonoBehaviour {
         totalWin = 0;
         totalEndpoint = 0;
 
-        Vector2 facePaneInitialPosition = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
+        Vector2 rowSize = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
 
 
         Debug.Log("count: " + gameHistoryList.Count);
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(facePaneInitialPosition.x, facePaneInitialPosition.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
+        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, rowSize.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
 
 
         gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -1430,9 +1430,9 @@ public class InfoPanel : MonoBehaviour {
     {
         int count = 0;
 
-        Vector2 facePaneInitialPosition = new Vector2(resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
+        Vector2 rowSize = new Vector2(resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
 
-        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(facePaneInitialPosition.x, facePaneInitialPosition.y * resultHis.Count);
+        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, rowSize.y * resultHis.Count);
 
         resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         foreach (ResultHistory his in resultHis)
