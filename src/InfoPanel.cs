@@ -1111,9 +1111,9 @@ public class InfoPanel : MonoBehaviour {
         PopulateResultHistory(resulthistory);
         
     }
-    void ClearResultHistory(GameObject resultConstant)
+    void ClearResultHistory(GameObject resultContainer)
     {
-        foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform child in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(child.gameObject);
         }
