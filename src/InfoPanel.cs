@@ -65,10 +65,6 @@ public class InfoPanel : MonoBehaviour {
     
     public void ChangeReportPage(bool increase)
     {
-          string dbUrl = "http://games.example/api/";
-          DateTime Jan1st1970 = new DateTime(1970, 1, 1);
-          TimeSpan currTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - Jan1st1970;
-
           if (increase)
           {
               if (currentpageNumber < totalPages && currentpageNumber>0)
@@ -939,7 +935,6 @@ public class InfoPanel : MonoBehaviour {
               GameObject gameHistory = Instantiate(BetDetailsItem);
 
               gameHistory.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
-              string seat = d.groupID;
               switch (UIManager.Instance.gameType)
               {
                   case UIManager.GameType.RT1:
