@@ -85,8 +85,7 @@ public class InfoPanel : MonoBehaviour {
 
           string reportURL = historyURL.Substring(0, historyURL.IndexOf("&offset=")) + "&offset=" + currentOffset;
         Debug.Log(reportURL);
-          WWW url = new WWW(reportURL);
-          StartCoroutine(loadData(url));
+          StartCoroutine(loadData(new WWW(reportURL)));
           blocker.SetActive(true);
 	}
 
@@ -469,8 +468,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL2 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=TC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL2);
-                WWW url2 = new WWW(GameURL2);
-                StartCoroutine(loadData(url2));
+                StartCoroutine(loadData(new WWW(GameURL2)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -483,8 +481,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL3 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=STW1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL3);
-                WWW url3 = new WWW(GameURL3);
-                StartCoroutine(loadData(url3));
+                StartCoroutine(loadData(new WWW(GameURL3)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
                 resultBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -499,8 +496,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=DC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL1);
-                WWW url1 = new WWW(GameURL1);
-                StartCoroutine(loadData(url1));
+                StartCoroutine(loadData(new WWW(GameURL1)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -516,8 +512,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=JJ1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ);          
-                WWW urlJJ= new WWW(GameURLJJ);
-                StartCoroutine(loadData(urlJJ));
+                StartCoroutine(loadData(new WWW(GameURLJJ)));
                 break;
             case UIManager.GameType.GameJJ16C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -527,8 +522,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ16C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=SC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ16C);          
-                WWW urlJJ1016= new WWW(GameURLJJ16C);
-                StartCoroutine(loadData(urlJJ1016));
+                StartCoroutine(loadData(new WWW(GameURLJJ16C)));
                 break;
             case UIManager.GameType.GameJJ52C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -538,8 +532,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ52C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=FC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ52C);          
-                WWW urlJJ52C= new WWW(GameURLJJ52C);
-                StartCoroutine(loadData(urlJJ52C));
+                StartCoroutine(loadData(new WWW(GameURLJJ52C)));
                 break;
             case UIManager.GameType.RT1:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -551,8 +544,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLRT1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=RT1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURLRT1);
-                WWW urlRT = new WWW(GameURLRT1);
-                StartCoroutine(loadData(urlRT));
+                StartCoroutine(loadData(new WWW(GameURLRT1)));
                 break;
             default:
                 break;
@@ -595,8 +587,7 @@ public class InfoPanel : MonoBehaviour {
                 break;
         }
 
-        WWW url1 = new WWW(GameURL1);
-        StartCoroutine(loadResult(url1));
+        StartCoroutine(loadResult(new WWW(GameURL1)));
     }
     IEnumerator loadResult(WWW url)
     {
@@ -693,8 +684,7 @@ public class InfoPanel : MonoBehaviour {
                 break;
         }
       
-        WWW url = new WWW(GameURL);
-        StartCoroutine(loadResult(url));
+        StartCoroutine(loadResult(new WWW(GameURL)));
         reportBtn.interactable = true;
         rulesBtn.GetComponent<Image>().sprite = NormalSprite;
         historyBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -732,8 +722,7 @@ public class InfoPanel : MonoBehaviour {
                 
                 string GameURL2 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=TC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL2);
-                WWW url2 = new WWW(GameURL2);
-                StartCoroutine(loadData(url2));
+                StartCoroutine(loadData(new WWW(GameURL2)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -749,9 +738,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURL = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=STW1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW url = new WWW(GameURL);
-
-                StartCoroutine(loadData(url));
+                StartCoroutine(loadData(new WWW(GameURL)));
                 break;
             case UIManager.GameType.DOUBLE_CHANCE:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -761,9 +748,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false, false);
                 string GameURLDC = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=DC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlDC = new WWW(GameURLDC);
-
-                StartCoroutine(loadData(urlDC));
+                StartCoroutine(loadData(new WWW(GameURLDC)));
                 break;
             case UIManager.GameType.GameJJ:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -773,8 +758,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=JJ1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ= new WWW(GameURLJJ);
-                StartCoroutine(loadData(urlJJ));
+                StartCoroutine(loadData(new WWW(GameURLJJ)));
                 break;
             case UIManager.GameType.GameJJ16C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -784,8 +768,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ16C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=SC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ1016= new WWW(GameURLJJ16C);
-                StartCoroutine(loadData(urlJJ1016));
+                StartCoroutine(loadData(new WWW(GameURLJJ16C)));
                 break;
             case UIManager.GameType.GameJJ52C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -795,8 +778,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ52C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=FC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ52C= new WWW(GameURLJJ52C);
-                StartCoroutine(loadData(urlJJ52C));
+                StartCoroutine(loadData(new WWW(GameURLJJ52C)));
                 break;
             case UIManager.GameType.RT1:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -806,8 +788,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false, false);
                 string GameURLRT1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=RT1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlRT = new WWW(GameURLRT1);
-                StartCoroutine(loadData(urlRT));
+                StartCoroutine(loadData(new WWW(GameURLRT1)));
                 break;
             default:
                 return;
