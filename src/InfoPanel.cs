@@ -640,9 +640,8 @@ public class InfoPanel : MonoBehaviour {
                 value = "N";
             else
                 value = lucky + "X";
-                ResultHistory resPrint = new ResultHistory(spinTime, result, value);
                 
-                resulthistory.Add(resPrint);
+                resulthistory.Add(new ResultHistory(spinTime, result, value));
 
             }
         PrepareResultHistory();
