@@ -1159,9 +1159,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = balance.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
@@ -1185,9 +1185,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
 
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
@@ -1215,9 +1215,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     int balance = history.playedChips - history.winChips;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
@@ -1241,13 +1241,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1268,13 +1268,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1294,13 +1294,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = ResultProcess52CTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = ResultProcess52CTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = balance.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT.ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime.ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1328,8 +1328,8 @@ public class InfoPanel : MonoBehaviour {
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
                     gameHistory.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                     gameHistory.transform.localPosition = new Vector3(600, -(count * gameHistory.GetComponent<RectTransform>().sizeDelta.y + count * 10)-45 , 0);
@@ -1415,7 +1415,7 @@ public class InfoPanel : MonoBehaviour {
             GameObject resultPre = Instantiate(resultPrefab);
             resultPre.transform.SetParent(resultCont.transform.GetChild(0).GetChild(0), false);
 
-           resultPre.transform.Find("time").GetChild(0).GetComponent<Text>().text = his.date.ToString();
+           resultPre.transform.Find("time").GetChild(0).GetComponent<Text>().text = his.date;
             switch (UIManager.Instance.gameType)
             {
                 case UIManager.GameType.RT1:
