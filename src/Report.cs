@@ -110,7 +110,7 @@ public class Report : MonoBehaviour
         StartCoroutine(loadData(reportInfo));
          
     }
-    string jsonDataParse(WWW url)
+    string jsonData(WWW url)
     {
         if (url.isDone)
             return url.text;
@@ -126,7 +126,7 @@ public class Report : MonoBehaviour
         {
             yield return null;
         }
-        data = jsonDataParse(url);
+        data = jsonData(url);
         Debug.Log(url.url);
 
         try
