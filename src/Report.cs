@@ -140,7 +140,7 @@ public class Report : MonoBehaviour
             double commC = (int)fromUrl["stokezPoints"];
             double ntpC = (int)fromUrl["ntp"];
 
-            PopulateGameHistory(playC, winC, claimedC, unclaimedC, commC, ntpC);
+            PopulateReport(playC, winC, claimedC, unclaimedC, commC, ntpC);
         }
         catch (Exception e)
         {
@@ -179,7 +179,7 @@ public class Report : MonoBehaviour
 
     }
 
-    void PopulateGameHistory(double playC, double winC, double claimedC, double unclaimedC, double commC, double ntpC)
+    void PopulateReport(double playC, double winC, double claimedC, double unclaimedC, double commC, double ntpC)
     {
         playTotal = playC;
         wonTotal = winC;
