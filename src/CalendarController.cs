@@ -184,7 +184,7 @@ public class CalendarController : MonoBehaviour
     /// <summary>
     /// Returns 0 when the text is not a number.
     /// </summary>
-    int parseStrin(string data)
+    int ParseInt(string data)
     {
         int i;
         Int32.TryParse(data, out i);
@@ -209,7 +209,7 @@ public class CalendarController : MonoBehaviour
     public void OnDateItemClick(string day)
     {
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        var ans = (new System.DateTime(parseStrin(_yearNumText.text), parseStrin(_monthNumText.text),parseStrin(day) ) - epochStart);
+        var ans = (new System.DateTime(ParseInt(_yearNumText.text), ParseInt(_monthNumText.text),ParseInt(day) ) - epochStart);
 
         Debug.Log(ans.TotalMilliseconds.ToString("####"));
 

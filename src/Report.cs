@@ -233,7 +233,7 @@ public class Report : MonoBehaviour
         {
             for (j = 0; j < (obj.Count - i); j++)
             {
-                if (ParseStrin(obj[j].seatNo) > ParseStrin(obj[j + 1].seatNo)) ////For descending order use <
+                if (ParseInt(obj[j].seatNo) > ParseInt(obj[j + 1].seatNo)) ////For descending order use <
                 {
                     temp = obj[j];
                     obj[j] = obj[j + 1];
@@ -244,7 +244,7 @@ public class Report : MonoBehaviour
         return obj;
     }
 
-    int ParseStrin(string data)
+    int ParseInt(string data)
     {
         int num;
         int.TryParse(data, out num);
