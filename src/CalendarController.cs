@@ -53,7 +53,7 @@ public class CalendarController : MonoBehaviour
         // Starts at 1 because _item itself is cell 0.
         for (int i = 1; i < _totalDateNum; i++)
         {
-            GameObject instantiateItem = Instantiate(_item) as GameObject;
+            GameObject instantiateItem = Instantiate(_item);
             instantiateItem.name = "Item" + (i + 1).ToString();
             instantiateItem.transform.SetParent(_item.transform.parent);
             instantiateItem.transform.localScale = Vector3.one;
