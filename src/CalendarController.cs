@@ -193,12 +193,12 @@ public class CalendarController : MonoBehaviour
 
     public void Reset()
     {
-        var _dat = System.DateTime.Now;
-        _currentDate.text = _dat.Day + "/" + _dat.Month + "/" + _dat.Year;
+        var now = System.DateTime.Now;
+        _currentDate.text = now.Day + "/" + now.Month + "/" + now.Year;
 
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         // Unlike OnEnable and Start, this includes the current time of day, not midnight.
-        var ans = (_dat - epochStart);
+        var ans = (now - epochStart);
 
         date = ans.TotalMilliseconds.ToString("####");
     }
