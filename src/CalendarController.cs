@@ -42,10 +42,10 @@ public class CalendarController : MonoBehaviour
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         // Today at local midnight, minus a UTC epoch; the kinds are ignored by the subtraction, so
         // the result is local midnight read as UTC.
-        var ans = (new System.DateTime(System.DateTime.Now.Year,System.DateTime.Now.Month,System.DateTime.Now.Day) - epochStart);
+        var sinceEpoch = (new System.DateTime(System.DateTime.Now.Year,System.DateTime.Now.Month,System.DateTime.Now.Day) - epochStart);
 
         // "####" prints the whole millisecond count with no separators and no decimals.
-        date = ans.TotalMilliseconds.ToString("####");
+        date = sinceEpoch.TotalMilliseconds.ToString("####");
         dateM = System.DateTime.Now.Day + "/" + System.DateTime.Now.Month + "/" + System.DateTime.Now.Year;
 
         _item.GetComponent<CalendarDateItem>()._calendarInstance = this;
@@ -83,9 +83,9 @@ public class CalendarController : MonoBehaviour
     void OnEnable()
     {
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        var ans = (new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day) - epochStart);
+        var sinceEpoch = (new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day) - epochStart);
 
-        date = ans.TotalMilliseconds.ToString("####");
+        date = sinceEpoch.TotalMilliseconds.ToString("####");
     }
     void CreateCalendar()
     {
@@ -198,9 +198,9 @@ public class CalendarController : MonoBehaviour
 
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         // Unlike OnEnable and Start, this includes the current time of day, not midnight.
-        var ans = (now - epochStart);
+        var sinceEpoch = (now - epochStart);
 
-        date = ans.TotalMilliseconds.ToString("####");
+        date = sinceEpoch.TotalMilliseconds.ToString("####");
     }
     /// <summary>
     /// Rebuilds the date from the year and month labels and the tapped day, which form a valid date
@@ -209,11 +209,11 @@ public class CalendarController : MonoBehaviour
     public void OnDateItemClick(string day)
     {
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        var ans = (new System.DateTime(ParseInt(_yearNumText.text), ParseInt(_monthNumText.text),ParseInt(day) ) - epochStart);
+        var sinceEpoch = (new System.DateTime(ParseInt(_yearNumText.text), ParseInt(_monthNumText.text),ParseInt(day) ) - epochStart);
 
-        Debug.Log(ans.TotalMilliseconds.ToString("####"));
+        Debug.Log(sinceEpoch.TotalMilliseconds.ToString("####"));
 
-        date = ans.TotalMilliseconds.ToString("####");
+        date = sinceEpoch.TotalMilliseconds.ToString("####");
         dateM = day + "/" + _monthNumText.text + "/" +_yearNumText.text ;
 
         // Throws NullReferenceException if ShowCalendar has not yet set a target.
