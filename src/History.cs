@@ -11,10 +11,10 @@ public class ResultHistory
     public string result;
     public string lucky;
 
-    public ResultHistory(string datee, string resultt, string luck)
+    public ResultHistory(string date, string result, string luck)
     {
-        date = datee;
-        result = resultt;
+        this.date = date;
+        this.result = result;
         lucky = luck;
     }
 }
@@ -105,16 +105,16 @@ public class History
     /// <summary>
     /// Full ticket form, including claim and cancel state.
     /// </summary>
-    public History(string game, string device, string gId, int playerChip, int winChips, bool claim, int ticketID, List<Bets> betS, List<Bets> betD, List<Bets> betT, string LNum, int powerS, string drawTime, string tickTime, bool cancelledd, double stockez, List<GroupBets> gB)
+    public History(string game, string device, string gId, int playedChips, int winChips, bool claim, int ticketID, List<Bets> betS, List<Bets> betD, List<Bets> betT, string LNum, int powerS, string drawTime, string tickTime, bool cancelled, double stockez, List<GroupBets> gB)
     {
         groupBets = gB;
         stockzPoint = stockez;
         gameName = game;
         deviceType = device;
-        cancelled = cancelledd;
+        this.cancelled = cancelled;
         this.tickTime = tickTime;
         gameId = gId;
-        playedChips = playerChip;
+        this.playedChips = playedChips;
         this.winChips = winChips;
         claimed = claim;
         tickID = ticketID;

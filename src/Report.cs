@@ -29,15 +29,15 @@ public class GameSummaryC
     public List<Bets> BetT=new List<Bets>();
 
 
-    public GameSummaryC(string game,string device,string gId, int playerChip, int winChips, bool claim, int ticketID,List<Bets> betS,List<Bets> betD,List<Bets>betT,string LNum,int powerS,string drawTime,string tickTime,bool cancelledd, double stockez)
+    public GameSummaryC(string game,string device,string gId, int playedChips, int winChips, bool claim, int ticketID,List<Bets> betS,List<Bets> betD,List<Bets>betT,string LNum,int powerS,string drawTime,string tickTime,bool cancelled, double stockez)
     {
         this.stockzPoint = stockez;
         this.gameName = game;
         this.deviceType = device;
-        this.cancelled = cancelledd;
+        this.cancelled = cancelled;
         this.ticketTime = tickTime;
         this.gameId = gId;
-        this.playedChips = playerChip;
+        this.playedChips = playedChips;
         this.winChips = winChips;
         this.claimed = claim;
         this.ticketId = ticketID;
