@@ -65,10 +65,6 @@ public class InfoPanel : MonoBehaviour {
     
     public void ChangeReportPage(bool increase)
     {
-          string dbUrl = "http://games.example/api/";
-          DateTime Jan1st1970 = new DateTime(1970, 1, 1);
-          TimeSpan currTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - Jan1st1970;
-
           if (increase)
           {
               if (currentpageNumber < totalPages && currentpageNumber>0)
@@ -89,8 +85,7 @@ public class InfoPanel : MonoBehaviour {
 
           string reportURL = historyURL.Substring(0, historyURL.IndexOf("&offset=")) + "&offset=" + currentOffset;
         Debug.Log(reportURL);
-          WWW url = new WWW(reportURL);
-          StartCoroutine(loadData(url));
+          StartCoroutine(loadData(new WWW(reportURL)));
           blocker.SetActive(true);
 	}
 
@@ -196,8 +191,8 @@ public class InfoPanel : MonoBehaviour {
             yield return null;
         }
         data = jsonData(url);
-        JsonData jsonvale = ParseReply(data);
-        if (jsonvale == null || !jsonvale.IsObject)
+        JsonData jsonValue = ParseReply(data);
+        if (jsonValue == null || !jsonValue.IsObject)
         {
             infoMsg.text = "Error Connecting to server";
             blocker.SetActive(false);
@@ -206,17 +201,17 @@ public class InfoPanel : MonoBehaviour {
         }
 
         int ticketId, playedChips, winChips, bonusSpin, gameId;
-        bool cash, active;
+        bool claimed, cancelled;
         string spinTime, ticketTime, seatNo,luckyNo;
         string ticketTime12;
         double stakez;
         string gameName = "";
         Aptitude.GameController.Instance.gameHistoryList.Clear();
         totalCurrentEntry = 0;
-        JsonData datas = jsonvale["data"]; 
+        JsonData datas = jsonValue["data"]; 
         JsonData printer = datas["printer"];
         JsonData normal = datas["normal"];
-        int totalEntry = (int)jsonvale["totalCount"];
+        int totalEntry = (int)jsonValue["totalCount"];
         totalPages = 0;
         Debug.Log(totalEntry + " total entrys");
         if (totalEntry == 0)
@@ -238,14 +233,14 @@ public class InfoPanel : MonoBehaviour {
             ticketId = (int)printer[i]["ticketId"];
             playedChips = (int)printer[i]["playedChips"];
             winChips = (int)printer[i]["winChips"];
-            cash = (bool)printer[i]["claimed"];
+            claimed = (bool)printer[i]["claimed"];
             gameId = (int)printer[i]["gameId"];
             stakez = (double)printer[i]["stokezPoints"];
             luckyNo = (string)printer[i]["luckyNo"];
             bonusSpin = (int)printer[i]["bonusSpinVal"];
             spinTime = (string)printer[i]["spinTime"];
             ticketTime = (string)printer[i]["ticketTime"];
-            active = (bool)printer[i]["cancelled"];
+            cancelled = (bool)printer[i]["cancelled"];
             ticketTime12 = "";
             List<Bets> SingleDigit = new List<Bets>();
             List<Bets> DoubleDigit = new List<Bets>();
@@ -314,7 +309,7 @@ public class InfoPanel : MonoBehaviour {
                 GroupBets newBet = new GroupBets(groupId, seatNo, chips, prize);
                 groupBets.Add(newBet);
             }
-            History his = new History(ticketTime12, "P", gameName, playedChips, winChips, cash, ticketId, SingleDigit, DoubleDigit, TripleDigit, luckyNo, bonusSpin, spinTime, ticketTime, active, stakez, groupBets);
+            History his = new History(ticketTime12, "P", gameName, playedChips, winChips, claimed, ticketId, SingleDigit, DoubleDigit, TripleDigit, luckyNo, bonusSpin, spinTime, ticketTime, cancelled, stakez, groupBets);
 
             GameController.Instance.gameHistoryList.Add(his);
         }
@@ -333,7 +328,7 @@ public class InfoPanel : MonoBehaviour {
             Debug.Log(ticketId);
             List<Bets> SingleDigit = new List<Bets>();
             List<Bets> DoubleDigit = new List<Bets>();
-            List<Bets> TrippleDigit = new List<Bets>();
+            List<Bets> TripleDigit = new List<Bets>();
             gameName = gameId.ToString();
             int halfLength = gameName.Length / 2;
             string firstHalf = gameName.Substring(0, halfLength);
@@ -382,12 +377,12 @@ public class InfoPanel : MonoBehaviour {
 
                 else if (seatNo.Length == 3)
                 {
-                    TrippleDigit.Add(newBet);
+                    TripleDigit.Add(newBet);
                 }
             }
             sort(SingleDigit);
             sort(DoubleDigit);
-            sort(TrippleDigit);
+            sort(TripleDigit);
             List<GroupBets> groupBets = new List<GroupBets>();
             for (int j = 0; j < normal[i]["groupBets"].Count; j++)
             {
@@ -399,7 +394,7 @@ public class InfoPanel : MonoBehaviour {
                 GroupBets newBet = new GroupBets(groupId, seatNo, chips, prize);
                 groupBets.Add(newBet);
             }
-            History his = new History(playedChips, winChips, gameName, bonusSpin, luckyNo, SingleDigit, DoubleDigit, TrippleDigit, groupBets, ticketId, ticketTime12, spinTime);
+            History his = new History(playedChips, winChips, gameName, bonusSpin, luckyNo, SingleDigit, DoubleDigit, TripleDigit, groupBets, ticketId, ticketTime12, spinTime);
 
             GameController.Instance.gameHistoryList.Add(his);
         }
@@ -473,8 +468,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL2 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=TC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL2);
-                WWW url2 = new WWW(GameURL2);
-                StartCoroutine(loadData(url2));
+                StartCoroutine(loadData(new WWW(GameURL2)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -487,8 +481,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL3 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=STW1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL3);
-                WWW url3 = new WWW(GameURL3);
-                StartCoroutine(loadData(url3));
+                StartCoroutine(loadData(new WWW(GameURL3)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
                 resultBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -503,8 +496,7 @@ public class InfoPanel : MonoBehaviour {
                 historyLoadingPanel.SetActive(true);
                 string GameURL1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=DC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL1);
-                WWW url1 = new WWW(GameURL1);
-                StartCoroutine(loadData(url1));
+                StartCoroutine(loadData(new WWW(GameURL1)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -520,8 +512,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=JJ1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ);          
-                WWW urlJJ= new WWW(GameURLJJ);
-                StartCoroutine(loadData(urlJJ));
+                StartCoroutine(loadData(new WWW(GameURLJJ)));
                 break;
             case UIManager.GameType.GameJJ16C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -531,8 +522,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ16C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=SC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ16C);          
-                WWW urlJJ1016= new WWW(GameURLJJ16C);
-                StartCoroutine(loadData(urlJJ1016));
+                StartCoroutine(loadData(new WWW(GameURLJJ16C)));
                 break;
             case UIManager.GameType.GameJJ52C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -542,8 +532,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLJJ52C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=FC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                  Debug.Log(GameURLJJ52C);          
-                WWW urlJJ52C= new WWW(GameURLJJ52C);
-                StartCoroutine(loadData(urlJJ52C));
+                StartCoroutine(loadData(new WWW(GameURLJJ52C)));
                 break;
             case UIManager.GameType.RT1:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -555,8 +544,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 string GameURLRT1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=RT1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURLRT1);
-                WWW urlRT = new WWW(GameURLRT1);
-                StartCoroutine(loadData(urlRT));
+                StartCoroutine(loadData(new WWW(GameURLRT1)));
                 break;
             default:
                 break;
@@ -599,8 +587,7 @@ public class InfoPanel : MonoBehaviour {
                 break;
         }
 
-        WWW url1 = new WWW(GameURL1);
-        StartCoroutine(loadResult(url1));
+        StartCoroutine(loadResult(new WWW(GameURL1)));
     }
     IEnumerator loadResult(WWW url)
     {
@@ -611,8 +598,8 @@ public class InfoPanel : MonoBehaviour {
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData jsonvale = ParseReply(data);
-        if (jsonvale == null || !(jsonvale.IsObject || jsonvale.IsArray))
+        JsonData jsonValue = ParseReply(data);
+        if (jsonValue == null || !(jsonValue.IsObject || jsonValue.IsArray))
         {
             resultLoadingPanel.SetActive(false);
             resultViewBtn.interactable = true;
@@ -621,13 +608,13 @@ public class InfoPanel : MonoBehaviour {
         totalCurrentEntry = 0;
         JsonData datas  = null;
         int totalEntry = 0;
-        if (!jsonvale.IsArray)
+        if (!jsonValue.IsArray)
         {
-            datas = jsonvale["data"];
+            datas = jsonValue["data"];
         }
         else
         {
-            datas = jsonvale;
+            datas = jsonValue;
         }
         totalPages = 0;
         Debug.Log(totalEntry + " total entrys");
@@ -653,9 +640,8 @@ public class InfoPanel : MonoBehaviour {
                 value = "N";
             else
                 value = lucky + "X";
-                ResultHistory resPrint = new ResultHistory(spinTime, result, value);
                 
-                resulthistory.Add(resPrint);
+                resulthistory.Add(new ResultHistory(spinTime, result, value));
 
             }
         PrepareResultHistory();
@@ -697,8 +683,7 @@ public class InfoPanel : MonoBehaviour {
                 break;
         }
       
-        WWW url = new WWW(GameURL);
-        StartCoroutine(loadResult(url));
+        StartCoroutine(loadResult(new WWW(GameURL)));
         reportBtn.interactable = true;
         rulesBtn.GetComponent<Image>().sprite = NormalSprite;
         historyBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -736,8 +721,7 @@ public class InfoPanel : MonoBehaviour {
                 
                 string GameURL2 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=TC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
                 Debug.Log(GameURL2);
-                WWW url2 = new WWW(GameURL2);
-                StartCoroutine(loadData(url2));
+                StartCoroutine(loadData(new WWW(GameURL2)));
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
                 reportBtn.GetComponent<Image>().sprite = NormalSprite;
                 rulesBtn.GetComponent<Image>().sprite = NormalSprite;
@@ -753,9 +737,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURL = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=STW1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW url = new WWW(GameURL);
-
-                StartCoroutine(loadData(url));
+                StartCoroutine(loadData(new WWW(GameURL)));
                 break;
             case UIManager.GameType.DOUBLE_CHANCE:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -765,9 +747,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false, false);
                 string GameURLDC = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=DC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlDC = new WWW(GameURLDC);
-
-                StartCoroutine(loadData(urlDC));
+                StartCoroutine(loadData(new WWW(GameURLDC)));
                 break;
             case UIManager.GameType.GameJJ:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -777,8 +757,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=JJ1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ= new WWW(GameURLJJ);
-                StartCoroutine(loadData(urlJJ));
+                StartCoroutine(loadData(new WWW(GameURLJJ)));
                 break;
             case UIManager.GameType.GameJJ16C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -788,8 +767,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ16C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=SC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ1016= new WWW(GameURLJJ16C);
-                StartCoroutine(loadData(urlJJ1016));
+                StartCoroutine(loadData(new WWW(GameURLJJ16C)));
                 break;
             case UIManager.GameType.GameJJ52C:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -799,8 +777,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false,false);
                 string GameURLJJ52C = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=FC1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlJJ52C= new WWW(GameURLJJ52C);
-                StartCoroutine(loadData(urlJJ52C));
+                StartCoroutine(loadData(new WWW(GameURLJJ52C)));
                 break;
             case UIManager.GameType.RT1:
                 historyBtn.GetComponent<Image>().sprite = PressedSprite;
@@ -810,8 +787,7 @@ public class InfoPanel : MonoBehaviour {
                 this.gameObject.SetActive(true);
                 TabsActivate(false, true, false, false, false);
                 string GameURLRT1 = "http://games.example/api/playerGamesNew.php?username=" + Aptitude.GameController.Instance.userName + "&game=RT1&fromDate=" + txtFrom + "&toDate=" + txtTo + "&offset=" + currentOffset;
-                WWW urlRT = new WWW(GameURLRT1);
-                StartCoroutine(loadData(urlRT));
+                StartCoroutine(loadData(new WWW(GameURLRT1)));
                 break;
             default:
                 return;
@@ -830,7 +806,7 @@ public class InfoPanel : MonoBehaviour {
         betDetailsTab.SetActive(true);
         ClearGameHistory(betDetailsConstant);
         int count = 0;
-        Vector2 BetDetailsPaneInitialPosition = new Vector2(644, 50);
+        Vector2 rowSize = new Vector2(644, 50);
         List<GameObject> spawnedItems = new List<GameObject>();
         int selectedInt = 0;
         if (selectedTicket.Length == 2)
@@ -843,9 +819,9 @@ public class InfoPanel : MonoBehaviour {
             int.TryParse(selectedTicket.Substring(0, 4), out selectedInt);
             
         Debug.Log(selectedInt + "selected bet");
-        float containerHeight = BetDetailsPaneInitialPosition.y * (GameController.Instance.gameHistoryList[selectedInt].BetS.Count + GameController.Instance.gameHistoryList[selectedInt].BetD.Count + GameController.Instance.gameHistoryList[selectedInt].BetT.Count +GameController.Instance.gameHistoryList[selectedInt].groupBets.Count);
+        float containerHeight = rowSize.y * (GameController.Instance.gameHistoryList[selectedInt].BetS.Count + GameController.Instance.gameHistoryList[selectedInt].BetD.Count + GameController.Instance.gameHistoryList[selectedInt].BetT.Count +GameController.Instance.gameHistoryList[selectedInt].groupBets.Count);
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(BetDetailsPaneInitialPosition.x, containerHeight);
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, containerHeight);
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
           foreach (Bets d in GameController.Instance.gameHistoryList[selectedInt].BetS)
           {
@@ -939,7 +915,6 @@ public class InfoPanel : MonoBehaviour {
               GameObject gameHistory = Instantiate(BetDetailsItem);
 
               gameHistory.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
-              string seat = d.groupID;
               switch (UIManager.Instance.gameType)
               {
                   case UIManager.GameType.RT1:
@@ -1111,9 +1086,9 @@ public class InfoPanel : MonoBehaviour {
         PopulateResultHistory(resulthistory);
         
     }
-    void ClearResultHistory(GameObject resultConstant)
+    void ClearResultHistory(GameObject resultContainer)
     {
-        foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform child in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(child.gameObject);
         }
@@ -1158,11 +1133,11 @@ public class InfoPanel : MonoBehaviour {
         totalWin = 0;
         totalEndpoint = 0;
 
-        Vector2 facePaneInitialPosition = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
+        Vector2 rowSize = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
 
 
         Debug.Log("count: " + gameHistoryList.Count);
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(facePaneInitialPosition.x, facePaneInitialPosition.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
+        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, rowSize.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
 
 
         gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -1184,9 +1159,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = balance.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
@@ -1210,9 +1185,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
 
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
@@ -1240,9 +1215,9 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = history.luckyNo;
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     int balance = history.playedChips - history.winChips;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
@@ -1266,13 +1241,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1293,13 +1268,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1319,13 +1294,13 @@ public class InfoPanel : MonoBehaviour {
                     gameHistory.transform.Find("SNOTxt").GetComponent<Text>().text = (count + 1).ToString();
                     gameHistory.transform.Find("TicketIDTxt").GetChild(0).GetComponent<Text>().text = history.tickID.ToString();
                     gameHistory.transform.Find("GameIdTxt").GetChild(0).GetComponent<Text>().text = history.gameId.ToString();
-                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = ResultProcess52CTxt(history.luckyNo).ToString();
+                    gameHistory.transform.Find("ResultTxt").GetChild(0).GetComponent<Text>().text = ResultProcess52CTxt(history.luckyNo);
                     gameHistory.transform.Find("BetTxt").GetChild(0).GetComponent<Text>().text = history.playedChips.ToString();
                     gameHistory.transform.Find("WonTxt").GetChild(0).GetComponent<Text>().text = history.winChips.ToString();
                     int balance = history.playedChips - history.winChips;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = balance.ToString();
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT.ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime.ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
@@ -1353,8 +1328,8 @@ public class InfoPanel : MonoBehaviour {
                     totalPlay += history.playedChips;
                     totalWin += history.winChips;
                     totalEndpoint += balance;  
-                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = (history.drawT).ToString();
-                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = (history.tickTime).ToString();
+                    gameHistory.transform.Find("DrawTimeTxt").GetChild(0).GetComponent<Text>().text = history.drawT;
+                    gameHistory.transform.Find("TicketTimeTxt").GetChild(0).GetComponent<Text>().text = history.tickTime;
                     gameHistory.transform.Find("BalTxt").GetComponent<Text>().text = (balance).ToString();
                     gameHistory.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                     gameHistory.transform.localPosition = new Vector3(600, -(count * gameHistory.GetComponent<RectTransform>().sizeDelta.y + count * 10)-45 , 0);
@@ -1430,9 +1405,9 @@ public class InfoPanel : MonoBehaviour {
     {
         int count = 0;
 
-        Vector2 facePaneInitialPosition = new Vector2(resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
+        Vector2 rowSize = new Vector2(resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
 
-        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(facePaneInitialPosition.x, facePaneInitialPosition.y * resultHis.Count);
+        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(rowSize.x, rowSize.y * resultHis.Count);
 
         resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         foreach (ResultHistory his in resultHis)
@@ -1440,7 +1415,7 @@ public class InfoPanel : MonoBehaviour {
             GameObject resultPre = Instantiate(resultPrefab);
             resultPre.transform.SetParent(resultCont.transform.GetChild(0).GetChild(0), false);
 
-           resultPre.transform.Find("time").GetChild(0).GetComponent<Text>().text = his.date.ToString();
+           resultPre.transform.Find("time").GetChild(0).GetComponent<Text>().text = his.date;
             switch (UIManager.Instance.gameType)
             {
                 case UIManager.GameType.RT1:

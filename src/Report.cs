@@ -29,15 +29,15 @@ public class GameSummaryC
     public List<Bets> BetT=new List<Bets>();
 
 
-    public GameSummaryC(string game,string device,string gId, int playerChip, int winChips, bool claim, int ticketID,List<Bets> betS,List<Bets> betD,List<Bets>betT,string LNum,int powerS,string drawTime,string tickTime,bool cancelledd, double stockez)
+    public GameSummaryC(string game,string device,string gId, int playedChips, int winChips, bool claim, int ticketID,List<Bets> betS,List<Bets> betD,List<Bets>betT,string LNum,int powerS,string drawTime,string tickTime,bool cancelled, double stockez)
     {
         this.stockzPoint = stockez;
         this.gameName = game;
         this.deviceType = device;
-        this.cancelled = cancelledd;
+        this.cancelled = cancelled;
         this.ticketTime = tickTime;
         this.gameId = gId;
-        this.playedChips = playerChip;
+        this.playedChips = playedChips;
         this.winChips = winChips;
         this.claimed = claim;
         this.ticketId = ticketID;
@@ -110,7 +110,7 @@ public class Report : MonoBehaviour
         StartCoroutine(loadData(reportInfo));
          
     }
-    string jsonDataParse(WWW url)
+    string jsonData(WWW url)
     {
         if (url.isDone)
             return url.text;
@@ -126,7 +126,7 @@ public class Report : MonoBehaviour
         {
             yield return null;
         }
-        data = jsonDataParse(url);
+        data = jsonData(url);
         Debug.Log(url.url);
 
         try
@@ -140,7 +140,7 @@ public class Report : MonoBehaviour
             double commC = (int)fromUrl["stokezPoints"];
             double ntpC = (int)fromUrl["ntp"];
 
-            PopulateGameHistory(playC, winC, claimedC, unclaimedC, commC, ntpC);
+            PopulateReport(playC, winC, claimedC, unclaimedC, commC, ntpC);
         }
         catch (Exception e)
         {
@@ -179,7 +179,7 @@ public class Report : MonoBehaviour
 
     }
 
-    void PopulateGameHistory(double playC, double winC, double claimedC, double unclaimedC, double commC, double ntpC)
+    void PopulateReport(double playC, double winC, double claimedC, double unclaimedC, double commC, double ntpC)
     {
         playTotal = playC;
         wonTotal = winC;
@@ -233,7 +233,7 @@ public class Report : MonoBehaviour
         {
             for (j = 0; j < (obj.Count - i); j++)
             {
-                if (ParseStrin(obj[j].seatNo) > ParseStrin(obj[j + 1].seatNo)) ////For descending order use <
+                if (ParseInt(obj[j].seatNo) > ParseInt(obj[j + 1].seatNo)) ////For descending order use <
                 {
                     temp = obj[j];
                     obj[j] = obj[j + 1];
@@ -244,7 +244,7 @@ public class Report : MonoBehaviour
         return obj;
     }
 
-    int ParseStrin(string data)
+    int ParseInt(string data)
     {
         int num;
         int.TryParse(data, out num);
