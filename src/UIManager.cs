@@ -407,7 +407,7 @@ public class UIManager : MonoBehaviour
 
 		public void Mute(bool mute)
 		{
-				if ((bool)game) {
+				if (game) {
 						switch (gameType) {
 						default:
 								return;
@@ -524,7 +524,7 @@ public class UIManager : MonoBehaviour
 
 		public void SplitIndicatorTxtUpdate(string split2)
 		{
-				if ((bool)game) {
+				if (game) {
 						game.GetComponent<GameR> ().SplitIndicatorTxtUpdate (split2);
 				}
 		}
@@ -622,19 +622,19 @@ public class UIManager : MonoBehaviour
 								game.GetComponent<Game> ().gameBalTxt.text = balance;
 								break;
 						case GameType.GameS2W:
-								game.GetComponent<GameSpin> ().balanceTxt.text = System.Convert.ToString (balance);
+								game.GetComponent<GameSpin> ().balanceTxt.text = balance;
 								break;
 						case GameType.DOUBLE_CHANCE:
-								game.GetComponent<GameDCPrint> ().gameBalTxt.text = System.Convert.ToString (balance);
+								game.GetComponent<GameDCPrint> ().gameBalTxt.text = balance;
 								break;
 						case GameType.GameJJ:
-								game.GetComponent<GameJoker> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<GameJoker> ().UpdateBalance (balance);
 								break;
 						case GameType.GameJJ16C:
-								game.GetComponent<Game16C> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<Game16C> ().UpdateBalance (balance);
 								break;
 						case GameType.GameJJ52C:
-								game.GetComponent<Game52C> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<Game52C> ().UpdateBalance (balance);
 								break;
 						case GameType.RT1:
 								game.GetComponent<GameR> ().UpdateBalance (balance);
@@ -1162,7 +1162,7 @@ public class UIManager : MonoBehaviour
 				case GameType.TRIPLE_CHANCE:
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipTC;
 						this.gameType = GameType.TRIPLE_CHANCE;
-						game = (GameObject)Instantiate (game90, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game90, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1189,7 +1189,7 @@ public class UIManager : MonoBehaviour
 						gameLoader.GetComponent<GenericLoader> ().UpdateText ("Getting Graphics...");
 
 						this.gameType = GameType.GameS2W;
-						game = (GameObject)Instantiate (gameS2W, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameS2W, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1211,7 +1211,7 @@ public class UIManager : MonoBehaviour
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipTC;
 
-						game = (GameObject)Instantiate (gameDC1, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameDC1, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1236,7 +1236,7 @@ public class UIManager : MonoBehaviour
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (gameJJ, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameJJ, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1258,7 +1258,7 @@ public class UIManager : MonoBehaviour
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (game16C, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game16C, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1284,7 +1284,7 @@ public class UIManager : MonoBehaviour
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (game52C, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game52C, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1309,7 +1309,7 @@ public class UIManager : MonoBehaviour
 				case GameType.RT1:
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelClipRT;
 						this.gameType = GameType.RT1;
-						game = (GameObject)Instantiate (gameR, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameR, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
