@@ -1155,7 +1155,7 @@ public class UIManager : MonoBehaviour
 
 				gameLoader.GetComponent<GenericLoader> ().SetProgress (Random.Range (0.2f, 0.35f));
 
-				Aptitude.GameController aptitude = GameObject.Find ("Main Camera").GetComponent<Aptitude.GameController> ();
+				Aptitude.GameController gameController = GameObject.Find ("Main Camera").GetComponent<Aptitude.GameController> ();
 
 				gameLoader.SetActive (true);
 				switch (gameType) {
@@ -1179,8 +1179,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameS2W:
@@ -1203,8 +1203,8 @@ public class UIManager : MonoBehaviour
 
 						highlight.GetComponent<HighlightSTW> ().Reset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.DOUBLE_CHANCE:
@@ -1228,8 +1228,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ:
@@ -1250,8 +1250,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ16C:
@@ -1276,8 +1276,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ52C:
@@ -1302,8 +1302,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.RT1:
@@ -1326,8 +1326,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				}
