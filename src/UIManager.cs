@@ -795,7 +795,7 @@ public class UIManager : MonoBehaviour
 		}
 		#endregion
 
-		public void RestLoginAndLobby(bool enableLogin, bool enableLobby)
+		public void ResetLoginAndLobby(bool enableLogin, bool enableLobby)
 		{
 				EnableLogin (enableLogin);
 				EnableLobby (enableLobby);

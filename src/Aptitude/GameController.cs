@@ -64,7 +64,7 @@ namespace Aptitude {
         readonly System.Random random = new System.Random ();
 
         public void OnLogout () {
-            UIManager.Instance.RestLoginAndLobby (true, false);
+            UIManager.Instance.ResetLoginAndLobby (true, false);
             UIManager.Instance.EnableHeader (false);
             // Header.SwitchToLobby shows the bulletin with the lobby.
             UIManager.Instance.bulletinMessage.SetActive (false);
