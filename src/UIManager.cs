@@ -1703,7 +1703,7 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdatePowerModeOnRest(bool powerSpinMode, int powerSpinValue)
+		public void UpdatePowerModeOnReset(bool powerSpinMode, int powerSpinValue)
 		{
 				if (game != null) {
 						switch (gameType) {

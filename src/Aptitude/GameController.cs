@@ -323,7 +323,7 @@ namespace Aptitude {
                     break;
                 case "new_round":
                     OnNewRound (data);
-                    ui.UpdatePowerModeOnRest (powerSpinMode, powerSpinValue);
+                    ui.UpdatePowerModeOnReset (powerSpinMode, powerSpinValue);
                     GameUI.Instance.UpdateMsg (true);
                     break;
                 case "timer":
