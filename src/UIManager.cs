@@ -1453,7 +1453,7 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void GetJokerResult(string number)
+		public void UpdateJokerResult(string number)
 		{
 				switch (gameType) {
 				case GameType.GameJJ:

@@ -415,7 +415,7 @@ namespace Aptitude {
                     // The highlight is on (and blank) while the wheel spins, so it has started by
                     // the result; the last win's colours go and the "Play" captions blank.
                     ui.highlight.SetActive (true);
-                    ui.GetJokerResult ("");
+                    ui.UpdateJokerResult ("");
                     ui.OpenPanel (true);
                     ui.SwitchSpritePlayWinJJ (false);
                     GameManager.instatnce.DisablePlay (true);
@@ -556,7 +556,7 @@ namespace Aptitude {
         void ShowCardResult (UIManager ui, string result) {
             ui.UpdatePowerModeOnSpin (powerSpinValue, powerSpinMode);
             ui.ResultJJ.gameObject.SetActive (true);
-            ui.GetJokerResult (result);
+            ui.UpdateJokerResult (result);
             HighLightJJ highlight = ui.highlight.GetComponent<HighLightJJ> ();
             highlight.ShowHighlight (1, result);
             highlight.ShowHighlight (0, result);
