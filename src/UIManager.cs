@@ -522,10 +522,10 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void SplitIndicatorTxtUpdate(string split2)
+		public void SplitIndicatorTxtUpdate(string splitText)
 		{
 				if (game) {
-						game.GetComponent<GameR> ().SplitIndicatorTxtUpdate (split2);
+						game.GetComponent<GameR> ().SplitIndicatorTxtUpdate (splitText);
 				}
 		}
 
@@ -1041,30 +1041,30 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void EnablePlayButton(ButtonType bttonType, bool enable)
+		public void EnablePlayButton(ButtonType buttonType, bool enable)
 		{
 				if (game != null) {
 						switch (gameType) {
 						case GameType.TRIPLE_CHANCE:
-								game.GetComponent<Game> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameS2W:
-								game.GetComponent<GameSpin> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameSpin> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ:
-								game.GetComponent<GameJoker> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameJoker> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ16C:
-								game.GetComponent<Game16C> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game16C> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ52C:
-								game.GetComponent<Game52C> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game52C> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.DOUBLE_CHANCE:
-								game.GetComponent<GameDCPrint> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameDCPrint> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.RT1:
-								game.GetComponent<GameR> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameR> ().EnablePlayButton (buttonType, enable);
 								break;
 						}
 				}
@@ -1585,14 +1585,14 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdateButtonControl(int Seat, int curbet, bool enable)
+		public void UpdateButtonControl(int section, int curbet, bool enable)
 		{
 				switch (gameType) {
 				case GameType.TRIPLE_CHANCE:
-						game.GetComponent<Game> ().UpdateButtonControlInplay (Seat, curbet, enable);
+						game.GetComponent<Game> ().UpdateButtonControlInplay (section, curbet, enable);
 						break;
 				case GameType.DOUBLE_CHANCE:
-						game.GetComponent<GameDCPrint> ().UpdateButtonControlInplay (Seat, curbet, enable);
+						game.GetComponent<GameDCPrint> ().UpdateButtonControlInplay (section, curbet, enable);
 						break;
 				}
 		}
@@ -1646,10 +1646,10 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdateTxtColor(Image text, Color32 color)
+		public void UpdateTxtColor(Image image, Color32 color)
 		{
-				if (text != null) {
-						LeanTween.color (text.GetComponent<RectTransform> (), color, 0.3f);
+				if (image != null) {
+						LeanTween.color (image.GetComponent<RectTransform> (), color, 0.3f);
 				}
 		}
 
