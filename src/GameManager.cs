@@ -297,7 +297,7 @@ public class GameManager : MonoBehaviour
     {
         if (UIManager.Instance.GameActive)
         {
-            Header.ins.CloseTripleChance();
+            Header.Instance.CloseTripleChance();
             GameObject.Find("Main Camera").GetComponent<LoginController>().loginErrorTxt.text = "";
         }
         else

@@ -16,11 +16,11 @@ public class Header : MonoBehaviour
     /// <summary>
     /// Set in Awake and null before then. If several headers exist, the last one to wake wins.
     /// </summary>
-    public static Header ins { get; set; }
+    public static Header Instance { get; set; }
 
     void Awake()
     {
-        ins = this;
+        Instance = this;
     }
 
     public void CloseTripleChance()
