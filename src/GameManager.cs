@@ -297,7 +297,7 @@ public class GameManager : MonoBehaviour
     {
         if (UIManager.Instance.GameActive)
         {
-            Header.Instance.CloseTripleChance();
+            Header.Instance.CloseGame();
             GameObject.Find("Main Camera").GetComponent<LoginController>().loginErrorTxt.text = "";
         }
         else

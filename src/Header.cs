@@ -23,7 +23,7 @@ public class Header : MonoBehaviour
         Instance = this;
     }
 
-    public void CloseTripleChance()
+    public void CloseGame()
     {
         // Clearing GameActive first means the next closeGameRequest takes the logout-and-quit
         // path.
