@@ -38,7 +38,7 @@ public class BulletinBoard : MonoBehaviour
 
         if (www.error == null)
         {
-            Processjson(www.text);
+            ProcessJson(www.text);
         }
         else
         {
@@ -71,7 +71,7 @@ public class BulletinBoard : MonoBehaviour
         LeanTween.cancel(this.text.gameObject);
     }
 
-    void Processjson(string jsonString)
+    void ProcessJson(string jsonString)
     {
         // Expects an object like {"message":"...","active":true}; missing fields keep their
         // defaults (null text, inactive).
