@@ -76,10 +76,9 @@ public class BulletinBoard : MonoBehaviour
         // Expects an object like {"message":"...","active":true}; missing fields keep their
         // defaults (null text, inactive).
         Message message = JsonUtility.FromJson<Message>(jsonString);
-        string msg = message.message;
         active = message.active;
 
-        text.text = msg;
+        text.text = message.message;
 
         if (!active)
         {
