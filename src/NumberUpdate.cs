@@ -7,14 +7,14 @@ public class NumberUpdate : MonoBehaviour {
     public string attachNumber;
 	public string attachNumber2;
     void Start () {
-        WithForLoop();
+        NameChildren();
 	}
 	
 	void Update () {
 	
 	}
 
-    private void WithForLoop() 
+    private void NameChildren() 
     {
         int childCount = transform.childCount;
 		for (var y = 0; y < childCount; y++) 
