@@ -18,10 +18,10 @@ public class LobbyCS : MonoBehaviour
             game.gameObject.SetActive(false);
         }
 
-        foreach (string i in Aptitude.GameController.Instance.assginedGames){
+        foreach (string gameName in Aptitude.GameController.Instance.assginedGames){
              
             for(int j = 0; j < gameButtons.Length; j++){
-                if(gameButtons [j].name == i)
+                if(gameButtons [j].name == gameName)
                 {
                     gameButtons[j].SetActive(true);
                 }
