@@ -119,9 +119,8 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
 
         this.gameObject.transform.GetChild(1).GetComponent<Text>().fontSize = fontSize;
         this.gameObject.transform.GetChild(1).GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        string betAmt = chip.ToString();
         this.gameObject.transform.GetChild(1).GetComponent<Text>().color = Color.black;
-        this.gameObject.transform.GetChild(1).GetComponent<Text>().text = betAmt;
+        this.gameObject.transform.GetChild(1).GetComponent<Text>().text = chip.ToString();
         this.chipValue = chip;
 
         if (chip > 0)
@@ -153,8 +152,7 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
             if (!undo)
             {
                 // Example: totals of 10 and then 30 record increments 10 and 20.
-                int diff = chip - lastBet;
-                betHistory.AddLast(diff);
+                betHistory.AddLast(chip - lastBet);
                 lastBet = chip;
             }
         }
