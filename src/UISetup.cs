@@ -87,21 +87,21 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
     public void valueUpdates(int chip, bool undo = false)
     {
         int fontSize = 25;
-        int fontSize2 = 18;
+        int labelFontSize = 18;
         if (seat.Length == 3)
         {
             fontSize = 16;
-            fontSize2 = 15;
+            labelFontSize = 15;
         }
         else if (seat.Length == 2)
         {
             fontSize = 16;
-            fontSize2 = 15;
+            labelFontSize = 15;
         }
         else if (seat.Length == 1)
         {
             fontSize = 20;
-            fontSize2 = 18;
+            labelFontSize = 18;
         }
         // Single-digit seats push the label down further, presumably to suit their button size.
         if (this.name.Length == 1)
@@ -114,7 +114,7 @@ public class UISetup : MonoBehaviour, IPointerClickHandler
         }
         this.gameObject.transform.GetChild(0).GetComponent<Text>().alignment = TextAnchor.UpperCenter;
         this.gameObject.transform.GetChild(0).GetComponent<Text>().text = this.name;
-        this.gameObject.transform.GetChild(0).GetComponent<Text>().fontSize = fontSize2;
+        this.gameObject.transform.GetChild(0).GetComponent<Text>().fontSize = labelFontSize;
         this.gameObject.transform.GetChild(0).GetComponent<Text>().color = Color.white;
 
         this.gameObject.transform.GetChild(1).GetComponent<Text>().fontSize = fontSize;
