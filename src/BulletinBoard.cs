@@ -38,7 +38,7 @@ public class BulletinBoard : MonoBehaviour
 
         if (www.error == null)
         {
-            Processjson(www.text);
+            ProcessJson(www.text);
         }
         else
         {
@@ -71,15 +71,14 @@ public class BulletinBoard : MonoBehaviour
         LeanTween.cancel(this.text.gameObject);
     }
 
-    void Processjson(string jsonString)
+    void ProcessJson(string jsonString)
     {
         // Expects an object like {"message":"...","active":true}; missing fields keep their
         // defaults (null text, inactive).
         Message message = JsonUtility.FromJson<Message>(jsonString);
-        string msg = message.message;
         active = message.active;
 
-        text.text = msg;
+        text.text = message.message;
 
         if (!active)
         {

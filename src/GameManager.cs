@@ -296,7 +296,7 @@ public class GameManager : MonoBehaviour
     {
         if (UIManager.Instance.GameActive)
         {
-            Header.ins.CloseTripleChance();
+            Header.Instance.CloseGame();
             GameObject.Find("Main Camera").GetComponent<LoginController>().loginErrorTxt.text = "";
         }
         else

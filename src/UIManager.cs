@@ -407,7 +407,7 @@ public class UIManager : MonoBehaviour
 
 		public void Mute(bool mute)
 		{
-				if ((bool)game) {
+				if (game) {
 						switch (gameType) {
 						default:
 								return;
@@ -522,10 +522,10 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void SplitIndicatorTxtUpdate(string split2)
+		public void SplitIndicatorTxtUpdate(string splitText)
 		{
-				if ((bool)game) {
-						game.GetComponent<GameR> ().SplitIndicatorTxtUpdate (split2);
+				if (game) {
+						game.GetComponent<GameR> ().SplitIndicatorTxtUpdate (splitText);
 				}
 		}
 
@@ -622,19 +622,19 @@ public class UIManager : MonoBehaviour
 								game.GetComponent<Game> ().gameBalTxt.text = balance;
 								break;
 						case GameType.GameS2W:
-								game.GetComponent<GameSpin> ().balanceTxt.text = System.Convert.ToString (balance);
+								game.GetComponent<GameSpin> ().balanceTxt.text = balance;
 								break;
 						case GameType.DOUBLE_CHANCE:
-								game.GetComponent<GameDCPrint> ().gameBalTxt.text = System.Convert.ToString (balance);
+								game.GetComponent<GameDCPrint> ().gameBalTxt.text = balance;
 								break;
 						case GameType.GameJJ:
-								game.GetComponent<GameJoker> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<GameJoker> ().UpdateBalance (balance);
 								break;
 						case GameType.GameJJ16C:
-								game.GetComponent<Game16C> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<Game16C> ().UpdateBalance (balance);
 								break;
 						case GameType.GameJJ52C:
-								game.GetComponent<Game52C> ().UpdateBalance (System.Convert.ToString (balance));
+								game.GetComponent<Game52C> ().UpdateBalance (balance);
 								break;
 						case GameType.RT1:
 								game.GetComponent<GameR> ().UpdateBalance (balance);
@@ -795,7 +795,7 @@ public class UIManager : MonoBehaviour
 		}
 		#endregion
 
-		public void RestLoginAndLobby(bool enableLogin, bool enableLobby)
+		public void ResetLoginAndLobby(bool enableLogin, bool enableLobby)
 		{
 				EnableLogin (enableLogin);
 				EnableLobby (enableLobby);
@@ -1041,30 +1041,30 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void EnablePlayButton(ButtonType bttonType, bool enable)
+		public void EnablePlayButton(ButtonType buttonType, bool enable)
 		{
 				if (game != null) {
 						switch (gameType) {
 						case GameType.TRIPLE_CHANCE:
-								game.GetComponent<Game> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameS2W:
-								game.GetComponent<GameSpin> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameSpin> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ:
-								game.GetComponent<GameJoker> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameJoker> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ16C:
-								game.GetComponent<Game16C> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game16C> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.GameJJ52C:
-								game.GetComponent<Game52C> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<Game52C> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.DOUBLE_CHANCE:
-								game.GetComponent<GameDCPrint> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameDCPrint> ().EnablePlayButton (buttonType, enable);
 								break;
 						case GameType.RT1:
-								game.GetComponent<GameR> ().EnablePlayButton (bttonType, enable);
+								game.GetComponent<GameR> ().EnablePlayButton (buttonType, enable);
 								break;
 						}
 				}
@@ -1155,14 +1155,14 @@ public class UIManager : MonoBehaviour
 
 				gameLoader.GetComponent<GenericLoader> ().SetProgress (Random.Range (0.2f, 0.35f));
 
-				Aptitude.GameController aptitude = GameObject.Find ("Main Camera").GetComponent<Aptitude.GameController> ();
+				Aptitude.GameController gameController = GameObject.Find ("Main Camera").GetComponent<Aptitude.GameController> ();
 
 				gameLoader.SetActive (true);
 				switch (gameType) {
 				case GameType.TRIPLE_CHANCE:
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipTC;
 						this.gameType = GameType.TRIPLE_CHANCE;
-						game = (GameObject)Instantiate (game90, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game90, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1179,8 +1179,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameS2W:
@@ -1189,7 +1189,7 @@ public class UIManager : MonoBehaviour
 						gameLoader.GetComponent<GenericLoader> ().UpdateText ("Getting Graphics...");
 
 						this.gameType = GameType.GameS2W;
-						game = (GameObject)Instantiate (gameS2W, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameS2W, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1203,15 +1203,15 @@ public class UIManager : MonoBehaviour
 
 						highlight.GetComponent<HighlightSTW> ().Reset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.DOUBLE_CHANCE:
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipTC;
 
-						game = (GameObject)Instantiate (gameDC1, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameDC1, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1228,15 +1228,15 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ:
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (gameJJ, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameJJ, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1250,15 +1250,15 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ16C:
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (game16C, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game16C, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1276,15 +1276,15 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						Instance.SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.GameJJ52C:
 						this.gameType = gameType;
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelSpinClipJJ;
 
-						game = (GameObject)Instantiate (game52C, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (game52C, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1302,14 +1302,14 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				case GameType.RT1:
 						AudioManager.Instance.wheelSpinSound.clip = AudioManager.Instance.wheelClipRT;
 						this.gameType = GameType.RT1;
-						game = (GameObject)Instantiate (gameR, new Vector3 (0, 0, 0), Quaternion.identity);
+						game = Instantiate (gameR, new Vector3 (0, 0, 0), Quaternion.identity);
 						game.transform.SetParent (GameObject.Find ("Canvas").transform);
 						game.transform.GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
 						game.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -1326,8 +1326,8 @@ public class UIManager : MonoBehaviour
 
 						HighLightReset ();
 						SwitchTab (false, gameType);
-						aptitude.AddListener ();
-						aptitude.SendSpawnRequest ();
+						gameController.AddListener ();
+						gameController.SendSpawnRequest ();
 						GameActive = true;
 						break;
 				}
@@ -1453,7 +1453,7 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void GetJokerResult(string number)
+		public void UpdateJokerResult(string number)
 		{
 				switch (gameType) {
 				case GameType.GameJJ:
@@ -1585,14 +1585,14 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdateButtonControl(int Seat, int curbet, bool enable)
+		public void UpdateButtonControl(int section, int curbet, bool enable)
 		{
 				switch (gameType) {
 				case GameType.TRIPLE_CHANCE:
-						game.GetComponent<Game> ().UpdateButtonControlInplay (Seat, curbet, enable);
+						game.GetComponent<Game> ().UpdateButtonControlInplay (section, curbet, enable);
 						break;
 				case GameType.DOUBLE_CHANCE:
-						game.GetComponent<GameDCPrint> ().UpdateButtonControlInplay (Seat, curbet, enable);
+						game.GetComponent<GameDCPrint> ().UpdateButtonControlInplay (section, curbet, enable);
 						break;
 				}
 		}
@@ -1646,10 +1646,10 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdateTxtColor(Image text, Color32 color)
+		public void UpdateTxtColor(Image image, Color32 color)
 		{
-				if (text != null) {
-						LeanTween.color (text.GetComponent<RectTransform> (), color, 0.3f);
+				if (image != null) {
+						LeanTween.color (image.GetComponent<RectTransform> (), color, 0.3f);
 				}
 		}
 
@@ -1703,7 +1703,7 @@ public class UIManager : MonoBehaviour
 				}
 		}
 
-		public void UpdatePowerModeOnRest(bool powerSpinMode, int powerSpinValue)
+		public void UpdatePowerModeOnReset(bool powerSpinMode, int powerSpinValue)
 		{
 				if (game != null) {
 						switch (gameType) {
